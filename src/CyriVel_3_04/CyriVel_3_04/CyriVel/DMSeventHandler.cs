@@ -1,0 +1,4 @@
+namespace SelleLin
+{
+    public delegate void DMSeventHandler(object sender, DMSeventArgs e);
+}

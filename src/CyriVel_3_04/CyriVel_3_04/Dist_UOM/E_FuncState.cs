@@ -1,0 +1,4 @@
+namespace CyriVel
+{
+    public enum E_FuncState { none, off, start, run, stop }
+}

@@ -1,0 +1,10 @@
+namespace CyriVel
+{
+
+    public static class AppState
+    {
+        public static bool Shutdown = false;
+        public static bool FactoryMode = false;
+    }
+
+}
