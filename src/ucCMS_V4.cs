@@ -1,8 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using GlobalHelpers;
 using System.Windows.Forms.VisualStyles;
-using Libraries;
 
 namespace UserControls
 {

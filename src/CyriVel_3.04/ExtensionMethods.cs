@@ -29,7 +29,7 @@ public static class ExtensionMethods
         }
     }
 
-    public static bool ExTabEnabled(this TabPage tabpage, bool? enabled)
+    public static bool ExTabEnabled(this TabPage tabpage, bool? enabled = null)
     {
         if (enabled == null)
         {
@@ -74,7 +74,7 @@ public static class ExtensionMethods
     }
 
     // these functions make cross thread access safe.  ExText, ExCmbSelected, etc
-    public static bool ExVal(this CheckBox cntr, bool? val)  // set or get
+    public static bool ExVal(this CheckBox cntr, bool? val = null)  // set or get
     {
         bool rtn = false;
         cntr.InvokeIfRequired(delegate {
@@ -83,7 +83,7 @@ public static class ExtensionMethods
         });
         return rtn;
     }
-    public static int ExSelIndex(this ComboBox cntr, int? val)  // set or get
+    public static int ExSelIndex(this ComboBox cntr, int? val = null)  // set or get
     {
         int rtn = -1;
         cntr.InvokeIfRequired(delegate {

@@ -1,5 +1,4 @@
 using SelleLin;
-using RM_Util;
 using System;
 using System.Collections.Concurrent;
 using System.ComponentModel;

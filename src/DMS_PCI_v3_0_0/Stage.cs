@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace SelleLin
 {
-	public class StageX : Stage
+	public abstract class StageX : Stage
 	{
 		public StageModelEnum StageModel = StageModelEnum.NEAT;
 		public enum StageModelEnum { Unknown, Auto, NEAT, AIR, NEWPORT };

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using FTD2XX_NET;
-using SelleLin.DMS_port;
 using SelleLin;
 using System;
 using System.Globalization;

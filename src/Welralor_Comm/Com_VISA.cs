@@ -67,5 +67,27 @@ namespace SelleLin
             mbSession.Write(str);
             return 0;
         }
+
+        public override int Write(string str)
+        {
+            mbSession.Write(str);
+            return 0;
+        }
+
+        public override int Write(byte[] data)
+        {
+            mbSession.Write(data);
+            return 0;
+        }
+
+        public override string Read(int count)
+        {
+            return System.Text.Encoding.ASCII.GetString(mbSession.ReadByteArray(count));
+        }
+
+        public override byte[] ReadByte(int count)
+        {
+            return mbSession.ReadByteArray(count);
+        }
     }
 }

@@ -321,7 +321,7 @@ namespace CyriVel {
                 return false;
             }
 
-            ComV1.GetReport gr = com.SendExpect("c", "Entering configuration mode(model+", 5000);
+            ComV1.SendExpectRtn gr = com.SendExpect("c", "Entering configuration mode(model+", 5000);
             if (!gr.OK) {
                 MessageBox.Show("Firmware upload complete but serial config not found-stage 2");
                 com.Close();

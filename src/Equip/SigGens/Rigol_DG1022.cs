@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using SelleLin_INTERFACE;
 
 namespace SelleLin
 {

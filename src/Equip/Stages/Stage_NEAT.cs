@@ -4,7 +4,6 @@ using System.IO; //File manipulation, Directory.getFiles(path, options)
 using System.Threading.Tasks;
 using System.Diagnostics; //stop watch timr ect
 
-using SelleLin_INTERFACE;
 
 namespace SelleLin
 {
