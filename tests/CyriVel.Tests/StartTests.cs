@@ -38,12 +38,12 @@ namespace CyriVel.Tests
         public void ButtonClickStartsTheWorkerAndASecondClickStopsIt()
         {
             ThreadData td = null;
-            ManualResetEventSlim running = new ManualResetEventSlim();
+            ManualResetEventSlim gate = new ManualResetEventSlim();
             ManualResetEventSlim ended = new ManualResetEventSlim();
             td = new ThreadData(() =>
             {
+                gate.Wait();
                 td.Tstate = TagX.E_procState.On;
-                running.Set();
                 while (td.LoopReqCheck()) Thread.Sleep(5);
                 td.ResetThread("");
                 ended.Set();
@@ -60,8 +60,13 @@ namespace CyriVel.Tests
 
                 btn.PerformClick();
                 Assert.True(td.ProcBtnCmd(btn));
-                Assert.True(running.Wait(5000));
+                Assert.True(td.T.IsAlive);
                 Assert.Same(btn, td.btnStartReq);
+                btn.PerformClick();
+                Assert.False(td.ProcBtnCmd(btn));        // the start request is still pending: refused
+
+                gate.Set();
+                Assert.True(SpinWait.SpinUntil(() => td.Tstate == TagX.E_procState.On && td.TstateReq == null, 5000));
                 td.ProcBtnCmd(btn);
                 Assert.Equal("Stop", btn.Text);          // caption follows the running worker
 
