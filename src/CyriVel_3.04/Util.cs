@@ -125,8 +125,8 @@ namespace SelleLin
                 x1 = Math.Max(x1 + dx, ax.Minimum);
                 x2 = Math.Min(x2 - dx, ax.Maximum);
                 if (x2 <= x1) continue;
-                if (x1 <= ax.Minimum && x2 >= ax.Maximum) ax.ScaleView.ZoomReset();
-                else ax.ScaleView.Zoom(x1, x2);
+                if (x1 > ax.Minimum || x2 < ax.Maximum) ax.ScaleView.Zoom(x1, x2);
+                else while (ax.ScaleView.IsZoomed) ax.ScaleView.ZoomReset();
             }
         }
     }
