@@ -33,6 +33,18 @@ namespace System.Windows.Forms.DataVisualization.Charting
             SetStyle(ControlStyles.ResizeRedraw, true);
         }
 
+        private bool repaintPending;
+
+        /// <summary>
+        /// repaint once for a burst of changes (a series refilled point by point)
+        /// </summary>
+        internal void Changed()
+        {
+            if (repaintPending) return;
+            repaintPending = true;
+            Invalidate();
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
 
@@ -63,6 +75,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         protected override void OnPaint(PaintEventArgs e)
         {
+            repaintPending = false;
             base.OnPaint(e);
             foreach (ChartArea area in ChartAreas) area.Paint(e.Graphics);
             PaintLegends(e.Graphics);
@@ -91,7 +104,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     {
         public string Name { get; set; } = "";
         internal Chart Chart;
-        internal void Changed() { Chart?.Invalidate(); }
+        internal void Changed() { Chart?.Changed(); }
     }
 
     public class ChartNamedElementCollection<T> : Collection<T> where T : ChartNamedElement
@@ -109,10 +122,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
             }
         }
 
-        protected override void InsertItem(int index, T item) { item.Chart = chart; base.InsertItem(index, item); chart.Invalidate(); }
-        protected override void SetItem(int index, T item) { item.Chart = chart; base.SetItem(index, item); chart.Invalidate(); }
-        protected override void RemoveItem(int index) { base.RemoveItem(index); chart.Invalidate(); }
-        protected override void ClearItems() { base.ClearItems(); chart.Invalidate(); }
+        protected override void InsertItem(int index, T item) { item.Chart = chart; base.InsertItem(index, item); chart.Changed(); }
+        protected override void SetItem(int index, T item) { item.Chart = chart; base.SetItem(index, item); chart.Changed(); }
+        protected override void RemoveItem(int index) { base.RemoveItem(index); chart.Changed(); }
+        protected override void ClearItems() { base.ClearItems(); chart.Changed(); }
     }
 
     public class Legend : ChartNamedElement
@@ -156,6 +169,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             Rectangle r = PlotRect();
             if (r.Width < 2 || r.Height < 2) return;
+            AxisX.Prepare();
+            AxisY.Prepare();
+            AxisY2.Prepare();
             AxisX.Paint(g, r);
             AxisY.Paint(g, r);
             if (HasY2()) AxisY2.Paint(g, r);
@@ -184,6 +200,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private readonly ChartArea area;
         private readonly int kind; // 0 X, 1 Y, 2 Y2
         private double minimum = double.NaN, maximum = double.NaN;
+        private double paintLo, paintHi;
 
         public LabelStyle LabelStyle { get; } = new LabelStyle();
         public AxisScaleView ScaleView { get; }
@@ -261,9 +278,17 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (!(hi > lo)) hi = lo + 1;
         }
 
+        /// <summary>
+        /// the visible range, taken once for a paint
+        /// </summary>
+        internal void Prepare()
+        {
+            View(out paintLo, out paintHi);
+        }
+
         internal float ToPixel(double v, Rectangle r)
         {
-            View(out double lo, out double hi);
+            double lo = paintLo, hi = paintHi;
             double p = kind == 0 ? r.Left + (v - lo) / (hi - lo) * r.Width : r.Bottom - (v - lo) / (hi - lo) * r.Height;
             return (float)Math.Max(-1e6, Math.Min(1e6, p));
         }
@@ -276,7 +301,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         internal void Paint(Graphics g, Rectangle r)
         {
-            View(out double lo, out double hi);
+            double lo = paintLo, hi = paintHi;
             double step = Step(lo, hi);
             Font font = area.Chart.Font;
             for (double v = Math.Ceiling(lo / step) * step; v <= hi + step * 1e-9; v += step)
@@ -415,7 +440,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         internal void Paint(Graphics g, Rectangle r, Axis axX, Axis axY)
         {
             List<PointF> line = new List<PointF>();
-            using (Pen pen = new Pen(DrawColor(), 2))
+            using (Pen pen = new Pen(DrawColor()))
             using (Brush brush = new SolidBrush(DrawColor()))
             {
                 for (int i = 0; i <= Points.Count; i++)
