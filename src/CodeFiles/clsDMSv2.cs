@@ -1805,6 +1805,7 @@ namespace SelleLin
 
     public bool StreamRead(bool start)
     {
+      if (!ChEnabled) return (StreamMode = true); //skip disabled channels
       target.timeStamp = DateTime.Now;
       byte[] packet;
 

@@ -321,9 +321,10 @@ namespace CyriVel
         public bool LogFormatLine_DMS(ref Target[] tA, ref StringBuilder sb)
         {
             StringBuilder sbtemp = new StringBuilder();
-            sbtemp.Append(tA[0].timeStamp.ToString("yyyy-MM-ddTHH:mm:ss.FFF") );
+            sbtemp.Append(tA.First(t => t != null).timeStamp.ToString("yyyy-MM-ddTHH:mm:ss.FFF") );
             for (int cht = 0; cht < tA.Count(); cht++)
             {
+                if (tA[cht] == null) { sbtemp.Append("\t\t\t\t\t\t\t\t\t\t"); continue; }
                 sbtemp.Append("\t" + dA[cht].Ro.serial.ToString() + "\t" + tA[cht].signal.ToString("#0.######") +
                     "\t" + tA[cht].snr.ToString() +
                     "\t" + tA[cht].snr100.ToString("##0.##") + "\t" + tA[cht].tempBrd.ToString("#0.0") +

@@ -684,7 +684,7 @@ namespace SelleLin
 
         public override void ClearRx()
         {
-            ftstatus = ftdi.Purge(2);
+            ftstatus = ftdi.Purge(1);
         }
 
         public override bool IsOpen()

@@ -344,7 +344,7 @@ namespace CyriVel
                 if (!(dms.ChEnabled)) continue;
                 //define behavior
                 DMSstart_comboDisplay(dms, Color.LightGray, "..opening port");
-                if (!dms.Com.Connect.BTinfo.Authenticated
+                if (dms.Com.Connect.BTinfo != null && !dms.Com.Connect.BTinfo.Authenticated
                     && (!dms.Com.Connect.BTpairX))
                     errTest = true;
             }
@@ -380,7 +380,7 @@ namespace CyriVel
                 bool OKdms = false;
                 for (int cnt = 0; cnt < 4; cnt++)
                 {
-                    OKdms = dms.DMSreset();
+                    OKdms = dms.DMSreset(true);
                     if (OKdms) break;
                     DMSstart_comboDisplay(dms, Color.Yellow, "..DMS reset :" + (cnt + 1).ToString());
                     Task.Delay(1000).Wait();
@@ -890,7 +890,7 @@ namespace CyriVel
                     ucCMS_V1[] ucA = (ucCMS_V1[])objC;
                     for (int ii = 0; ii < ucA.Length; ii++)
                     {
-                        if ((this.dmsA != null) && (this.dmsA[ii] != null) && (this.dmsA[ii].ChEnabled))
+                        if ((this.dmsA != null) && (ii < this.dmsA.Length) && (this.dmsA[ii] != null) && (this.dmsA[ii].ChEnabled))
                             if (!blCntrUpdate)
                                 ucA[ii].G.DisplayZero();
                             else
