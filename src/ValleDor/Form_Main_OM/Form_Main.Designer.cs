@@ -29,6 +29,8 @@ namespace CyriVel
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            System.Windows.Forms.DataVisualization.Charting.ChartArea chartAreaData = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
+            System.Windows.Forms.DataVisualization.Charting.Series seriesData = new System.Windows.Forms.DataVisualization.Charting.Series();
             this.tabMain = new SelleLin.TabSync1();
             this.tabDMS = new System.Windows.Forms.TabPage();
             this.tabChannels = new System.Windows.Forms.TabPage();
@@ -44,6 +46,104 @@ namespace CyriVel
             this.tslCycleCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tslErrCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tmrUI = new System.Windows.Forms.Timer(this.components);
+            this.grpPorts = new System.Windows.Forms.GroupBox();
+            this.chkDMS1 = new System.Windows.Forms.CheckBox();
+            this.cmbDMS1 = new SelleLin.ComboSync1();
+            this.chkDMS2 = new System.Windows.Forms.CheckBox();
+            this.cmbDMS2 = new SelleLin.ComboSync1();
+            this.chkDMS3 = new System.Windows.Forms.CheckBox();
+            this.cmbDMS3 = new SelleLin.ComboSync1();
+            this.chkDMS4 = new System.Windows.Forms.CheckBox();
+            this.cmbDMS4 = new SelleLin.ComboSync1();
+            this.btnScan = new System.Windows.Forms.Button();
+            this.grpRun = new System.Windows.Forms.GroupBox();
+            this.btnRun = new System.Windows.Forms.Button();
+            this.btnStop = new System.Windows.Forms.Button();
+            this.btnStream = new System.Windows.Forms.Button();
+            this.cmbBPS = new System.Windows.Forms.ComboBox();
+            this.btnSetBPS = new System.Windows.Forms.Button();
+            this.cmbChannel = new System.Windows.Forms.ComboBox();
+            this.cmbUOM = new System.Windows.Forms.ComboBox();
+            this.grpLog = new System.Windows.Forms.GroupBox();
+            this.btnLogFile = new SelleLin.ButtonFileBrowse();
+            this.lblLogFile = new System.Windows.Forms.Label();
+            this.chkLogSave = new SelleLin.CheckBoxSync1();
+            this.lblLogDelay = new System.Windows.Forms.Label();
+            this.numLogDelay = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numLogDelay)).BeginInit();
+            this.chkTimeStamp = new System.Windows.Forms.CheckBox();
+            this.chkFilterNoTarget = new System.Windows.Forms.CheckBox();
+            this.lblLogWrites = new System.Windows.Forms.Label();
+            this.grpSensor = new System.Windows.Forms.GroupBox();
+            this.labelSerial = new System.Windows.Forms.Label();
+            this.lblSerial = new System.Windows.Forms.Label();
+            this.labelCMSid = new System.Windows.Forms.Label();
+            this.lblCMSid = new System.Windows.Forms.Label();
+            this.labelRow = new System.Windows.Forms.Label();
+            this.lblRow = new System.Windows.Forms.Label();
+            this.labelAvg = new System.Windows.Forms.Label();
+            this.cmbAvg = new System.Windows.Forms.ComboBox();
+            this.labelGain = new System.Windows.Forms.Label();
+            this.numGain = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numGain)).BeginInit();
+            this.labelTempSet = new System.Windows.Forms.Label();
+            this.numTempSet = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numTempSet)).BeginInit();
+            this.labelCal = new System.Windows.Forms.Label();
+            this.cmbCal = new System.Windows.Forms.ComboBox();
+            this.labelSignal = new System.Windows.Forms.Label();
+            this.lblSignal = new System.Windows.Forms.Label();
+            this.labelSNR100 = new System.Windows.Forms.Label();
+            this.lblSNR100 = new System.Windows.Forms.Label();
+            this.labelTemp = new System.Windows.Forms.Label();
+            this.lblTemp = new System.Windows.Forms.Label();
+            this.labelNear = new System.Windows.Forms.Label();
+            this.lblNear = new System.Windows.Forms.Label();
+            this.labelNearTare = new System.Windows.Forms.Label();
+            this.lblNearTare = new System.Windows.Forms.Label();
+            this.labelFar = new System.Windows.Forms.Label();
+            this.lblFar = new System.Windows.Forms.Label();
+            this.labelFarTare = new System.Windows.Forms.Label();
+            this.lblFarTare = new System.Windows.Forms.Label();
+            this.labelRefP = new System.Windows.Forms.Label();
+            this.lblRefP = new System.Windows.Forms.Label();
+            this.labelDpeak = new System.Windows.Forms.Label();
+            this.lblDpeak = new System.Windows.Forms.Label();
+            this.labelModCharge = new System.Windows.Forms.Label();
+            this.lblModCharge = new System.Windows.Forms.Label();
+            this.labelModVolt = new System.Windows.Forms.Label();
+            this.lblModVolt = new System.Windows.Forms.Label();
+            this.labelModGX = new System.Windows.Forms.Label();
+            this.lblModGX = new System.Windows.Forms.Label();
+            this.labelModGY = new System.Windows.Forms.Label();
+            this.lblModGY = new System.Windows.Forms.Label();
+            this.labelModGZ = new System.Windows.Forms.Label();
+            this.lblModGZ = new System.Windows.Forms.Label();
+            this.labelModAngleL = new System.Windows.Forms.Label();
+            this.lblModAngleL = new System.Windows.Forms.Label();
+            this.labelModAngleS = new System.Windows.Forms.Label();
+            this.lblModAngleS = new System.Windows.Forms.Label();
+            this.pbrSNR100 = new ProgressBarEx.ProgressBarEx();
+            this.pbrTemp = new ProgressBarEx.ProgressBarEx();
+            this.btnNearTareSet = new SelleLin.ButtonSync1();
+            this.btnFarTareSet = new SelleLin.ButtonSync1();
+            this.btnDpeakSet = new SelleLin.ButtonSync1();
+            this.btnDpeakHold = new SelleLin.ButtonSync1();
+            this.cmbDataSel = new System.Windows.Forms.ComboBox();
+            this.chtData = new SelleLin.ChartSync1();
+            ((System.ComponentModel.ISupportInitialize)(this.chtData)).BeginInit();
+            this.labelValCap = new System.Windows.Forms.Label();
+            this.lblDataVal = new System.Windows.Forms.Label();
+            this.labelMinCap = new System.Windows.Forms.Label();
+            this.lblDataMin = new System.Windows.Forms.Label();
+            this.labelMaxCap = new System.Windows.Forms.Label();
+            this.lblDataMax = new System.Windows.Forms.Label();
+            this.labelPkPkCap = new System.Windows.Forms.Label();
+            this.lblDataPkPk = new System.Windows.Forms.Label();
+            this.ucCh1 = new UserControls.ucCMS_V1();
+            this.ucCh2 = new UserControls.ucCMS_V1();
+            this.ucCh3 = new UserControls.ucCMS_V1();
+            this.ucCh4 = new UserControls.ucCMS_V1();
             this.tabMain.SuspendLayout();
             this.statusMain.SuspendLayout();
             this.SuspendLayout();
@@ -58,6 +158,100 @@ namespace CyriVel
             this.tabMain.Controls.Add(this.tabFirmware);
             this.tabMain.Controls.Add(this.tabTerminal);
             this.tabMain.Controls.Add(this.tabCustomer);
+            this.tabDMS.Controls.Add(this.grpPorts);
+            this.tabDMS.Controls.Add(this.grpRun);
+            this.tabDMS.Controls.Add(this.cmbChannel);
+            this.tabDMS.Controls.Add(this.cmbUOM);
+            this.tabDMS.Controls.Add(this.grpLog);
+            this.tabDMS.Controls.Add(this.grpSensor);
+            this.tabDMS.Controls.Add(this.cmbDataSel);
+            this.tabDMS.Controls.Add(this.chtData);
+            this.tabDMS.Controls.Add(this.labelValCap);
+            this.tabDMS.Controls.Add(this.lblDataVal);
+            this.tabDMS.Controls.Add(this.labelMinCap);
+            this.tabDMS.Controls.Add(this.lblDataMin);
+            this.tabDMS.Controls.Add(this.labelMaxCap);
+            this.tabDMS.Controls.Add(this.lblDataMax);
+            this.tabDMS.Controls.Add(this.labelPkPkCap);
+            this.tabDMS.Controls.Add(this.lblDataPkPk);
+            this.grpPorts.Controls.Add(this.chkDMS1);
+            this.grpPorts.Controls.Add(this.cmbDMS1);
+            this.grpPorts.Controls.Add(this.chkDMS2);
+            this.grpPorts.Controls.Add(this.cmbDMS2);
+            this.grpPorts.Controls.Add(this.chkDMS3);
+            this.grpPorts.Controls.Add(this.cmbDMS3);
+            this.grpPorts.Controls.Add(this.chkDMS4);
+            this.grpPorts.Controls.Add(this.cmbDMS4);
+            this.grpPorts.Controls.Add(this.btnScan);
+            this.grpRun.Controls.Add(this.btnRun);
+            this.grpRun.Controls.Add(this.btnStop);
+            this.grpRun.Controls.Add(this.btnStream);
+            this.grpRun.Controls.Add(this.cmbBPS);
+            this.grpRun.Controls.Add(this.btnSetBPS);
+            this.grpLog.Controls.Add(this.btnLogFile);
+            this.grpLog.Controls.Add(this.lblLogFile);
+            this.grpLog.Controls.Add(this.chkLogSave);
+            this.grpLog.Controls.Add(this.lblLogDelay);
+            this.grpLog.Controls.Add(this.numLogDelay);
+            this.grpLog.Controls.Add(this.chkTimeStamp);
+            this.grpLog.Controls.Add(this.chkFilterNoTarget);
+            this.grpLog.Controls.Add(this.lblLogWrites);
+            this.grpSensor.Controls.Add(this.labelSerial);
+            this.grpSensor.Controls.Add(this.lblSerial);
+            this.grpSensor.Controls.Add(this.labelCMSid);
+            this.grpSensor.Controls.Add(this.lblCMSid);
+            this.grpSensor.Controls.Add(this.labelRow);
+            this.grpSensor.Controls.Add(this.lblRow);
+            this.grpSensor.Controls.Add(this.labelAvg);
+            this.grpSensor.Controls.Add(this.cmbAvg);
+            this.grpSensor.Controls.Add(this.labelGain);
+            this.grpSensor.Controls.Add(this.numGain);
+            this.grpSensor.Controls.Add(this.labelTempSet);
+            this.grpSensor.Controls.Add(this.numTempSet);
+            this.grpSensor.Controls.Add(this.labelCal);
+            this.grpSensor.Controls.Add(this.cmbCal);
+            this.grpSensor.Controls.Add(this.labelSignal);
+            this.grpSensor.Controls.Add(this.lblSignal);
+            this.grpSensor.Controls.Add(this.labelSNR100);
+            this.grpSensor.Controls.Add(this.lblSNR100);
+            this.grpSensor.Controls.Add(this.labelTemp);
+            this.grpSensor.Controls.Add(this.lblTemp);
+            this.grpSensor.Controls.Add(this.labelNear);
+            this.grpSensor.Controls.Add(this.lblNear);
+            this.grpSensor.Controls.Add(this.labelNearTare);
+            this.grpSensor.Controls.Add(this.lblNearTare);
+            this.grpSensor.Controls.Add(this.labelFar);
+            this.grpSensor.Controls.Add(this.lblFar);
+            this.grpSensor.Controls.Add(this.labelFarTare);
+            this.grpSensor.Controls.Add(this.lblFarTare);
+            this.grpSensor.Controls.Add(this.labelRefP);
+            this.grpSensor.Controls.Add(this.lblRefP);
+            this.grpSensor.Controls.Add(this.labelDpeak);
+            this.grpSensor.Controls.Add(this.lblDpeak);
+            this.grpSensor.Controls.Add(this.labelModCharge);
+            this.grpSensor.Controls.Add(this.lblModCharge);
+            this.grpSensor.Controls.Add(this.labelModVolt);
+            this.grpSensor.Controls.Add(this.lblModVolt);
+            this.grpSensor.Controls.Add(this.labelModGX);
+            this.grpSensor.Controls.Add(this.lblModGX);
+            this.grpSensor.Controls.Add(this.labelModGY);
+            this.grpSensor.Controls.Add(this.lblModGY);
+            this.grpSensor.Controls.Add(this.labelModGZ);
+            this.grpSensor.Controls.Add(this.lblModGZ);
+            this.grpSensor.Controls.Add(this.labelModAngleL);
+            this.grpSensor.Controls.Add(this.lblModAngleL);
+            this.grpSensor.Controls.Add(this.labelModAngleS);
+            this.grpSensor.Controls.Add(this.lblModAngleS);
+            this.grpSensor.Controls.Add(this.pbrSNR100);
+            this.grpSensor.Controls.Add(this.pbrTemp);
+            this.grpSensor.Controls.Add(this.btnNearTareSet);
+            this.grpSensor.Controls.Add(this.btnFarTareSet);
+            this.grpSensor.Controls.Add(this.btnDpeakSet);
+            this.grpSensor.Controls.Add(this.btnDpeakHold);
+            this.tabChannels.Controls.Add(this.ucCh1);
+            this.tabChannels.Controls.Add(this.ucCh2);
+            this.tabChannels.Controls.Add(this.ucCh3);
+            this.tabChannels.Controls.Add(this.ucCh4);
             this.tabMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabMain.Location = new System.Drawing.Point(0, 0);
             this.tabMain.Name = "tabMain";
@@ -121,6 +315,713 @@ namespace CyriVel
             this.tabCustomer.Text = "Customer";
             this.tabCustomer.UseVisualStyleBackColor = true;
             // 
+            // grpPorts
+            // 
+            this.grpPorts.Location = new System.Drawing.Point(6, 6);
+            this.grpPorts.Name = "grpPorts";
+            this.grpPorts.Size = new System.Drawing.Size(330, 176);
+            this.grpPorts.Text = "Sensors";
+            // 
+            // chkDMS1
+            // 
+            this.chkDMS1.Location = new System.Drawing.Point(10, 22);
+            this.chkDMS1.Name = "chkDMS1";
+            this.chkDMS1.Size = new System.Drawing.Size(48, 22);
+            this.chkDMS1.Text = "Ch1";
+            this.chkDMS1.Checked = true;
+            // 
+            // cmbDMS1
+            // 
+            this.cmbDMS1.Location = new System.Drawing.Point(62, 22);
+            this.cmbDMS1.Name = "cmbDMS1";
+            this.cmbDMS1.Size = new System.Drawing.Size(258, 21);
+            this.cmbDMS1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbDMS1.INIvalue = SelleLin.INI.eINI.DMS;
+            // 
+            // chkDMS2
+            // 
+            this.chkDMS2.Location = new System.Drawing.Point(10, 50);
+            this.chkDMS2.Name = "chkDMS2";
+            this.chkDMS2.Size = new System.Drawing.Size(48, 22);
+            this.chkDMS2.Text = "Ch2";
+            this.chkDMS2.Checked = false;
+            // 
+            // cmbDMS2
+            // 
+            this.cmbDMS2.Location = new System.Drawing.Point(62, 50);
+            this.cmbDMS2.Name = "cmbDMS2";
+            this.cmbDMS2.Size = new System.Drawing.Size(258, 21);
+            this.cmbDMS2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbDMS2.INIvalue = SelleLin.INI.eINI.DMS2;
+            // 
+            // chkDMS3
+            // 
+            this.chkDMS3.Location = new System.Drawing.Point(10, 78);
+            this.chkDMS3.Name = "chkDMS3";
+            this.chkDMS3.Size = new System.Drawing.Size(48, 22);
+            this.chkDMS3.Text = "Ch3";
+            this.chkDMS3.Checked = false;
+            // 
+            // cmbDMS3
+            // 
+            this.cmbDMS3.Location = new System.Drawing.Point(62, 78);
+            this.cmbDMS3.Name = "cmbDMS3";
+            this.cmbDMS3.Size = new System.Drawing.Size(258, 21);
+            this.cmbDMS3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbDMS3.INIvalue = SelleLin.INI.eINI.DMS3;
+            // 
+            // chkDMS4
+            // 
+            this.chkDMS4.Location = new System.Drawing.Point(10, 106);
+            this.chkDMS4.Name = "chkDMS4";
+            this.chkDMS4.Size = new System.Drawing.Size(48, 22);
+            this.chkDMS4.Text = "Ch4";
+            this.chkDMS4.Checked = false;
+            // 
+            // cmbDMS4
+            // 
+            this.cmbDMS4.Location = new System.Drawing.Point(62, 106);
+            this.cmbDMS4.Name = "cmbDMS4";
+            this.cmbDMS4.Size = new System.Drawing.Size(258, 21);
+            this.cmbDMS4.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbDMS4.INIvalue = SelleLin.INI.eINI.DMS4;
+            // 
+            // btnScan
+            // 
+            this.btnScan.Location = new System.Drawing.Point(10, 140);
+            this.btnScan.Name = "btnScan";
+            this.btnScan.Click += new System.EventHandler(this.btnScan_Click);
+            this.btnScan.Size = new System.Drawing.Size(80, 26);
+            this.btnScan.Text = "Scan";
+            // 
+            // grpRun
+            // 
+            this.grpRun.Location = new System.Drawing.Point(6, 186);
+            this.grpRun.Name = "grpRun";
+            this.grpRun.Size = new System.Drawing.Size(330, 84);
+            this.grpRun.Text = "Run";
+            // 
+            // btnRun
+            // 
+            this.btnRun.Location = new System.Drawing.Point(10, 20);
+            this.btnRun.Name = "btnRun";
+            this.btnRun.Click += new System.EventHandler(this.btnRun_Click);
+            this.btnRun.Size = new System.Drawing.Size(96, 26);
+            this.btnRun.Text = "Run";
+            // 
+            // btnStop
+            // 
+            this.btnStop.Location = new System.Drawing.Point(116, 20);
+            this.btnStop.Name = "btnStop";
+            this.btnStop.Click += new System.EventHandler(this.btnStop_Click);
+            this.btnStop.Size = new System.Drawing.Size(96, 26);
+            this.btnStop.Text = "Stop";
+            // 
+            // btnStream
+            // 
+            this.btnStream.Location = new System.Drawing.Point(222, 20);
+            this.btnStream.Name = "btnStream";
+            this.btnStream.Click += new System.EventHandler(this.btnStream_Click);
+            this.btnStream.Size = new System.Drawing.Size(96, 26);
+            this.btnStream.Text = "Stream";
+            // 
+            // cmbBPS
+            // 
+            this.cmbBPS.Location = new System.Drawing.Point(10, 52);
+            this.cmbBPS.Name = "cmbBPS";
+            this.cmbBPS.Size = new System.Drawing.Size(96, 21);
+            this.cmbBPS.Items.AddRange(new object[] { "9600", "19200", "38400", "57600", "115200", "250000", "1000000" });
+            // 
+            // btnSetBPS
+            // 
+            this.btnSetBPS.Location = new System.Drawing.Point(116, 50);
+            this.btnSetBPS.Name = "btnSetBPS";
+            this.btnSetBPS.Click += new System.EventHandler(this.btnSetBPS_Click);
+            this.btnSetBPS.Size = new System.Drawing.Size(96, 26);
+            this.btnSetBPS.Text = "Set BPS";
+            // 
+            // cmbChannel
+            // 
+            this.cmbChannel.Location = new System.Drawing.Point(6, 276);
+            this.cmbChannel.Name = "cmbChannel";
+            this.cmbChannel.Size = new System.Drawing.Size(200, 21);
+            this.cmbChannel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // cmbUOM
+            // 
+            this.cmbUOM.Location = new System.Drawing.Point(212, 276);
+            this.cmbUOM.Name = "cmbUOM";
+            this.cmbUOM.SelectedIndexChanged += new System.EventHandler(this.cmbUOM_SelectedIndexChanged);
+            this.cmbUOM.Size = new System.Drawing.Size(124, 21);
+            this.cmbUOM.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // grpLog
+            // 
+            this.grpLog.Location = new System.Drawing.Point(6, 304);
+            this.grpLog.Name = "grpLog";
+            this.grpLog.Size = new System.Drawing.Size(330, 150);
+            this.grpLog.Text = "Log";
+            // 
+            // btnLogFile
+            // 
+            this.btnLogFile.Location = new System.Drawing.Point(10, 20);
+            this.btnLogFile.Name = "btnLogFile";
+            this.btnLogFile.Size = new System.Drawing.Size(96, 26);
+            this.btnLogFile.Text = "Log File...";
+            // 
+            // lblLogFile
+            // 
+            this.lblLogFile.Location = new System.Drawing.Point(112, 20);
+            this.lblLogFile.Name = "lblLogFile";
+            this.lblLogFile.Size = new System.Drawing.Size(208, 26);
+            this.lblLogFile.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // chkLogSave
+            // 
+            this.chkLogSave.Location = new System.Drawing.Point(10, 52);
+            this.chkLogSave.Name = "chkLogSave";
+            this.chkLogSave.Size = new System.Drawing.Size(96, 26);
+            this.chkLogSave.Text = "Log";
+            this.chkLogSave.Appearance = System.Windows.Forms.Appearance.Button;
+            this.chkLogSave.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.chkLogSave.xOnText = "Logging";
+            this.chkLogSave.xOffText = "Log";
+            this.chkLogSave.xOnColor = System.Drawing.Color.LimeGreen;
+            this.chkLogSave.CheckedChanged += new System.EventHandler(this.chkLogSave_CheckedChanged);
+            // 
+            // lblLogDelay
+            // 
+            this.lblLogDelay.Location = new System.Drawing.Point(112, 56);
+            this.lblLogDelay.Name = "lblLogDelay";
+            this.lblLogDelay.Size = new System.Drawing.Size(60, 20);
+            this.lblLogDelay.Text = "Delay (s)";
+            // 
+            // numLogDelay
+            // 
+            this.numLogDelay.Location = new System.Drawing.Point(174, 54);
+            this.numLogDelay.Name = "numLogDelay";
+            this.numLogDelay.ValueChanged += new System.EventHandler(this.numLogDelay_ValueChanged);
+            this.numLogDelay.Size = new System.Drawing.Size(60, 20);
+            this.numLogDelay.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
+            // 
+            // chkTimeStamp
+            // 
+            this.chkTimeStamp.Location = new System.Drawing.Point(10, 84);
+            this.chkTimeStamp.Name = "chkTimeStamp";
+            this.chkTimeStamp.CheckedChanged += new System.EventHandler(this.chkTimeStamp_CheckedChanged);
+            this.chkTimeStamp.Size = new System.Drawing.Size(150, 22);
+            this.chkTimeStamp.Text = "Time stamp file name";
+            // 
+            // chkFilterNoTarget
+            // 
+            this.chkFilterNoTarget.Location = new System.Drawing.Point(166, 84);
+            this.chkFilterNoTarget.Name = "chkFilterNoTarget";
+            this.chkFilterNoTarget.CheckedChanged += new System.EventHandler(this.chkFilterNoTarget_CheckedChanged);
+            this.chkFilterNoTarget.Size = new System.Drawing.Size(150, 22);
+            this.chkFilterNoTarget.Text = "Filter no target";
+            // 
+            // lblLogWrites
+            // 
+            this.lblLogWrites.Location = new System.Drawing.Point(10, 114);
+            this.lblLogWrites.Name = "lblLogWrites";
+            this.lblLogWrites.Size = new System.Drawing.Size(200, 20);
+            this.lblLogWrites.Text = "Log Writes: 0";
+            // 
+            // grpSensor
+            // 
+            this.grpSensor.Location = new System.Drawing.Point(342, 6);
+            this.grpSensor.Name = "grpSensor";
+            this.grpSensor.Size = new System.Drawing.Size(300, 448);
+            this.grpSensor.Text = "Sensor";
+            // 
+            // labelSerial
+            // 
+            this.labelSerial.Location = new System.Drawing.Point(8, 18);
+            this.labelSerial.Name = "labelSerial";
+            this.labelSerial.Size = new System.Drawing.Size(80, 16);
+            this.labelSerial.Text = "Serial";
+            // 
+            // lblSerial
+            // 
+            this.lblSerial.Location = new System.Drawing.Point(92, 18);
+            this.lblSerial.Name = "lblSerial";
+            this.lblSerial.Size = new System.Drawing.Size(100, 16);
+            this.lblSerial.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblSerial.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelCMSid
+            // 
+            this.labelCMSid.Location = new System.Drawing.Point(8, 36);
+            this.labelCMSid.Name = "labelCMSid";
+            this.labelCMSid.Size = new System.Drawing.Size(80, 16);
+            this.labelCMSid.Text = "CMS id";
+            // 
+            // lblCMSid
+            // 
+            this.lblCMSid.Location = new System.Drawing.Point(92, 36);
+            this.lblCMSid.Name = "lblCMSid";
+            this.lblCMSid.Size = new System.Drawing.Size(100, 16);
+            this.lblCMSid.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblCMSid.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelRow
+            // 
+            this.labelRow.Location = new System.Drawing.Point(8, 54);
+            this.labelRow.Name = "labelRow";
+            this.labelRow.Size = new System.Drawing.Size(80, 16);
+            this.labelRow.Text = "Row";
+            // 
+            // lblRow
+            // 
+            this.lblRow.Location = new System.Drawing.Point(92, 54);
+            this.lblRow.Name = "lblRow";
+            this.lblRow.Size = new System.Drawing.Size(100, 16);
+            this.lblRow.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblRow.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelAvg
+            // 
+            this.labelAvg.Location = new System.Drawing.Point(8, 72);
+            this.labelAvg.Name = "labelAvg";
+            this.labelAvg.Size = new System.Drawing.Size(80, 16);
+            this.labelAvg.Text = "Averaging";
+            // 
+            // cmbAvg
+            // 
+            this.cmbAvg.Location = new System.Drawing.Point(92, 70);
+            this.cmbAvg.Name = "cmbAvg";
+            this.cmbAvg.Size = new System.Drawing.Size(100, 21);
+            this.cmbAvg.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbAvg.Items.AddRange(new object[] { "12", "11", "10", "9", "8", "7", "6", "5", "4", "3", "2", "1" });
+            // 
+            // labelGain
+            // 
+            this.labelGain.Location = new System.Drawing.Point(8, 90);
+            this.labelGain.Name = "labelGain";
+            this.labelGain.Size = new System.Drawing.Size(80, 16);
+            this.labelGain.Text = "Gain";
+            // 
+            // numGain
+            // 
+            this.numGain.Location = new System.Drawing.Point(92, 88);
+            this.numGain.Name = "numGain";
+            this.numGain.Size = new System.Drawing.Size(100, 20);
+            this.numGain.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
+            // 
+            // labelTempSet
+            // 
+            this.labelTempSet.Location = new System.Drawing.Point(8, 108);
+            this.labelTempSet.Name = "labelTempSet";
+            this.labelTempSet.Size = new System.Drawing.Size(80, 16);
+            this.labelTempSet.Text = "Temp set";
+            // 
+            // numTempSet
+            // 
+            this.numTempSet.Location = new System.Drawing.Point(92, 106);
+            this.numTempSet.Name = "numTempSet";
+            this.numTempSet.Size = new System.Drawing.Size(100, 20);
+            this.numTempSet.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
+            // 
+            // labelCal
+            // 
+            this.labelCal.Location = new System.Drawing.Point(8, 126);
+            this.labelCal.Name = "labelCal";
+            this.labelCal.Size = new System.Drawing.Size(80, 16);
+            this.labelCal.Text = "Cal table";
+            // 
+            // cmbCal
+            // 
+            this.cmbCal.Location = new System.Drawing.Point(92, 124);
+            this.cmbCal.Name = "cmbCal";
+            this.cmbCal.Size = new System.Drawing.Size(196, 21);
+            this.cmbCal.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // labelSignal
+            // 
+            this.labelSignal.Location = new System.Drawing.Point(8, 144);
+            this.labelSignal.Name = "labelSignal";
+            this.labelSignal.Size = new System.Drawing.Size(80, 16);
+            this.labelSignal.Text = "Signal";
+            // 
+            // lblSignal
+            // 
+            this.lblSignal.Location = new System.Drawing.Point(92, 144);
+            this.lblSignal.Name = "lblSignal";
+            this.lblSignal.Size = new System.Drawing.Size(100, 16);
+            this.lblSignal.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblSignal.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelSNR100
+            // 
+            this.labelSNR100.Location = new System.Drawing.Point(8, 162);
+            this.labelSNR100.Name = "labelSNR100";
+            this.labelSNR100.Size = new System.Drawing.Size(80, 16);
+            this.labelSNR100.Text = "SNR %";
+            // 
+            // lblSNR100
+            // 
+            this.lblSNR100.Location = new System.Drawing.Point(92, 162);
+            this.lblSNR100.Name = "lblSNR100";
+            this.lblSNR100.Size = new System.Drawing.Size(100, 16);
+            this.lblSNR100.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblSNR100.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelTemp
+            // 
+            this.labelTemp.Location = new System.Drawing.Point(8, 180);
+            this.labelTemp.Name = "labelTemp";
+            this.labelTemp.Size = new System.Drawing.Size(80, 16);
+            this.labelTemp.Text = "Temperature";
+            // 
+            // lblTemp
+            // 
+            this.lblTemp.Location = new System.Drawing.Point(92, 180);
+            this.lblTemp.Name = "lblTemp";
+            this.lblTemp.Size = new System.Drawing.Size(100, 16);
+            this.lblTemp.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblTemp.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelNear
+            // 
+            this.labelNear.Location = new System.Drawing.Point(8, 198);
+            this.labelNear.Name = "labelNear";
+            this.labelNear.Size = new System.Drawing.Size(80, 16);
+            this.labelNear.Text = "Near";
+            // 
+            // lblNear
+            // 
+            this.lblNear.Location = new System.Drawing.Point(92, 198);
+            this.lblNear.Name = "lblNear";
+            this.lblNear.Size = new System.Drawing.Size(100, 16);
+            this.lblNear.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblNear.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelNearTare
+            // 
+            this.labelNearTare.Location = new System.Drawing.Point(8, 216);
+            this.labelNearTare.Name = "labelNearTare";
+            this.labelNearTare.Size = new System.Drawing.Size(80, 16);
+            this.labelNearTare.Text = "Near tare";
+            // 
+            // lblNearTare
+            // 
+            this.lblNearTare.Location = new System.Drawing.Point(92, 216);
+            this.lblNearTare.Name = "lblNearTare";
+            this.lblNearTare.Size = new System.Drawing.Size(100, 16);
+            this.lblNearTare.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblNearTare.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelFar
+            // 
+            this.labelFar.Location = new System.Drawing.Point(8, 234);
+            this.labelFar.Name = "labelFar";
+            this.labelFar.Size = new System.Drawing.Size(80, 16);
+            this.labelFar.Text = "Far";
+            // 
+            // lblFar
+            // 
+            this.lblFar.Location = new System.Drawing.Point(92, 234);
+            this.lblFar.Name = "lblFar";
+            this.lblFar.Size = new System.Drawing.Size(100, 16);
+            this.lblFar.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblFar.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelFarTare
+            // 
+            this.labelFarTare.Location = new System.Drawing.Point(8, 252);
+            this.labelFarTare.Name = "labelFarTare";
+            this.labelFarTare.Size = new System.Drawing.Size(80, 16);
+            this.labelFarTare.Text = "Far tare";
+            // 
+            // lblFarTare
+            // 
+            this.lblFarTare.Location = new System.Drawing.Point(92, 252);
+            this.lblFarTare.Name = "lblFarTare";
+            this.lblFarTare.Size = new System.Drawing.Size(100, 16);
+            this.lblFarTare.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblFarTare.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelRefP
+            // 
+            this.labelRefP.Location = new System.Drawing.Point(8, 270);
+            this.labelRefP.Name = "labelRefP";
+            this.labelRefP.Size = new System.Drawing.Size(80, 16);
+            this.labelRefP.Text = "Reflect %";
+            // 
+            // lblRefP
+            // 
+            this.lblRefP.Location = new System.Drawing.Point(92, 270);
+            this.lblRefP.Name = "lblRefP";
+            this.lblRefP.Size = new System.Drawing.Size(100, 16);
+            this.lblRefP.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblRefP.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelDpeak
+            // 
+            this.labelDpeak.Location = new System.Drawing.Point(8, 288);
+            this.labelDpeak.Name = "labelDpeak";
+            this.labelDpeak.Size = new System.Drawing.Size(80, 16);
+            this.labelDpeak.Text = "Peak";
+            // 
+            // lblDpeak
+            // 
+            this.lblDpeak.Location = new System.Drawing.Point(92, 288);
+            this.lblDpeak.Name = "lblDpeak";
+            this.lblDpeak.Size = new System.Drawing.Size(100, 16);
+            this.lblDpeak.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblDpeak.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelModCharge
+            // 
+            this.labelModCharge.Location = new System.Drawing.Point(8, 306);
+            this.labelModCharge.Name = "labelModCharge";
+            this.labelModCharge.Size = new System.Drawing.Size(80, 16);
+            this.labelModCharge.Text = "Charge";
+            // 
+            // lblModCharge
+            // 
+            this.lblModCharge.Location = new System.Drawing.Point(92, 306);
+            this.lblModCharge.Name = "lblModCharge";
+            this.lblModCharge.Size = new System.Drawing.Size(100, 16);
+            this.lblModCharge.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblModCharge.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelModVolt
+            // 
+            this.labelModVolt.Location = new System.Drawing.Point(8, 324);
+            this.labelModVolt.Name = "labelModVolt";
+            this.labelModVolt.Size = new System.Drawing.Size(80, 16);
+            this.labelModVolt.Text = "Volt";
+            // 
+            // lblModVolt
+            // 
+            this.lblModVolt.Location = new System.Drawing.Point(92, 324);
+            this.lblModVolt.Name = "lblModVolt";
+            this.lblModVolt.Size = new System.Drawing.Size(100, 16);
+            this.lblModVolt.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblModVolt.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelModGX
+            // 
+            this.labelModGX.Location = new System.Drawing.Point(8, 342);
+            this.labelModGX.Name = "labelModGX";
+            this.labelModGX.Size = new System.Drawing.Size(80, 16);
+            this.labelModGX.Text = "GX";
+            // 
+            // lblModGX
+            // 
+            this.lblModGX.Location = new System.Drawing.Point(92, 342);
+            this.lblModGX.Name = "lblModGX";
+            this.lblModGX.Size = new System.Drawing.Size(100, 16);
+            this.lblModGX.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblModGX.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelModGY
+            // 
+            this.labelModGY.Location = new System.Drawing.Point(8, 360);
+            this.labelModGY.Name = "labelModGY";
+            this.labelModGY.Size = new System.Drawing.Size(80, 16);
+            this.labelModGY.Text = "GY";
+            // 
+            // lblModGY
+            // 
+            this.lblModGY.Location = new System.Drawing.Point(92, 360);
+            this.lblModGY.Name = "lblModGY";
+            this.lblModGY.Size = new System.Drawing.Size(100, 16);
+            this.lblModGY.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblModGY.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelModGZ
+            // 
+            this.labelModGZ.Location = new System.Drawing.Point(8, 378);
+            this.labelModGZ.Name = "labelModGZ";
+            this.labelModGZ.Size = new System.Drawing.Size(80, 16);
+            this.labelModGZ.Text = "GZ";
+            // 
+            // lblModGZ
+            // 
+            this.lblModGZ.Location = new System.Drawing.Point(92, 378);
+            this.lblModGZ.Name = "lblModGZ";
+            this.lblModGZ.Size = new System.Drawing.Size(100, 16);
+            this.lblModGZ.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblModGZ.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelModAngleL
+            // 
+            this.labelModAngleL.Location = new System.Drawing.Point(8, 396);
+            this.labelModAngleL.Name = "labelModAngleL";
+            this.labelModAngleL.Size = new System.Drawing.Size(80, 16);
+            this.labelModAngleL.Text = "Angle L";
+            // 
+            // lblModAngleL
+            // 
+            this.lblModAngleL.Location = new System.Drawing.Point(92, 396);
+            this.lblModAngleL.Name = "lblModAngleL";
+            this.lblModAngleL.Size = new System.Drawing.Size(100, 16);
+            this.lblModAngleL.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblModAngleL.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // labelModAngleS
+            // 
+            this.labelModAngleS.Location = new System.Drawing.Point(8, 414);
+            this.labelModAngleS.Name = "labelModAngleS";
+            this.labelModAngleS.Size = new System.Drawing.Size(80, 16);
+            this.labelModAngleS.Text = "Angle S";
+            // 
+            // lblModAngleS
+            // 
+            this.lblModAngleS.Location = new System.Drawing.Point(92, 414);
+            this.lblModAngleS.Name = "lblModAngleS";
+            this.lblModAngleS.Size = new System.Drawing.Size(100, 16);
+            this.lblModAngleS.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.lblModAngleS.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // pbrSNR100
+            // 
+            this.pbrSNR100.Location = new System.Drawing.Point(198, 162);
+            this.pbrSNR100.Name = "pbrSNR100";
+            this.pbrSNR100.Size = new System.Drawing.Size(90, 14);
+            // 
+            // pbrTemp
+            // 
+            this.pbrTemp.Location = new System.Drawing.Point(198, 180);
+            this.pbrTemp.Name = "pbrTemp";
+            this.pbrTemp.Size = new System.Drawing.Size(90, 14);
+            // 
+            // btnNearTareSet
+            // 
+            this.btnNearTareSet.Location = new System.Drawing.Point(198, 214);
+            this.btnNearTareSet.Name = "btnNearTareSet";
+            this.btnNearTareSet.Size = new System.Drawing.Size(90, 20);
+            this.btnNearTareSet.Text = "Set tare";
+            this.btnNearTareSet.Visible = false;
+            // 
+            // btnFarTareSet
+            // 
+            this.btnFarTareSet.Location = new System.Drawing.Point(198, 250);
+            this.btnFarTareSet.Name = "btnFarTareSet";
+            this.btnFarTareSet.Size = new System.Drawing.Size(90, 20);
+            this.btnFarTareSet.Text = "Set tare";
+            this.btnFarTareSet.Visible = false;
+            // 
+            // btnDpeakSet
+            // 
+            this.btnDpeakSet.Location = new System.Drawing.Point(198, 286);
+            this.btnDpeakSet.Name = "btnDpeakSet";
+            this.btnDpeakSet.Size = new System.Drawing.Size(44, 20);
+            this.btnDpeakSet.Text = "Set";
+            this.btnDpeakSet.Visible = false;
+            // 
+            // btnDpeakHold
+            // 
+            this.btnDpeakHold.Location = new System.Drawing.Point(244, 286);
+            this.btnDpeakHold.Name = "btnDpeakHold";
+            this.btnDpeakHold.Size = new System.Drawing.Size(44, 20);
+            this.btnDpeakHold.Text = "Hold";
+            this.btnDpeakHold.Visible = false;
+            // 
+            // cmbDataSel
+            // 
+            this.cmbDataSel.Location = new System.Drawing.Point(648, 6);
+            this.cmbDataSel.Name = "cmbDataSel";
+            this.cmbDataSel.Size = new System.Drawing.Size(160, 21);
+            this.cmbDataSel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // chtData
+            // 
+            this.chtData.Location = new System.Drawing.Point(648, 32);
+            this.chtData.Name = "chtData";
+            this.chtData.Size = new System.Drawing.Size(320, 380);
+            this.chtData.ChartAreas.Add(chartAreaData);
+            this.chtData.Series.Add(seriesData);
+            // 
+            // labelValCap
+            // 
+            this.labelValCap.Location = new System.Drawing.Point(648, 416);
+            this.labelValCap.Name = "labelValCap";
+            this.labelValCap.Size = new System.Drawing.Size(78, 16);
+            this.labelValCap.Text = "Value";
+            // 
+            // lblDataVal
+            // 
+            this.lblDataVal.Location = new System.Drawing.Point(648, 434);
+            this.lblDataVal.Name = "lblDataVal";
+            this.lblDataVal.Size = new System.Drawing.Size(78, 18);
+            this.lblDataVal.BackColor = System.Drawing.SystemColors.ControlLight;
+            // 
+            // labelMinCap
+            // 
+            this.labelMinCap.Location = new System.Drawing.Point(728, 416);
+            this.labelMinCap.Name = "labelMinCap";
+            this.labelMinCap.Size = new System.Drawing.Size(78, 16);
+            this.labelMinCap.Text = "Min";
+            // 
+            // lblDataMin
+            // 
+            this.lblDataMin.Location = new System.Drawing.Point(728, 434);
+            this.lblDataMin.Name = "lblDataMin";
+            this.lblDataMin.Size = new System.Drawing.Size(78, 18);
+            this.lblDataMin.BackColor = System.Drawing.SystemColors.ControlLight;
+            // 
+            // labelMaxCap
+            // 
+            this.labelMaxCap.Location = new System.Drawing.Point(808, 416);
+            this.labelMaxCap.Name = "labelMaxCap";
+            this.labelMaxCap.Size = new System.Drawing.Size(78, 16);
+            this.labelMaxCap.Text = "Max";
+            // 
+            // lblDataMax
+            // 
+            this.lblDataMax.Location = new System.Drawing.Point(808, 434);
+            this.lblDataMax.Name = "lblDataMax";
+            this.lblDataMax.Size = new System.Drawing.Size(78, 18);
+            this.lblDataMax.BackColor = System.Drawing.SystemColors.ControlLight;
+            // 
+            // labelPkPkCap
+            // 
+            this.labelPkPkCap.Location = new System.Drawing.Point(888, 416);
+            this.labelPkPkCap.Name = "labelPkPkCap";
+            this.labelPkPkCap.Size = new System.Drawing.Size(78, 16);
+            this.labelPkPkCap.Text = "Pk-Pk";
+            // 
+            // lblDataPkPk
+            // 
+            this.lblDataPkPk.Location = new System.Drawing.Point(888, 434);
+            this.lblDataPkPk.Name = "lblDataPkPk";
+            this.lblDataPkPk.Size = new System.Drawing.Size(78, 18);
+            this.lblDataPkPk.BackColor = System.Drawing.SystemColors.ControlLight;
+            // 
+            // ucCh1
+            // 
+            this.ucCh1.Location = new System.Drawing.Point(6, 6);
+            this.ucCh1.Name = "ucCh1";
+            this.ucCh1.Size = new System.Drawing.Size(480, 290);
+            // 
+            // ucCh2
+            // 
+            this.ucCh2.Location = new System.Drawing.Point(492, 6);
+            this.ucCh2.Name = "ucCh2";
+            this.ucCh2.Size = new System.Drawing.Size(480, 290);
+            // 
+            // ucCh3
+            // 
+            this.ucCh3.Location = new System.Drawing.Point(6, 306);
+            this.ucCh3.Name = "ucCh3";
+            this.ucCh3.Size = new System.Drawing.Size(480, 290);
+            // 
+            // ucCh4
+            // 
+            this.ucCh4.Location = new System.Drawing.Point(492, 306);
+            this.ucCh4.Name = "ucCh4";
+            this.ucCh4.Size = new System.Drawing.Size(480, 290);
+            // 
+            // chartAreaData
+            // 
+            chartAreaData.Name = "ChartArea1";
+            seriesData.ChartArea = "ChartArea1";
+            seriesData.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+            seriesData.Name = "Data";
+            // 
             // statusMain
             // 
             this.statusMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -170,6 +1071,11 @@ namespace CyriVel
             this.Controls.Add(this.statusMain);
             this.Name = "Form_Main";
             this.Text = "CyriVel";
+            this.Shown += new System.EventHandler(this.Form_Main_Shown);
+            ((System.ComponentModel.ISupportInitialize)(this.numLogDelay)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numGain)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numTempSet)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chtData)).EndInit();
             this.tabMain.ResumeLayout(false);
             this.statusMain.ResumeLayout(false);
             this.statusMain.PerformLayout();
@@ -195,5 +1101,99 @@ namespace CyriVel
         private System.Windows.Forms.ToolStripStatusLabel tslCycleCnt;
         private System.Windows.Forms.ToolStripStatusLabel tslErrCnt;
         private System.Windows.Forms.Timer tmrUI;
+        private System.Windows.Forms.GroupBox grpPorts;
+        private System.Windows.Forms.CheckBox chkDMS1;
+        private SelleLin.ComboSync1 cmbDMS1;
+        private System.Windows.Forms.CheckBox chkDMS2;
+        private SelleLin.ComboSync1 cmbDMS2;
+        private System.Windows.Forms.CheckBox chkDMS3;
+        private SelleLin.ComboSync1 cmbDMS3;
+        private System.Windows.Forms.CheckBox chkDMS4;
+        private SelleLin.ComboSync1 cmbDMS4;
+        private System.Windows.Forms.Button btnScan;
+        private System.Windows.Forms.GroupBox grpRun;
+        private System.Windows.Forms.Button btnRun;
+        private System.Windows.Forms.Button btnStop;
+        private System.Windows.Forms.Button btnStream;
+        private System.Windows.Forms.ComboBox cmbBPS;
+        private System.Windows.Forms.Button btnSetBPS;
+        private System.Windows.Forms.ComboBox cmbChannel;
+        private System.Windows.Forms.ComboBox cmbUOM;
+        private System.Windows.Forms.GroupBox grpLog;
+        private SelleLin.ButtonFileBrowse btnLogFile;
+        private System.Windows.Forms.Label lblLogFile;
+        private SelleLin.CheckBoxSync1 chkLogSave;
+        private System.Windows.Forms.Label lblLogDelay;
+        private System.Windows.Forms.NumericUpDown numLogDelay;
+        private System.Windows.Forms.CheckBox chkTimeStamp;
+        private System.Windows.Forms.CheckBox chkFilterNoTarget;
+        private System.Windows.Forms.Label lblLogWrites;
+        private System.Windows.Forms.GroupBox grpSensor;
+        private System.Windows.Forms.Label labelSerial;
+        private System.Windows.Forms.Label lblSerial;
+        private System.Windows.Forms.Label labelCMSid;
+        private System.Windows.Forms.Label lblCMSid;
+        private System.Windows.Forms.Label labelRow;
+        private System.Windows.Forms.Label lblRow;
+        private System.Windows.Forms.Label labelAvg;
+        private System.Windows.Forms.ComboBox cmbAvg;
+        private System.Windows.Forms.Label labelGain;
+        private System.Windows.Forms.NumericUpDown numGain;
+        private System.Windows.Forms.Label labelTempSet;
+        private System.Windows.Forms.NumericUpDown numTempSet;
+        private System.Windows.Forms.Label labelCal;
+        private System.Windows.Forms.ComboBox cmbCal;
+        private System.Windows.Forms.Label labelSignal;
+        private System.Windows.Forms.Label lblSignal;
+        private System.Windows.Forms.Label labelSNR100;
+        private System.Windows.Forms.Label lblSNR100;
+        private System.Windows.Forms.Label labelTemp;
+        private System.Windows.Forms.Label lblTemp;
+        private System.Windows.Forms.Label labelNear;
+        private System.Windows.Forms.Label lblNear;
+        private System.Windows.Forms.Label labelNearTare;
+        private System.Windows.Forms.Label lblNearTare;
+        private System.Windows.Forms.Label labelFar;
+        private System.Windows.Forms.Label lblFar;
+        private System.Windows.Forms.Label labelFarTare;
+        private System.Windows.Forms.Label lblFarTare;
+        private System.Windows.Forms.Label labelRefP;
+        private System.Windows.Forms.Label lblRefP;
+        private System.Windows.Forms.Label labelDpeak;
+        private System.Windows.Forms.Label lblDpeak;
+        private System.Windows.Forms.Label labelModCharge;
+        private System.Windows.Forms.Label lblModCharge;
+        private System.Windows.Forms.Label labelModVolt;
+        private System.Windows.Forms.Label lblModVolt;
+        private System.Windows.Forms.Label labelModGX;
+        private System.Windows.Forms.Label lblModGX;
+        private System.Windows.Forms.Label labelModGY;
+        private System.Windows.Forms.Label lblModGY;
+        private System.Windows.Forms.Label labelModGZ;
+        private System.Windows.Forms.Label lblModGZ;
+        private System.Windows.Forms.Label labelModAngleL;
+        private System.Windows.Forms.Label lblModAngleL;
+        private System.Windows.Forms.Label labelModAngleS;
+        private System.Windows.Forms.Label lblModAngleS;
+        private ProgressBarEx.ProgressBarEx pbrSNR100;
+        private ProgressBarEx.ProgressBarEx pbrTemp;
+        private SelleLin.ButtonSync1 btnNearTareSet;
+        private SelleLin.ButtonSync1 btnFarTareSet;
+        private SelleLin.ButtonSync1 btnDpeakSet;
+        private SelleLin.ButtonSync1 btnDpeakHold;
+        private System.Windows.Forms.ComboBox cmbDataSel;
+        private SelleLin.ChartSync1 chtData;
+        private System.Windows.Forms.Label labelValCap;
+        private System.Windows.Forms.Label lblDataVal;
+        private System.Windows.Forms.Label labelMinCap;
+        private System.Windows.Forms.Label lblDataMin;
+        private System.Windows.Forms.Label labelMaxCap;
+        private System.Windows.Forms.Label lblDataMax;
+        private System.Windows.Forms.Label labelPkPkCap;
+        private System.Windows.Forms.Label lblDataPkPk;
+        private UserControls.ucCMS_V1 ucCh1;
+        private UserControls.ucCMS_V1 ucCh2;
+        private UserControls.ucCMS_V1 ucCh3;
+        private UserControls.ucCMS_V1 ucCh4;
     }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 using SelleLin;
+using UserControls;
 
 namespace CyriVel
 {
@@ -11,6 +13,10 @@ namespace CyriVel
         public clsErrorLog ErrLog;
         public UIstate UI;
         public clsMainLoop mainLoop;
+        public clsUcDMSconfig ucDMS = new clsUcDMSconfig();
+        private ComboSync1[] cmbDMSA;
+        private CheckBox[] chkDMSA;
+        private ucCMS_V1[] ucChA;
 
         public Form_Main()
         {
@@ -20,6 +26,59 @@ namespace CyriVel
             ErrLog = new clsErrorLog(this);
             UI = new UIstate(this);
             mainLoop = new clsMainLoop(UI, ErrLog);
+            mainLoop.MainStateChanged += MainLoop_MainStateChanged;
+
+            //DMS tab: ports, channel, units, sensor panel, data chart, logging
+            cmbDMSA = new ComboSync1[] { cmbDMS1, cmbDMS2, cmbDMS3, cmbDMS4 };
+            chkDMSA = new CheckBox[] { chkDMS1, chkDMS2, chkDMS3, chkDMS4 };
+            foreach (ComboSync1 cmb in cmbDMSA)
+            {
+                ComUtilV1.AddCmbBox(cmb);
+                cmb.SelectionChangeCommitted += cmbDMS_SelectionChangeCommitted;
+            }
+            cmbUOM.Items.AddRange(UI.dicCmbUOMsrc.Values.ToArray());
+            clsUOM.UOMenumToCombo(cmbUOM, INI.INItoUOM(UI.UOM));
+            UI.UOM = clsUOM.UOMcomboToEnum(cmbUOM.SelectedIndex);
+            mainLoop.DataDisplaySelectionInit(cmbDataSel, false);
+
+            ucDMS.LC.lblSerial = lblSerial;
+            ucDMS.LC.lblCMSid = lblCMSid;
+            ucDMS.LC.lblRow = lblRow;
+            ucDMS.LC.cmbAvg = cmbAvg;
+            ucDMS.LC.numGain = numGain;
+            ucDMS.LC.numTempSet = numTempSet;
+            ucDMS.LC.cmbCal = cmbCal;
+            ucDMS.LC.lblDpeak = lblDpeak;
+            ucDMS.LC.lblTemp = lblTemp;
+            ucDMS.LC.lblSNR100 = lblSNR100;
+            ucDMS.LC.lblSignal = lblSignal;
+            ucDMS.LC.lblNear = lblNear;
+            ucDMS.LC.lblNearTare = lblNearTare;
+            ucDMS.LC.lblFar = lblFar;
+            ucDMS.LC.lblFarTare = lblFarTare;
+            ucDMS.LC.lblRefP = lblRefP;
+            ucDMS.LC.btnNearTareSet = btnNearTareSet;
+            ucDMS.LC.btnFarTareSet = btnFarTareSet;
+            ucDMS.LC.lblModCharge = lblModCharge;
+            ucDMS.LC.lblModVolt = lblModVolt;
+            ucDMS.LC.lblModGX = lblModGX;
+            ucDMS.LC.lblModGY = lblModGY;
+            ucDMS.LC.lblModGZ = lblModGZ;
+            ucDMS.LC.lblModAngleL = lblModAngleL;
+            ucDMS.LC.lblModAngleS = lblModAngleS;
+            ucDMS.LC.btnDpeakSet = btnDpeakSet;
+            ucDMS.LC.btnDpeakHold = btnDpeakHold;
+            ucDMS.LC.pbrSNR100 = pbrSNR100;
+            ucDMS.LC.pbrTemp = pbrTemp;
+            ucDMS.bind();
+
+            btnLogFile.FileName = INI.ReadVal(INI.eINI.LogFile);
+            mainLoop.logLoop.LogFileName = lblLogFile.Text = btnLogFile.FileName;
+            btnLogFile.PropertyChanged += BtnLogFile_PropertyChanged;
+            mainLoop.logLoop.PropertyChanged += LogLoop_PropertyChanged;
+
+            //Channels tab
+            ucChA = new ucCMS_V1[] { ucCh1, ucCh2, ucCh3, ucCh4 };
 
             //status strip follows the state objects
             tslDMSstate.Text = mainLoop.MLstate.ToString();
@@ -58,13 +117,132 @@ namespace CyriVel
         }
         #endregion
 
+        #region DMS tab
+        private void Form_Main_Shown(object sender, EventArgs e)
+        {
+            ComUtilV1.FindComsAsyc(ComUtilV1.E_BTscan.SavedOnly, true, null);
+        }
+
+        private void btnScan_Click(object sender, EventArgs e)
+        {
+            ComUtilV1.FindComsAsyc(ComUtilV1.E_BTscan.SavedOnly, true, null);
+        }
+
+        private void cmbDMS_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ComboSync1 cmb = (ComboSync1)sender;
+            if (cmb.SelectedItem != null) INI.WriteVal(cmb.INIvalue, cmb.SelectedItem.ToString());
+        }
+
+        /// <summary>
+        /// Run: one sensor per channel row from its port and enable box, then start (or leave stream)
+        /// </summary>
+        private void btnRun_Click(object sender, EventArgs e)
+        {
+            if (!mainLoop.IsMLrunning())
+            {
+                clsDMSv2[] dA = new clsDMSv2[cmbDMSA.Length];
+                for (int i = 0; i < dA.Length; i++)
+                {
+                    dA[i] = new clsDMSv2(new ComConnectV1(cmbDMSA[i]), i, ErrLog);
+                    dA[i].ChEnabled = chkDMSA[i].Checked;
+                }
+                mainLoop.dmsA = dA;
+            }
+            mainLoop.queUItoMain.Enqueue(clsMainLoop.E_MainCMD.DMSrun);
+        }
+
+        private void btnStop_Click(object sender, EventArgs e)
+        {
+            mainLoop.queUItoMain.Enqueue(clsMainLoop.E_MainCMD.DMSstop);
+        }
+
+        private void btnStream_Click(object sender, EventArgs e)
+        {
+            mainLoop.queUItoMain.Enqueue(clsMainLoop.E_MainCMD.Stream);
+        }
+
+        private void btnSetBPS_Click(object sender, EventArgs e)
+        {
+            int? bps = Util.cmbIntSelect(cmbBPS);
+            if (bps == null) return;
+            mainLoop.NewBPS = (int)bps;
+            mainLoop.SetNewBPS = true;
+        }
+
+        private void cmbUOM_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            UI.UOM = clsUOM.UOMcomboToEnum(cmbUOM.SelectedIndex);
+        }
+
+        /// <summary>
+        /// main loop state changed (main loop thread): channel list and displays follow
+        /// </summary>
+        private void MainLoop_MainStateChanged()
+        {
+            this.BeginInvoke(new MethodInvoker(() =>
+            {
+                clsDMSv2.ChannelsToComboBox(cmbChannel, mainLoop.dmsA);
+                UI.InitFlag = true;
+            }));
+        }
+        #endregion
+
+        #region logging
+        private void BtnLogFile_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            mainLoop.logLoop.LogFileName = lblLogFile.Text = btnLogFile.FileName;
+            INI.WriteVal(INI.eINI.LogFile, btnLogFile.FileName);
+        }
+
+        private void LogLoop_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            clsLogFile log = mainLoop.logLoop;
+            if (e.PropertyName == "LogSave") chkLogSave.Checked = log.LogSave;
+            if (e.PropertyName == "LogWritesStr") lblLogWrites.Text = log.LogWritesStr;
+            btnLogFile.Enabled = numLogDelay.Enabled = chkTimeStamp.Enabled = log.EnableLogChange;
+            btnStream.Enabled = chkFilterNoTarget.Enabled = log.CntrEnableNonStream;
+        }
+
+        private void chkLogSave_CheckedChanged(object sender, EventArgs e)
+        {
+            mainLoop.logLoop.LogSave = chkLogSave.Checked;
+        }
+
+        private void numLogDelay_ValueChanged(object sender, EventArgs e)
+        {
+            mainLoop.logLoop.LogDelaySec = (int)numLogDelay.Value;
+        }
+
+        private void chkTimeStamp_CheckedChanged(object sender, EventArgs e)
+        {
+            mainLoop.logLoop.AddTimeStampToFileName = chkTimeStamp.Checked;
+        }
+
+        private void chkFilterNoTarget_CheckedChanged(object sender, EventArgs e)
+        {
+            UI.FilterNoTargetLog = chkFilterNoTarget.Checked;
+        }
+        #endregion
+
         /// <summary>
         /// UI tick: process buttons, move main loop data to the displays, redraw on state change
         /// </summary>
         private void tmrUI_Tick(object sender, EventArgs e)
         {
-            mainLoop.UItick_dataProcess(UI.Ch);
-            UI.stateChange(mainLoop.dmsA, "");
+            mainLoop.CmbChannelToUI(cmbChannel);
+            if (mainLoop.UItick_dataProcess(UI.Ch, ucDMS, ucChA) && UI.Ch >= 0)
+            {
+                ucDMS.DisplaySync(mainLoop.dmsA[UI.Ch], UI.UOM);
+                for (int i = 0; i < ucChA.Length && i < mainLoop.dmsA.Length; i++)
+                    ucChA[i].G.DisplaySync(mainLoop.dmsA[i], UI.UOM);
+                mainLoop.DataDisplaySelection(cmbDataSel, chtData, lblDataVal, lblDataMin, lblDataMax, lblDataPkPk, UI.UOM, UI.Ch);
+            }
+            if (UI.stateChange(mainLoop.dmsA, "") && UI.Ch >= 0 && UI.Ch < mainLoop.dmsA.Length)
+            {
+                ucDMS.DisplayInit(mainLoop.dmsA[UI.Ch]);
+                mainLoop.DataDisplaySelectionInit(cmbDataSel, mainLoop.dmsA[UI.Ch]);
+            }
         }
     }
 }
