@@ -1,0 +1,52 @@
+// Stand-in for the bench hardware CyriVel talks to: a console program that listens on 127.0.0.1 TCP ports,
+// one simulated device per port (the FTDI/Bluetooth/VISA stand-ins in stubs/Vendor reach them over TCP).
+//
+//   mono DeviceSim.exe kind=port[,option...] ...      e.g.  mono DeviceSim.exe dms=5001 dms=0,packet,dist=2500
+//
+// port 0 means any free port. On start it prints one line per device, "kind port" (the bound port), in argument
+// order, and flushes stdout; then it runs until it is killed. It does not read stdin (so it runs the same with no
+// stdin, as under CI). A bad argument prints a message to stderr and exits with code 2.
+//
+// Kinds and their options (see Bench.Kinds):
+//   dms   the Welralor DMS distance sensor (DmsSensor.cs)
+//         packet     packet (binary) protocol; otherwise the CLI (text line) protocol
+//         rc         an RC model (signal rises with distance) instead of the D near/far model
+//         dist=N     the bench's simulated target distance in microns (shared by all devices; default 1000)
+//         sn=N       serial number 1..32767 (default 1001, 1002, ... in start order)
+//         bps=N      the sensor's bit rate at power-on (default 19200 packet, 1000000 CLI); it paces streaming
+//
+// Tests can start the same devices in their own process: Bench.Start("dms=0,packet") returns the bound port.
+using System;
+using System.Threading;
+
+namespace DeviceSim
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.Error.WriteLine("usage: DeviceSim.exe kind=port[,option...] ...   kinds: " + string.Join(", ", Bench.Kinds));
+                return 2;
+            }
+            foreach (string arg in args)
+            {
+                try
+                {
+                    int port = Bench.Start(arg);
+                    Console.Out.WriteLine(DeviceSpec.Parse(arg).Kind + " " + port);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("DeviceSim: " + arg + ": " + e.Message);
+                    Bench.StopAll();
+                    return 2;
+                }
+            }
+            Console.Out.Flush();
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,238 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using SelleLin;
+using Xunit;
+
+namespace CyriVel.Tests
+{
+    public class DmsTests
+    {
+        [Fact]
+        public void RunSyncsTheSensorAndShowsItsDistanceFromTheCalTable()
+        {
+            using (BenchWindow b = new BenchWindow("microDMS t1|dms=0,sn=4101"))
+            {
+                DeviceSim.Bench.Distance = 1200;
+                b.Channel(1, "microDMS t1");
+                b.Click("btnRun");
+                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                clsDMSv2 dms = b.W.mainLoop.dmsA[0];
+                Assert.True(dms.CLImode);
+                Assert.Equal(4101u, dms.Ro.serial);
+                Assert.NotNull(dms.CalTables[dms.Rd.calSelect]);
+                Assert.True(BenchWindow.Pump(() => b.Get<Label>("lblNear").Text.Trim() != "" && b.Get<Label>("lblSerial").Text == "4101"));
+                Assert.InRange(dms.target.near.ToDbl(), 1180, 1220);
+                Assert.InRange(double.Parse(b.Get<Label>("lblNear").Text), 1180, 1220);
+                Assert.Equal("4", b.Get<ComboBox>("cmbAvg").Text);
+                Assert.Equal(Color(BackColors.Green), Color(b.Get<ComboSync1>("cmbDMS1").BackColor));
+            }
+        }
+
+        [Fact]
+        public void AveragingChosenIsWrittenToTheSensorAndReadBackOnTheNextRun()
+        {
+            using (BenchWindow b = new BenchWindow("Welralor DMS t2|dms=0,packet"))
+            {
+                b.Channel(1, "Welralor DMS t2");
+                b.Click("btnRun");
+                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                Assert.False(b.W.mainLoop.dmsA[0].CLImode);
+                ComboBox avg = b.Get<ComboBox>("cmbAvg");
+                Assert.True(BenchWindow.Pump(() => avg.Text == "4"));
+                avg.SelectedIndex = avg.FindStringExact("9");
+                Assert.True(BenchWindow.Pump(() => b.W.mainLoop.dmsA[0].Rd.readAvg == 9));
+
+                b.Click("btnStop");
+                Assert.True(b.State(clsMainLoop.E_MLstate.off));
+                b.Click("btnRun");
+                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                Assert.Equal(9, b.W.mainLoop.dmsA[0].Rd.readAvg);
+                Assert.True(BenchWindow.Pump(() => avg.Text == "9"));
+            }
+        }
+
+        [Fact]
+        public void StreamRaisesTheRateAndRunReturnsToRun()
+        {
+            using (BenchWindow b = new BenchWindow("Welralor DMS t3|dms=0,packet,bps=1000000"))
+            {
+                b.Channel(1, "Welralor DMS t3");
+                b.Click("btnRun");
+                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                Assert.True(BenchWindow.Pump(() => b.W.mainLoop.CycleSec > 0));
+                double runRate = b.W.mainLoop.CycleSec;
+                b.Click("btnStream");
+                clsDMSv2 dms = b.W.mainLoop.dmsA[0];
+                Assert.True(BenchWindow.Pump(() => dms.StreamMode && b.W.mainLoop.CycleSec > 3 * runRate));
+                Assert.Equal(clsMainLoop.E_MLstate.stream, b.W.mainLoop.MLstate);
+                Assert.InRange(dms.target.near.ToDbl(), 980, 1020);
+                Assert.Equal(0, b.W.ErrLog.Cnt);
+
+                b.Click("btnRun");                       // Run while streaming returns to run
+                Assert.True(BenchWindow.Pump(() => !dms.StreamMode && b.W.mainLoop.MLstate == clsMainLoop.E_MLstate.run));
+                int cnt = b.W.mainLoop.CycleCnt;
+                Assert.True(BenchWindow.Pump(() => b.W.mainLoop.CycleCnt > cnt + 10));
+            }
+        }
+
+        [Fact]
+        public void LogFileGetsAHeaderAndDmsFormatLines()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "cyrivel_log_" + Guid.NewGuid().ToString("N") + ".txt");
+            using (BenchWindow b = new BenchWindow("microDMS t4|dms=0,sn=4104"))
+            {
+                b.Channel(2, "microDMS t4");
+                b.Channel(1, null, false);
+                b.Get<ButtonFileBrowse>("btnLogFile").FileName = file;
+                b.Click("btnRun");
+                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Get<CheckBox>("chkLogSave").Checked = true;
+                Assert.True(BenchWindow.Pump(() => b.W.mainLoop.logLoop.LogWrites >= 3));
+                Assert.False(b.Get<Button>("btnLogFile").Enabled);     // no file change while logging
+                b.Get<CheckBox>("chkLogSave").Checked = false;
+            }
+            string[] lines = File.ReadAllLines(file);
+            File.Delete(file);
+            Assert.StartsWith("TimeStamp\tSerial\tSignal\tSNR\tSNR percent\tTemperature", lines[0]);
+            string[] f = lines[1].Split('\t');
+            Assert.Equal(1 + 4 * 10, f.Length);
+            Assert.Equal("", f[1]);                                     // channel 1 off: blank fields
+            Assert.Equal("4104", f[11]);
+            Assert.InRange(double.Parse(f[16]), 980, 1020);             // near, in the display's micron
+        }
+
+        [Fact]
+        public void RunIsRefusedWithTheCodesOwnMessage()
+        {
+            using (BenchWindow b = new BenchWindow("Welralor DMS t5|dms=0,packet"))
+            {
+                b.Channel(1, "Welralor DMS t5", false);
+                b.Click("btnRun");
+                Assert.Equal("Error: No channels enabled", BenchWindow.CloseMessageBox());
+                Assert.True(b.State(clsMainLoop.E_MLstate.off));
+
+                b.Channel(1, null);
+                b.Click("btnRun");
+                Assert.Equal("Error: no com selected on active channel", BenchWindow.CloseMessageBox());
+                Assert.True(b.State(clsMainLoop.E_MLstate.off));
+
+                b.Channel(1, "Welralor DMS t5");
+                b.Channel(2, "Welralor DMS t5");
+                b.Click("btnRun");
+                Assert.StartsWith("Error: duplicate entries in com port list", BenchWindow.CloseMessageBox());
+                Assert.True(b.State(clsMainLoop.E_MLstate.off));
+            }
+        }
+
+        [Fact]
+        public void DetectsCliOrPacketModeByPortAndAnswer()
+        {
+            int cli = DeviceSim.Bench.Start("dms=0"), packet = DeviceSim.Bench.Start("dms=0,packet");
+            Environment.SetEnvironmentVariable("FTDI_DEVICES", "Welralor c=127.0.0.1:" + cli + ";Welralor p=127.0.0.1:" + packet);
+            try
+            {
+                Assert.True(Detected(ComV1.eComTypes.FTDI, "microDMS x"));                     // by name, before any I/O
+                Assert.False(Detected(ComV1.eComTypes.BT, "bDMS x"));                          // Bluetooth: packet
+                Assert.True(Detected(ComV1.eComTypes.FTDI, "Welralor c", open: true));         // CLI sensor answers /idn?
+                Assert.False(Detected(ComV1.eComTypes.FTDI, "Welralor p", open: true));        // packet sensor answers the reset
+            }
+            finally
+            {
+                DeviceSim.Bench.Stop(cli);
+                DeviceSim.Bench.Stop(packet);
+            }
+        }
+
+        [Fact]
+        public void GetDistanceReadsBothSidesOfADTableAndAnRcTable()
+        {
+            clsDMSv2 dms = Sensor(ComV1.eComTypes.RS232, "COM: none");
+            CalTable d = Table(0, 0.1, 1000, 0.5, 2000, 1.0, 3000, 0.5, 4000, 0.1);
+            dms.Rd.peakSignal = 2.0;
+            dms.Rd.gain = 100;
+            Target t = new Target { signal = 1.5 };                      // 0.75 of the peak
+            Assert.True(dms.GetDistance(ref t, d));
+            Assert.Equal(1500, t.near.ToDbl(), 6);
+            Assert.Equal(2500, t.far.ToDbl(), 6);
+            Assert.Equal(75, t.snrp, 6);
+            dms.nearTarePos = new clsUOM.DistUOM { Distance = 500, UOM = clsUOM.E_UOM.micron };
+            Assert.True(dms.GetDistance(ref t, d));
+            Assert.Equal(1000, t.nearTare.ToDbl(), 6);
+            t.signal = 2.2;                                              // above the table's peak: no distance
+            Assert.False(dms.GetDistance(ref t, d));
+
+            dms.Ro.RC = true;
+            CalTable rc = Table(0, 0.2, 1000, 1.0, 2000, 2.0, 3000, 3.0);
+            t.signal = 1.5;
+            Assert.True(dms.GetDistance(ref t, rc));
+            Assert.Equal(1500, t.near.ToDbl(), 6);
+            Assert.Equal(0, t.far.ToDbl());
+            t.signal = 0.1;                                              // below the table
+            Assert.False(dms.GetDistance(ref t, rc));
+        }
+
+        [Fact]
+        public void WriteCliSendsAgainAfterABadLineAndGivesUpAfterTwo()
+        {
+            TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            Environment.SetEnvironmentVariable("FTDI_DEVICES", "microDMS w=127.0.0.1:" + ((IPEndPoint)peer.LocalEndpoint).Port);
+            clsDMSv2 dms = Sensor(ComV1.eComTypes.FTDI, "microDMS w");
+            Assert.Equal(0, dms.Com.Open());
+            using (TcpClient c = peer.AcceptTcpClient())
+            {
+                StreamReader rd = new StreamReader(c.GetStream());
+                StreamWriter wr = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\n" };
+                Thread p = new Thread(() =>
+                {
+                    foreach (string reply in new[] { "garbled", "getConfig avg 4", "noise", "noise" })
+                    {
+                        rd.ReadLine();
+                        wr.WriteLine(reply);
+                    }
+                });
+                p.Start();
+                Assert.True(dms.writeCLI("/getConfig", out string[] a));
+                Assert.Equal(new[] { "getConfig", "avg", "4" }, a);
+                Assert.False(dms.writeCLI("/getConfig", out a));
+                Assert.True(p.Join(5000));
+            }
+            dms.Com.Close();
+            peer.Stop();
+        }
+
+        private static bool Detected(ComV1.eComTypes type, string name, bool open = false)
+        {
+            clsDMSv2 dms = Sensor(type, name);
+            if (open) Assert.Equal(0, dms.Com.Open());
+            Assert.True(dms.DetectCLImode());
+            dms.Com.Close();
+            return dms.CLImode;
+        }
+
+        private static clsDMSv2 Sensor(ComV1.eComTypes type, string name)
+        {
+            ComConnectV1 con = new ComConnectV1 { comType = type, Name = "USB: " + name, ShortName = name, ConnectString = name };
+            return new clsDMSv2(con, 0, new clsErrorLog(null));
+        }
+
+        private static CalTable Table(params double[] distSignal)
+        {
+            CalTable cal = new CalTable(distSignal.Length / 2) { slot = 1, calGain = 100 };
+            for (int i = 0; i < cal.Pnts.Length; i++)
+            {
+                cal.Pnts[i].Distance = new clsUOM.DistUOM { Distance = distSignal[2 * i], UOM = clsUOM.E_UOM.micron };
+                cal.Pnts[i].signal = distSignal[2 * i + 1];
+                cal.Pnts[i].snr = 200;
+            }
+            return cal;
+        }
+
+        private static int Color(System.Drawing.Color c) { return c.ToArgb(); }
+    }
+}
