@@ -200,7 +200,13 @@ namespace DeviceSim
             return f;
         }
 
-        private void Send(byte[] payload) { conn.Write(Frame(payload)); }
+        /// <summary>a reply takes its time on the sensor's serial line, as the stream does</summary>
+        private void Send(byte[] payload)
+        {
+            byte[] frame = Frame(payload);
+            Thread.Sleep((int)dev.WireMs(frame.Length));
+            conn.Write(frame);
+        }
 
         private static void PutFloat(byte[] p, int at, double v)
         {

@@ -28,7 +28,7 @@ namespace CyriVel.Tests
                 Assert.True(BenchWindow.Pump(() => b.Get<Label>("lblNear").Text.Trim() != "" && b.Get<Label>("lblSerial").Text == "4101"));
                 Assert.InRange(dms.target.near.ToDbl(), 1180, 1220);
                 Assert.InRange(double.Parse(b.Get<Label>("lblNear").Text), 1180, 1220);
-                Assert.Equal("4", b.Get<ComboBox>("cmbAvg").Text);
+                Assert.Equal("16", b.Get<ComboBox>("cmbAvg").Text);
                 Assert.Equal(Color(BackColors.Green), Color(b.Get<ComboSync1>("cmbDMS1").BackColor));
             }
         }
@@ -43,16 +43,17 @@ namespace CyriVel.Tests
                 Assert.True(b.State(clsMainLoop.E_MLstate.run));
                 Assert.False(b.W.mainLoop.dmsA[0].CLImode);
                 ComboBox avg = b.Get<ComboBox>("cmbAvg");
-                Assert.True(BenchWindow.Pump(() => avg.Text == "4"));
-                avg.SelectedIndex = avg.FindStringExact("9");
-                Assert.True(BenchWindow.Pump(() => b.W.mainLoop.dmsA[0].Rd.readAvg == 9));
+                clsDMSv2 dms = b.W.mainLoop.dmsA[0];
+                Assert.True(BenchWindow.Pump(() => dms.Rd.Tformat == 14 && b.W.ucDMS.ConfigCnt == dms.ConfigCnt && avg.Text == "16"));
+                avg.SelectedIndex = avg.FindStringExact("512");
+                Assert.True(BenchWindow.Pump(() => dms.Rd.readAvg == 9));
 
                 b.Click("btnStop");
                 Assert.True(b.State(clsMainLoop.E_MLstate.off));
                 b.Click("btnRun");
                 Assert.True(b.State(clsMainLoop.E_MLstate.run));
                 Assert.Equal(9, b.W.mainLoop.dmsA[0].Rd.readAvg);
-                Assert.True(BenchWindow.Pump(() => avg.Text == "9"));
+                Assert.True(BenchWindow.Pump(() => avg.Text == "512"));
             }
         }
 

@@ -592,7 +592,7 @@ namespace CyriVel
             this.cmbAvg.Name = "cmbAvg";
             this.cmbAvg.Size = new System.Drawing.Size(100, 21);
             this.cmbAvg.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmbAvg.Items.AddRange(new object[] { "12", "11", "10", "9", "8", "7", "6", "5", "4", "3", "2", "1" });
+            this.cmbAvg.Items.AddRange(new object[] { "4096 (slow)", "2048", "1024", "512", "256", "128", "64", "32", "16", "8", "4", "2 (fast)" });
             // 
             // labelGain
             // 
@@ -995,25 +995,25 @@ namespace CyriVel
             // 
             this.ucCh1.Location = new System.Drawing.Point(6, 6);
             this.ucCh1.Name = "ucCh1";
-            this.ucCh1.Size = new System.Drawing.Size(480, 290);
+            this.ucCh1.Size = new System.Drawing.Size(169, 362);
             // 
             // ucCh2
             // 
-            this.ucCh2.Location = new System.Drawing.Point(492, 6);
+            this.ucCh2.Location = new System.Drawing.Point(182, 6);
             this.ucCh2.Name = "ucCh2";
-            this.ucCh2.Size = new System.Drawing.Size(480, 290);
+            this.ucCh2.Size = new System.Drawing.Size(169, 362);
             // 
             // ucCh3
             // 
-            this.ucCh3.Location = new System.Drawing.Point(6, 306);
+            this.ucCh3.Location = new System.Drawing.Point(358, 6);
             this.ucCh3.Name = "ucCh3";
-            this.ucCh3.Size = new System.Drawing.Size(480, 290);
+            this.ucCh3.Size = new System.Drawing.Size(169, 362);
             // 
             // ucCh4
             // 
-            this.ucCh4.Location = new System.Drawing.Point(492, 306);
+            this.ucCh4.Location = new System.Drawing.Point(534, 6);
             this.ucCh4.Name = "ucCh4";
-            this.ucCh4.Size = new System.Drawing.Size(480, 290);
+            this.ucCh4.Size = new System.Drawing.Size(169, 362);
             // 
             // chartAreaData
             // 
