@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts CyriVel on the stand-in bench: DeviceSim's devices on 127.0.0.1 (free ports), socat bridges that put the
-# serial ones on /dev/ttyUSB90.. (so the program's COM scan lists them), the stand-in settings (FTDI_DEVICES) and the pty
-# modem-line preload (LD_PRELOAD). Arguments go to CyriVel.exe.
+# serial ones on /dev/ttyUSB90.. (so the program's COM scan lists them), the stand-in settings (FTDI_DEVICES,
+# BT_DEVICES) and the pty modem-line preload (LD_PRELOAD). Arguments go to CyriVel.exe.
 # It ends what it started when CyriVel exits.          usage: stubs/run.sh [factory]
 set -u
 top=$(cd "$(dirname "$0")/.." && pwd)
@@ -13,8 +13,9 @@ pids=()
 out=$(mktemp)
 trap 'kill "${pids[@]}" 2> /dev/null; rm -f "$out" /dev/ttyUSB9[0-9]' EXIT
 
-# serial: CLI sensor (ttyUSB90), packet sensor (ttyUSB91); FTDI: microDMS CLI sensor, packet sensor
-devices=(dms=0 dms=0,packet dms=0 dms=0,packet)
+# serial: CLI sensor (ttyUSB90), packet sensor (ttyUSB91); FTDI: microDMS CLI sensor, packet sensor;
+# Bluetooth: two CMS modules (bDMS), one paired and one not
+devices=(dms=0 dms=0,packet dms=0 dms=0,packet dms=0,bt dms=0,bt)
 mono "$sim" "${devices[@]}" > "$out" &
 pids+=($!)
 while [ "$(wc -l < "$out")" -lt ${#devices[@]} ]; do
@@ -28,6 +29,7 @@ for i in 0 1; do
   pids+=($!)
 done
 export FTDI_DEVICES="microDMS 1=127.0.0.1:${port[2]};Welralor DMS 2=127.0.0.1:${port[3]}"
+export BT_DEVICES="bDMS 101=00:80:25:00:01:01=127.0.0.1:${port[4]}=paired;bDMS 102=00:80:25:00:01:02=127.0.0.1:${port[5]}=unpaired"
 for i in 0 1; do while [ ! -e /dev/ttyUSB9$i ]; do sleep 0.1; done; done
 
 export LD_PRELOAD=$bin/libptyioctl.so

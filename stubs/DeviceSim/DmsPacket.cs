@@ -53,6 +53,7 @@ namespace DeviceSim
         private volatile bool streaming;
         private volatile int streamGen;   // the stream a loop belongs to: a loop of an earlier StreamStart ends
         private int nextCalSlot = 1;
+        private readonly StringBuilder line = new StringBuilder();   // a text line to the Bluetooth module
 
         public DmsPacketSession(DmsSensor dev, Connection conn)
         {
@@ -96,6 +97,7 @@ namespace DeviceSim
                 }
                 block = null;   // a command byte ends an unfinished text block
             }
+            if (dev.Module) ModuleText(b);
             if (b >= 0x80 && b < 0xC0 && histCount == 3 && hist[0] >= 0xC0 && hist[1] >= 0xC0 && hist[2] >= 0xC0)
             {
                 int serial = ((hist[0] & 0x3f) << 9) | ((hist[1] & 0x3f) << 3) | ((hist[2] >> 3) & 7);
@@ -117,6 +119,20 @@ namespace DeviceSim
                 hist[2] = b;
             }
             else hist[histCount++] = b;
+        }
+
+        /// <summary>
+        /// the Bluetooth module in front of the sensor answers its own text line "/Pbtb"
+        /// </summary>
+        private void ModuleText(byte b)
+        {
+            if (b == '\n')
+            {
+                if (line.ToString().Trim() == "/Pbtb") conn.WriteLine(dev.ModuleLine());
+                line.Clear();
+            }
+            else if (b >= 0x20 && b < 0x7f && line.Length < 64) line.Append((char)b);
+            else line.Clear();
         }
 
         private void Command(int cmd, int serial)

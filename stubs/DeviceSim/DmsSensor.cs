@@ -1,6 +1,8 @@
 // Stand-in for the Welralor DMS distance sensor: its configuration, its calibration tables and its optics. The
 // protocols the host (src/CodeFiles/clsDMSv2.cs) speaks to it are in DmsCli.cs (text lines, "microDMS") and
-// DmsPacket.cs (binary packets); the option "packet" picks the packet protocol.
+// DmsPacket.cs (binary packets); the option "packet" picks the packet protocol. The option "bt" is a sensor behind
+// the CMS Bluetooth module (bDMS): packet protocol, and the module answers "/Pbtb" with its battery charge (%) and
+// volts and the gravity vector (g) of its mount, which tilts slowly (ModuleLine).
 //
 // Optics: the signal follows the Bench's target distance through the model's response curve, plus a little noise
 // (less with more averaging):
@@ -25,6 +27,7 @@ namespace DeviceSim
         public const float FirmwareVersion = 2.4f;
 
         public readonly bool PacketMode;
+        public readonly bool Module;
         public readonly bool RC;
         public readonly int Serial;
 
@@ -54,9 +57,10 @@ namespace DeviceSim
 
         public DmsSensor(DeviceSpec spec, int number)
         {
-            spec.Check(new[] { "packet", "rc" }, new[] { "dist", "sn", "bps" });
+            spec.Check(new[] { "packet", "rc", "bt" }, new[] { "dist", "sn", "bps" });
             Spec = spec;
-            PacketMode = spec.Has("packet");
+            Module = spec.Has("bt");
+            PacketMode = spec.Has("packet") || Module;
             RC = spec.Has("rc");
             Serial = (int)spec.Number("sn", 1000 + number, 1, 0x7fff);
             if (spec.Values.ContainsKey("dist")) Bench.Distance = spec.Number("dist", Bench.DefaultDistance, -1e6, 1e6);
@@ -119,6 +123,21 @@ namespace DeviceSim
         }
 
         private double TempTarget() { return Math.Max(Ambient, SetTemp); }
+
+        /// <summary>
+        /// the Bluetooth module's "/Pbtb" answer: charge volts GX GY GZ; the mount tilts 20 +- 5 degrees about X
+        /// </summary>
+        internal string ModuleLine()
+        {
+            lock (Sync)
+            {
+                double t = clock.Elapsed.TotalSeconds;
+                double charge = Math.Max(5, 90 - t / 60), tilt = (20 + 5 * Math.Sin(t / 8)) * Math.PI / 180;
+                return Num.F(Math.Round(charge, 1)) + " " + Num.F(Math.Round(3.3 + 0.009 * charge, 3)) + " " +
+                       Num.F(Math.Round(0.3 + 0.002 * Gauss(), 4)) + " " + Num.F(Math.Round(Math.Cos(tilt), 4)) + " " +
+                       Num.F(Math.Round(Math.Sin(tilt), 4));
+            }
+        }
 
         private double Gauss()
         {

@@ -10,6 +10,7 @@
 // Kinds and their options (see Bench.Kinds):
 //   dms   the Welralor DMS distance sensor (DmsSensor.cs)
 //         packet     packet (binary) protocol; otherwise the CLI (text line) protocol
+//         bt         behind a CMS Bluetooth module (bDMS): packet protocol, and "/Pbtb" answered
 //         rc         an RC model (signal rises with distance) instead of the D near/far model
 //         dist=N     the bench's simulated target distance in microns (shared by all devices; default 1000)
 //         sn=N       serial number 1..32767 (default 1001, 1002, ... in start order)

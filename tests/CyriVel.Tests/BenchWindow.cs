@@ -11,7 +11,8 @@ namespace CyriVel.Tests
 {
     /// <summary>
     /// The main window on stand-in sensors: each "description|spec" starts a DeviceSim device that the FTDI stand-in
-    /// lists under that description, so the window's own first scan finds it as "USB: description".
+    /// lists under that description, so the window's own first scan finds it as "USB: description";
+    /// "description|spec|paired" (or unpaired) is a Bluetooth module instead, found as " BT: description" when paired.
     /// </summary>
     public sealed class BenchWindow : IDisposable
     {
@@ -21,13 +22,29 @@ namespace CyriVel.Tests
         public BenchWindow(params string[] sensors)
         {
             ComUtilV1.g_cmbBox.Clear();
-            Ports = sensors.Select(s => DeviceSim.Bench.Start(s.Split('|')[1])).ToArray();
-            Environment.SetEnvironmentVariable("FTDI_DEVICES",
-                string.Join(";", sensors.Select((s, i) => s.Split('|')[0] + "=127.0.0.1:" + Ports[i])));
+            string[][] f = sensors.Select(s => s.Split('|')).ToArray();
+            Ports = f.Select(s => DeviceSim.Bench.Start(s[1])).ToArray();
+            Environment.SetEnvironmentVariable("FTDI_DEVICES", string.Join(";", Enumerable.Range(0, f.Length)
+                .Where(i => f[i].Length == 2).Select(i => f[i][0] + "=127.0.0.1:" + Ports[i])));
+            Environment.SetEnvironmentVariable("BT_DEVICES", string.Join(";", Enumerable.Range(0, f.Length)
+                .Where(i => f[i].Length == 3).Select(i => f[i][0] + "=00:80:25:00:00:0" + i + "=127.0.0.1:" + Ports[i] + "=" + f[i][2])));
             DeviceSim.Bench.Distance = DeviceSim.Bench.DefaultDistance;
             W = new Form_Main();
+            bool shown = false;
+            W.Shown += (o, e) => shown = true;
             W.Show();
-            Assert.True(Pump(() => sensors.All(s => Get<ComboSync1>("cmbDMS1").FindStringExact("USB: " + s.Split('|')[0]) >= 0)));
+            FieldInfo scan = typeof(ComUtilV1).GetField("comScanT", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.True(Pump(() => shown && !((Thread)scan.GetValue(null)).IsAlive));   // the first show's scan is done
+            Assert.True(f.Where(s => s.Length == 2 || s[2] == "paired").All(s => Port(s[0]) >= 0));
+        }
+
+        /// <summary>
+        /// the index of a stand-in in the port combos (the scans' "USB: " or " BT: " name), -1 when not listed
+        /// </summary>
+        public int Port(string description)
+        {
+            ComboSync1 cmb = Get<ComboSync1>("cmbDMS1");
+            return Math.Max(cmb.FindStringExact("USB: " + description), cmb.FindStringExact(" BT: " + description));
         }
 
         public T Get<T>(string name) where T : Control
@@ -41,7 +58,7 @@ namespace CyriVel.Tests
         public void Channel(int ch, string description, bool enabled = true)
         {
             ComboSync1 cmb = Get<ComboSync1>("cmbDMS" + ch);
-            cmb.SelectedIndex = description == null ? -1 : cmb.FindStringExact("USB: " + description);
+            cmb.SelectedIndex = description == null ? -1 : Port(description);
             Get<CheckBox>("chkDMS" + ch).Checked = enabled;
         }
 

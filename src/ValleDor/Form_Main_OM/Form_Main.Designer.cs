@@ -46,6 +46,29 @@ namespace CyriVel
             this.tslCycleCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tslErrCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tmrUI = new System.Windows.Forms.Timer(this.components);
+            this.labelBTmode = new System.Windows.Forms.Label();
+            this.cmbBTmode = new System.Windows.Forms.ComboBox();
+            this.btnScanBT = new System.Windows.Forms.Button();
+            this.btnRemovePairings = new System.Windows.Forms.Button();
+            this.btnBTsettings = new System.Windows.Forms.Button();
+            this.btnOpenDrive = new System.Windows.Forms.Button();
+            this.labelRow1 = new System.Windows.Forms.Label();
+            this.cmbRow1 = new System.Windows.Forms.ComboBox();
+            this.ucCms1 = new UserControls.ucCMS_V4();
+            this.labelRow2 = new System.Windows.Forms.Label();
+            this.cmbRow2 = new System.Windows.Forms.ComboBox();
+            this.ucCms2 = new UserControls.ucCMS_V4();
+            this.labelRow3 = new System.Windows.Forms.Label();
+            this.cmbRow3 = new System.Windows.Forms.ComboBox();
+            this.ucCms3 = new UserControls.ucCMS_V4();
+            this.labelRow4 = new System.Windows.Forms.Label();
+            this.cmbRow4 = new System.Windows.Forms.ComboBox();
+            this.ucCms4 = new UserControls.ucCMS_V4();
+            this.grpCmsLog = new System.Windows.Forms.GroupBox();
+            this.btnCmsLogFile = new SelleLin.ButtonFileBrowse();
+            this.lblCmsLogFile = new System.Windows.Forms.Label();
+            this.chkCmsLogSave = new SelleLin.CheckBoxSync1();
+            this.lblCmsLogWrites = new System.Windows.Forms.Label();
             this.grpPorts = new System.Windows.Forms.GroupBox();
             this.chkDMS1 = new System.Windows.Forms.CheckBox();
             this.cmbDMS1 = new SelleLin.ComboSync1();
@@ -252,6 +275,29 @@ namespace CyriVel
             this.tabChannels.Controls.Add(this.ucCh2);
             this.tabChannels.Controls.Add(this.ucCh3);
             this.tabChannels.Controls.Add(this.ucCh4);
+            this.tabCMS.Controls.Add(this.labelBTmode);
+            this.tabCMS.Controls.Add(this.cmbBTmode);
+            this.tabCMS.Controls.Add(this.btnScanBT);
+            this.tabCMS.Controls.Add(this.btnRemovePairings);
+            this.tabCMS.Controls.Add(this.btnBTsettings);
+            this.tabCMS.Controls.Add(this.btnOpenDrive);
+            this.tabCMS.Controls.Add(this.labelRow1);
+            this.tabCMS.Controls.Add(this.cmbRow1);
+            this.tabCMS.Controls.Add(this.ucCms1);
+            this.tabCMS.Controls.Add(this.labelRow2);
+            this.tabCMS.Controls.Add(this.cmbRow2);
+            this.tabCMS.Controls.Add(this.ucCms2);
+            this.tabCMS.Controls.Add(this.labelRow3);
+            this.tabCMS.Controls.Add(this.cmbRow3);
+            this.tabCMS.Controls.Add(this.ucCms3);
+            this.tabCMS.Controls.Add(this.labelRow4);
+            this.tabCMS.Controls.Add(this.cmbRow4);
+            this.tabCMS.Controls.Add(this.ucCms4);
+            this.tabCMS.Controls.Add(this.grpCmsLog);
+            this.grpCmsLog.Controls.Add(this.btnCmsLogFile);
+            this.grpCmsLog.Controls.Add(this.lblCmsLogFile);
+            this.grpCmsLog.Controls.Add(this.chkCmsLogSave);
+            this.grpCmsLog.Controls.Add(this.lblCmsLogWrites);
             this.tabMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabMain.Location = new System.Drawing.Point(0, 0);
             this.tabMain.Name = "tabMain";
@@ -1015,6 +1061,182 @@ namespace CyriVel
             this.ucCh4.Name = "ucCh4";
             this.ucCh4.Size = new System.Drawing.Size(169, 362);
             // 
+            // labelBTmode
+            // 
+            this.labelBTmode.Location = new System.Drawing.Point(6, 10);
+            this.labelBTmode.Name = "labelBTmode";
+            this.labelBTmode.Size = new System.Drawing.Size(80, 18);
+            this.labelBTmode.Text = "Bluetooth";
+            // 
+            // cmbBTmode
+            // 
+            this.cmbBTmode.Location = new System.Drawing.Point(90, 6);
+            this.cmbBTmode.Name = "cmbBTmode";
+            this.cmbBTmode.Size = new System.Drawing.Size(100, 21);
+            this.cmbBTmode.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbBTmode.SelectionChangeCommitted += new System.EventHandler(this.cmbBTmode_SelectionChangeCommitted);
+            // 
+            // btnScanBT
+            // 
+            this.btnScanBT.Location = new System.Drawing.Point(200, 4);
+            this.btnScanBT.Name = "btnScanBT";
+            this.btnScanBT.Size = new System.Drawing.Size(110, 26);
+            this.btnScanBT.Text = "Scan in range";
+            this.btnScanBT.Click += new System.EventHandler(this.btnScanBT_Click);
+            // 
+            // btnRemovePairings
+            // 
+            this.btnRemovePairings.Location = new System.Drawing.Point(316, 4);
+            this.btnRemovePairings.Name = "btnRemovePairings";
+            this.btnRemovePairings.Size = new System.Drawing.Size(120, 26);
+            this.btnRemovePairings.Text = "Remove pairings";
+            this.btnRemovePairings.Click += new System.EventHandler(this.btnRemovePairings_Click);
+            // 
+            // btnBTsettings
+            // 
+            this.btnBTsettings.Location = new System.Drawing.Point(442, 4);
+            this.btnBTsettings.Name = "btnBTsettings";
+            this.btnBTsettings.Size = new System.Drawing.Size(130, 26);
+            this.btnBTsettings.Text = "Bluetooth settings";
+            this.btnBTsettings.Click += new System.EventHandler(this.btnBTsettings_Click);
+            // 
+            // btnOpenDrive
+            // 
+            this.btnOpenDrive.Location = new System.Drawing.Point(578, 4);
+            this.btnOpenDrive.Name = "btnOpenDrive";
+            this.btnOpenDrive.Size = new System.Drawing.Size(96, 26);
+            this.btnOpenDrive.Text = "Open drive";
+            this.btnOpenDrive.Click += new System.EventHandler(this.btnOpenDrive_Click);
+            // 
+            // labelRow1
+            // 
+            this.labelRow1.Location = new System.Drawing.Point(6, 48);
+            this.labelRow1.Name = "labelRow1";
+            this.labelRow1.Size = new System.Drawing.Size(40, 18);
+            this.labelRow1.Text = "Row";
+            // 
+            // cmbRow1
+            // 
+            this.cmbRow1.Location = new System.Drawing.Point(48, 44);
+            this.cmbRow1.Name = "cmbRow1";
+            this.cmbRow1.Size = new System.Drawing.Size(60, 21);
+            this.cmbRow1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbRow1.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
+            this.cmbRow1.SelectionChangeCommitted += new System.EventHandler(this.cmbRow_SelectionChangeCommitted);
+            // 
+            // ucCms1
+            // 
+            this.ucCms1.Location = new System.Drawing.Point(120, 44);
+            this.ucCms1.Name = "ucCms1";
+            this.ucCms1.Size = new System.Drawing.Size(828, 64);
+            // 
+            // labelRow2
+            // 
+            this.labelRow2.Location = new System.Drawing.Point(6, 122);
+            this.labelRow2.Name = "labelRow2";
+            this.labelRow2.Size = new System.Drawing.Size(40, 18);
+            this.labelRow2.Text = "Row";
+            // 
+            // cmbRow2
+            // 
+            this.cmbRow2.Location = new System.Drawing.Point(48, 118);
+            this.cmbRow2.Name = "cmbRow2";
+            this.cmbRow2.Size = new System.Drawing.Size(60, 21);
+            this.cmbRow2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbRow2.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
+            this.cmbRow2.SelectionChangeCommitted += new System.EventHandler(this.cmbRow_SelectionChangeCommitted);
+            // 
+            // ucCms2
+            // 
+            this.ucCms2.Location = new System.Drawing.Point(120, 118);
+            this.ucCms2.Name = "ucCms2";
+            this.ucCms2.Size = new System.Drawing.Size(828, 64);
+            // 
+            // labelRow3
+            // 
+            this.labelRow3.Location = new System.Drawing.Point(6, 196);
+            this.labelRow3.Name = "labelRow3";
+            this.labelRow3.Size = new System.Drawing.Size(40, 18);
+            this.labelRow3.Text = "Row";
+            // 
+            // cmbRow3
+            // 
+            this.cmbRow3.Location = new System.Drawing.Point(48, 192);
+            this.cmbRow3.Name = "cmbRow3";
+            this.cmbRow3.Size = new System.Drawing.Size(60, 21);
+            this.cmbRow3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbRow3.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
+            this.cmbRow3.SelectionChangeCommitted += new System.EventHandler(this.cmbRow_SelectionChangeCommitted);
+            // 
+            // ucCms3
+            // 
+            this.ucCms3.Location = new System.Drawing.Point(120, 192);
+            this.ucCms3.Name = "ucCms3";
+            this.ucCms3.Size = new System.Drawing.Size(828, 64);
+            // 
+            // labelRow4
+            // 
+            this.labelRow4.Location = new System.Drawing.Point(6, 270);
+            this.labelRow4.Name = "labelRow4";
+            this.labelRow4.Size = new System.Drawing.Size(40, 18);
+            this.labelRow4.Text = "Row";
+            // 
+            // cmbRow4
+            // 
+            this.cmbRow4.Location = new System.Drawing.Point(48, 266);
+            this.cmbRow4.Name = "cmbRow4";
+            this.cmbRow4.Size = new System.Drawing.Size(60, 21);
+            this.cmbRow4.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbRow4.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
+            this.cmbRow4.SelectionChangeCommitted += new System.EventHandler(this.cmbRow_SelectionChangeCommitted);
+            // 
+            // ucCms4
+            // 
+            this.ucCms4.Location = new System.Drawing.Point(120, 266);
+            this.ucCms4.Name = "ucCms4";
+            this.ucCms4.Size = new System.Drawing.Size(828, 64);
+            // 
+            // grpCmsLog
+            // 
+            this.grpCmsLog.Location = new System.Drawing.Point(6, 346);
+            this.grpCmsLog.Name = "grpCmsLog";
+            this.grpCmsLog.Size = new System.Drawing.Size(420, 84);
+            this.grpCmsLog.Text = "CMS log";
+            // 
+            // btnCmsLogFile
+            // 
+            this.btnCmsLogFile.Location = new System.Drawing.Point(10, 20);
+            this.btnCmsLogFile.Name = "btnCmsLogFile";
+            this.btnCmsLogFile.Size = new System.Drawing.Size(96, 26);
+            this.btnCmsLogFile.Text = "Log File...";
+            // 
+            // lblCmsLogFile
+            // 
+            this.lblCmsLogFile.Location = new System.Drawing.Point(112, 20);
+            this.lblCmsLogFile.Name = "lblCmsLogFile";
+            this.lblCmsLogFile.Size = new System.Drawing.Size(300, 26);
+            this.lblCmsLogFile.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // chkCmsLogSave
+            // 
+            this.chkCmsLogSave.Location = new System.Drawing.Point(10, 52);
+            this.chkCmsLogSave.Name = "chkCmsLogSave";
+            this.chkCmsLogSave.Size = new System.Drawing.Size(96, 26);
+            this.chkCmsLogSave.Text = "Log";
+            this.chkCmsLogSave.Appearance = System.Windows.Forms.Appearance.Button;
+            this.chkCmsLogSave.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.chkCmsLogSave.xOnText = "Logging";
+            this.chkCmsLogSave.xOffText = "Log";
+            this.chkCmsLogSave.xOnColor = System.Drawing.Color.LimeGreen;
+            this.chkCmsLogSave.CheckedChanged += new System.EventHandler(this.chkCmsLogSave_CheckedChanged);
+            // 
+            // lblCmsLogWrites
+            // 
+            this.lblCmsLogWrites.Location = new System.Drawing.Point(112, 56);
+            this.lblCmsLogWrites.Name = "lblCmsLogWrites";
+            this.lblCmsLogWrites.Size = new System.Drawing.Size(200, 20);
+            this.lblCmsLogWrites.Text = "Log Writes: 0";
+            // 
             // chartAreaData
             // 
             chartAreaData.Name = "ChartArea1";
@@ -1101,6 +1323,29 @@ namespace CyriVel
         private System.Windows.Forms.ToolStripStatusLabel tslCycleCnt;
         private System.Windows.Forms.ToolStripStatusLabel tslErrCnt;
         private System.Windows.Forms.Timer tmrUI;
+        private System.Windows.Forms.Label labelBTmode;
+        private System.Windows.Forms.ComboBox cmbBTmode;
+        private System.Windows.Forms.Button btnScanBT;
+        private System.Windows.Forms.Button btnRemovePairings;
+        private System.Windows.Forms.Button btnBTsettings;
+        private System.Windows.Forms.Button btnOpenDrive;
+        private System.Windows.Forms.Label labelRow1;
+        private System.Windows.Forms.ComboBox cmbRow1;
+        private UserControls.ucCMS_V4 ucCms1;
+        private System.Windows.Forms.Label labelRow2;
+        private System.Windows.Forms.ComboBox cmbRow2;
+        private UserControls.ucCMS_V4 ucCms2;
+        private System.Windows.Forms.Label labelRow3;
+        private System.Windows.Forms.ComboBox cmbRow3;
+        private UserControls.ucCMS_V4 ucCms3;
+        private System.Windows.Forms.Label labelRow4;
+        private System.Windows.Forms.ComboBox cmbRow4;
+        private UserControls.ucCMS_V4 ucCms4;
+        private System.Windows.Forms.GroupBox grpCmsLog;
+        private SelleLin.ButtonFileBrowse btnCmsLogFile;
+        private System.Windows.Forms.Label lblCmsLogFile;
+        private SelleLin.CheckBoxSync1 chkCmsLogSave;
+        private System.Windows.Forms.Label lblCmsLogWrites;
         private System.Windows.Forms.GroupBox grpPorts;
         private System.Windows.Forms.CheckBox chkDMS1;
         private SelleLin.ComboSync1 cmbDMS1;

@@ -17,6 +17,8 @@ namespace CyriVel
         private ComboSync1[] cmbDMSA;
         private CheckBox[] chkDMSA;
         private ucCMS_V1[] ucChA;
+        private ucCMS_V4[] ucCmsA;
+        private ComboBox[] cmbRowA;
 
         public Form_Main()
         {
@@ -79,6 +81,15 @@ namespace CyriVel
 
             //Channels tab
             ucChA = new ucCMS_V1[] { ucCh1, ucCh2, ucCh3, ucCh4 };
+
+            //CMS tab: module panels and rows, Bluetooth, CMS log
+            ucCmsA = new ucCMS_V4[] { ucCms1, ucCms2, ucCms3, ucCms4 };
+            cmbRowA = new ComboBox[] { cmbRow1, cmbRow2, cmbRow3, cmbRow4 };
+            for (int i = 0; i < cmbRowA.Length; i++) INI.INItoCmb(INI.eINI.Ch1Row + i, cmbRowA[i]);
+            cmbBTmode.Items.AddRange(new object[] { ComUtilV1.E_BTmode.OFF, ComUtilV1.E_BTmode.ON, ComUtilV1.E_BTmode.Discover });
+            cmbBTmode.SelectedItem = ComUtilV1.BT_State(ComUtilV1.E_BTmode.noChange);
+            btnCmsLogFile.FileName = lblCmsLogFile.Text = utilCMS.CMSdefaultFile();
+            btnCmsLogFile.PropertyChanged += (s, e) => lblCmsLogFile.Text = btnCmsLogFile.FileName;
 
             //status strip follows the state objects
             tslDMSstate.Text = mainLoop.MLstate.ToString();
@@ -146,6 +157,7 @@ namespace CyriVel
                 {
                     dA[i] = new clsDMSv2(new ComConnectV1(cmbDMSA[i]), i, ErrLog);
                     dA[i].ChEnabled = chkDMSA[i].Checked;
+                    dA[i].CMSrow = int.Parse(cmbRowA[i].Text);
                 }
                 mainLoop.dmsA = dA;
             }
@@ -188,6 +200,39 @@ namespace CyriVel
         }
         #endregion
 
+        #region CMS tab
+        private void cmbRow_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ComboBox cmb = (ComboBox)sender;
+            INI.WriteVal(INI.eINI.Ch1Row + Array.IndexOf(cmbRowA, cmb), cmb.SelectedItem.ToString());
+        }
+
+        private void cmbBTmode_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            cmbBTmode.SelectedItem = ComUtilV1.BT_State((ComUtilV1.E_BTmode)cmbBTmode.SelectedItem);
+        }
+
+        private void btnScanBT_Click(object sender, EventArgs e)
+        {
+            ComUtilV1.FindComsAsyc(ComUtilV1.E_BTscan.InRange, true, null, true);
+        }
+
+        private void btnRemovePairings_Click(object sender, EventArgs e)
+        {
+            ComUtilV1.RemoveCMSpairings();
+        }
+
+        private void btnBTsettings_Click(object sender, EventArgs e)
+        {
+            utilCMS.Windows10BTconfig();
+        }
+
+        private void btnOpenDrive_Click(object sender, EventArgs e)
+        {
+            utilCMS.CMSfileExplorer();
+        }
+        #endregion
+
         #region logging
         private void BtnLogFile_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -198,15 +243,32 @@ namespace CyriVel
         private void LogLoop_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             clsLogFile log = mainLoop.logLoop;
-            if (e.PropertyName == "LogSave") chkLogSave.Checked = log.LogSave;
-            if (e.PropertyName == "LogWritesStr") lblLogWrites.Text = log.LogWritesStr;
-            btnLogFile.Enabled = numLogDelay.Enabled = chkTimeStamp.Enabled = log.EnableLogChange;
+            if (e.PropertyName == "LogSave") chkLogSave.Checked = chkCmsLogSave.Checked = log.LogSave;
+            if (e.PropertyName == "LogWritesStr") lblLogWrites.Text = lblCmsLogWrites.Text = log.LogWritesStr;
+            btnLogFile.Enabled = btnCmsLogFile.Enabled = numLogDelay.Enabled = chkTimeStamp.Enabled = log.EnableLogChange;
             btnStream.Enabled = chkFilterNoTarget.Enabled = log.CntrEnableNonStream;
         }
 
+        /// <summary>
+        /// logging from the DMS tab writes the DMS format to its file, from the CMS tab the CMS format to its file
+        /// </summary>
         private void chkLogSave_CheckedChanged(object sender, EventArgs e)
         {
-            mainLoop.logLoop.LogSave = chkLogSave.Checked;
+            LogStart(chkLogSave.Checked, clsLogFile.E_LogFileFormat.DMS, btnLogFile.FileName);
+        }
+
+        private void chkCmsLogSave_CheckedChanged(object sender, EventArgs e)
+        {
+            LogStart(chkCmsLogSave.Checked, clsLogFile.E_LogFileFormat.CMS, btnCmsLogFile.FileName);
+        }
+
+        private void LogStart(bool on, clsLogFile.E_LogFileFormat format, string fileName)
+        {
+            clsLogFile log = mainLoop.logLoop;
+            if (on == log.LogSave) return;
+            log.LogFileFormat = format;
+            log.LogFileName = fileName;
+            log.LogSave = on;
         }
 
         private void numLogDelay_ValueChanged(object sender, EventArgs e)
@@ -231,11 +293,14 @@ namespace CyriVel
         private void tmrUI_Tick(object sender, EventArgs e)
         {
             mainLoop.CmbChannelToUI(cmbChannel);
-            if (mainLoop.UItick_dataProcess(UI.Ch, ucDMS, ucChA) && UI.Ch >= 0)
+            if (mainLoop.UItick_dataProcess(UI.Ch, ucDMS, ucChA, ucCmsA) && UI.Ch >= 0)
             {
                 ucDMS.DisplaySync(mainLoop.dmsA[UI.Ch], UI.UOM);
                 for (int i = 0; i < ucChA.Length && i < mainLoop.dmsA.Length; i++)
+                {
                     ucChA[i].G.DisplaySync(mainLoop.dmsA[i], UI.UOM);
+                    ucCmsA[i].G.DisplaySync(mainLoop.dmsA[i], UI.UOM);
+                }
                 mainLoop.DataDisplaySelection(cmbDataSel, chtData, lblDataVal, lblDataMin, lblDataMax, lblDataPkPk, UI.UOM, UI.Ch);
             }
             if (UI.stateChange(mainLoop.dmsA, "") && UI.Ch >= 0 && UI.Ch < mainLoop.dmsA.Length)
