@@ -14,8 +14,9 @@ out=$(mktemp)
 trap 'kill "${pids[@]}" 2> /dev/null; rm -f "$out" /dev/ttyUSB9[0-9]' EXIT
 
 # serial: CLI sensor (ttyUSB90), packet sensor (ttyUSB91); FTDI: microDMS CLI sensor, packet sensor;
-# Bluetooth: two CMS modules (bDMS), one paired and one not
-devices=(dms=0 dms=0,packet dms=0 dms=0,packet dms=0,bt dms=0,bt)
+# Bluetooth: two CMS modules (bDMS), one paired and one not; serial: NEAT, AIR, NEWPORT stages (ttyUSB92..94)
+devices=(dms=0 dms=0,packet dms=0 dms=0,packet dms=0,bt dms=0,bt neat=0 air=0 newport=0)
+serial=(0 1 6 7 8)   # the devices on /dev/ttyUSB90..
 mono "$sim" "${devices[@]}" > "$out" &
 pids+=($!)
 while [ "$(wc -l < "$out")" -lt ${#devices[@]} ]; do
@@ -24,13 +25,13 @@ while [ "$(wc -l < "$out")" -lt ${#devices[@]} ]; do
 done
 mapfile -t port < <(awk '{print $2}' "$out")
 
-for i in 0 1; do
-  socat pty,link=/dev/ttyUSB9$i,raw,echo=0 tcp:127.0.0.1:${port[$i]} &
+for i in "${!serial[@]}"; do
+  socat pty,link=/dev/ttyUSB9$i,raw,echo=0 tcp:127.0.0.1:${port[${serial[$i]}]} &
   pids+=($!)
 done
 export FTDI_DEVICES="microDMS 1=127.0.0.1:${port[2]};Welralor DMS 2=127.0.0.1:${port[3]}"
 export BT_DEVICES="bDMS 101=00:80:25:00:01:01=127.0.0.1:${port[4]}=paired;bDMS 102=00:80:25:00:01:02=127.0.0.1:${port[5]}=unpaired"
-for i in 0 1; do while [ ! -e /dev/ttyUSB9$i ]; do sleep 0.1; done; done
+for i in "${!serial[@]}"; do while [ ! -e /dev/ttyUSB9$i ]; do sleep 0.1; done; done
 
 export LD_PRELOAD=$bin/libptyioctl.so
 mono "$bin/CyriVel.exe" "$@"

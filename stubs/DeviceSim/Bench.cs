@@ -1,4 +1,4 @@
-// Stand-in for the test bench itself: the one target whose distance every simulated device sees (stages will move
+// Stand-in for the test bench itself: the one target whose distance every simulated device sees (the stages move
 // it), the list of device kinds, and the in-process start/stop of devices for tests (Bench.Start(spec) -> port).
 using System;
 using System.Collections.Generic;
@@ -21,6 +21,9 @@ namespace DeviceSim
             new Dictionary<string, Func<DeviceSpec, int, SimDevice>>(StringComparer.OrdinalIgnoreCase)
             {
                 { "dms", (spec, number) => new DmsSensor(spec, number) },
+                { "neat", (spec, number) => new StageNeat(spec, number) },
+                { "air", (spec, number) => new StageAir(spec, number) },
+                { "newport", (spec, number) => new StageNewport(spec, number) },
             };
 
         public static IEnumerable<string> Kinds { get { return kinds.Keys; } }

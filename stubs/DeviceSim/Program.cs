@@ -1,20 +1,26 @@
 // Stand-in for the bench hardware CyriVel talks to: a console program that listens on 127.0.0.1 TCP ports,
 // one simulated device per port (the FTDI/Bluetooth/VISA stand-ins in stubs/Vendor reach them over TCP).
 //
-//   mono DeviceSim.exe kind=port[,option...] ...      e.g.  mono DeviceSim.exe dms=5001 dms=0,packet,dist=2500
+//   mono DeviceSim.exe kind=port[,option...] ...      e.g.  mono DeviceSim.exe dms=5001 dms=0,packet,dist=2500 neat=0
 //
 // port 0 means any free port. On start it prints one line per device, "kind port" (the bound port), in argument
 // order, and flushes stdout; then it runs until it is killed. It does not read stdin (so it runs the same with no
 // stdin, as under CI). A bad argument prints a message to stderr and exits with code 2.
 //
 // Kinds and their options (see Bench.Kinds):
-//   dms   the Welralor DMS distance sensor (DmsSensor.cs)
+//   dms      the Welralor DMS distance sensor (DmsSensor.cs)
 //         packet     packet (binary) protocol; otherwise the CLI (text line) protocol
 //         bt         behind a CMS Bluetooth module (bDMS): packet protocol, and "/Pbtb" answered
 //         rc         an RC model (signal rises with distance) instead of the D near/far model
 //         dist=N     the bench's simulated target distance in microns (shared by all devices; default 1000)
 //         sn=N       serial number 1..32767 (default 1001, 1002, ... in start order)
 //         bps=N      the sensor's bit rate at power-on (default 19200 packet, 1000000 CLI); it paces streaming
+//   neat     the NEAT motion stage (StageNeat.cs)
+//   air      the AIR motion stage (StageAir.cs)
+//   newport  the NEWPORT motion stage, an SMC100 controller (StageNewport.cs)
+//         homed      (newport) start referenced rather than not referenced
+//         speed=N    (all stages) mm/s, default 10; a move takes at most 1 s. The stages move the bench target: its
+//                    distance is the stage position (0 = home, at the sensor), see StageAxis.cs
 //
 // Tests can start the same devices in their own process: Bench.Start("dms=0,packet") returns the bound port.
 using System;

@@ -33,9 +33,14 @@ namespace CyriVel.Tests
             bool shown = false;
             W.Shown += (o, e) => shown = true;
             W.Show();
-            FieldInfo scan = typeof(ComUtilV1).GetField("comScanT", BindingFlags.NonPublic | BindingFlags.Static);
-            Assert.True(Pump(() => shown && !((Thread)scan.GetValue(null)).IsAlive));   // the first show's scan is done
+            Assert.True(Pump(() => shown && !Scanning()));   // the first show's scan is done
             Assert.True(f.Where(s => s.Length == 2 || s[2] == "paired").All(s => Port(s[0]) >= 0));
+        }
+
+        private static bool Scanning()
+        {
+            Thread scan = (Thread)typeof(ComUtilV1).GetField("comScanT", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return scan != null && scan.IsAlive;
         }
 
         /// <summary>
@@ -47,9 +52,13 @@ namespace CyriVel.Tests
             return Math.Max(cmb.FindStringExact("USB: " + description), cmb.FindStringExact(" BT: " + description));
         }
 
-        public T Get<T>(string name) where T : Control
+        /// <summary>
+        /// the first control of that name (on that tab)
+        /// </summary>
+        public T Get<T>(string name, string tab = null) where T : Control
         {
-            return (T)W.Controls.Find(name, true).First();
+            Control within = tab == null ? (Control)W : W.Controls.Find(tab, true).First();
+            return (T)within.Controls.Find(name, true).First();
         }
 
         /// <summary>
@@ -62,9 +71,16 @@ namespace CyriVel.Tests
             Get<CheckBox>("chkDMS" + ch).Checked = enabled;
         }
 
+        /// <summary>
+        /// a click as a user makes it: on the button's tab
+        /// </summary>
         public void Click(string button)
         {
-            Get<Button>(button).PerformClick();
+            Button btn = Get<Button>(button);
+            Control page = btn;
+            while (!(page is TabPage)) page = page.Parent;
+            ((TabControl)page.Parent).SelectTab((TabPage)page);
+            btn.PerformClick();
         }
 
         public bool State(clsMainLoop.E_MLstate state, int timeoutMs = 30000)
@@ -88,15 +104,61 @@ namespace CyriVel.Tests
         }
 
         /// <summary>
-        /// the text of the message box the code shows, which is then closed
+        /// the text of the message box the code shows (on another thread), then answered with its button, or closed
         /// </summary>
-        public static string CloseMessageBox()
+        public static string CloseMessageBox(string button = null)
         {
             Form box = null;
-            Assert.True(Pump(() => (box = Application.OpenForms.Cast<Form>().ToArray()
-                .FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null, 15000));
+            Assert.True(Pump(() => (box = MessageBoxShown()) != null, 15000));
+            return Answer(box, button);
+        }
+
+        /// <summary>
+        /// run the UI until done, answering each message box the code shows (on any thread) with OK; their texts
+        /// </summary>
+        public static string[] PumpAnsweringOK(Func<bool> done, int timeoutMs = 60000)
+        {
+            string[] texts = MessageBoxes(() => Pump(done, timeoutMs), "OK");
+            Assert.True(done(), string.Join(" | ", texts));
+            return texts;
+        }
+
+        /// <summary>
+        /// run code that shows message boxes on this thread; their texts, each closed (or answered with a button)
+        /// </summary>
+        public static string[] MessageBoxes(Action code, string button = null)
+        {
+            System.Collections.Concurrent.ConcurrentQueue<string> texts = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            bool done = false;
+            Thread closer = new Thread(() =>
+            {
+                while (!done)
+                {
+                    Form box = MessageBoxShown();
+                    if (box != null && box.IsHandleCreated) texts.Enqueue(Answer(box, button));
+                    Thread.Sleep(20);
+                }
+            });
+            closer.Start();
+            code();
+            done = true;
+            closer.Join();
+            return texts.ToArray();
+        }
+
+        private static Form MessageBoxShown()
+        {
+            return Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+        }
+
+        private static string Answer(Form box, string button)
+        {
             string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-            box.Invoke(new MethodInvoker(box.Close));
+            box.Invoke(new MethodInvoker(() =>
+            {
+                if (button == null) box.Close();
+                else box.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+            }));
             return text;
         }
 
@@ -107,9 +169,13 @@ namespace CyriVel.Tests
                 Click("btnStop");
                 State(clsMainLoop.E_MLstate.off);
             }
+            AppState.Shutdown = true;                  // the window's loop ends as when the program closes
+            bool ended = Pump(() => !W.mainLoop.mainT.IsAlive && !Scanning(), 5000);
+            AppState.Shutdown = false;
             W.Close();
             W.Dispose();
             foreach (int port in Ports) DeviceSim.Bench.Stop(port);
+            Assert.True(ended);
         }
     }
 }

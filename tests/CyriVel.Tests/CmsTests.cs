@@ -39,11 +39,8 @@ namespace CyriVel.Tests
             using (BenchWindow b = new BenchWindow("bDMS c2|dms=0,bt|unpaired"))
             {
                 Assert.Equal(-1, b.Port("bDMS c2"));                  // not among the remembered devices
-                TabControl tabs = b.Get<TabControl>("tabMain");
-                tabs.SelectTab("tabCMS");
                 b.Click("btnScanBT");
                 Assert.True(BenchWindow.Pump(() => b.Port("bDMS c2") >= 0));
-                tabs.SelectTab("tabDMS");
                 b.Channel(1, "bDMS c2");
                 b.Click("btnRun");
                 Assert.Equal("Pair all channels and retry", BenchWindow.CloseMessageBox());

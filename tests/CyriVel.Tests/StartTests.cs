@@ -14,11 +14,9 @@ namespace CyriVel.Tests
         [Fact]
         public void MainWindowOpensWithItsTabsStatusStripAndMainLoopOff()
         {
-            using (Form_Main form = new Form_Main())
+            using (BenchWindow b = new BenchWindow())
             {
-                form.Show();
-                Application.DoEvents();
-
+                Form_Main form = b.W;
                 TabSync1 tabs = (TabSync1)form.Controls.Find("tabMain", true).Single();
                 Assert.Equal(new[] { "DMS", "Channels", "CMS", "Admin Cal", "Factory Cal", "Firmware", "Terminal", "Customer" },
                     tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
@@ -30,7 +28,6 @@ namespace CyriVel.Tests
                 form.ErrLog.Add("port lost");
                 Assert.Equal("Error: 1", status.Items["tslErrCnt"].Text);
                 Assert.Equal(BackColors.Yellow, status.Items["tslErrCnt"].BackColor);
-                form.Close();
             }
         }
 

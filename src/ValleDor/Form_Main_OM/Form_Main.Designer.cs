@@ -46,6 +46,65 @@ namespace CyriVel
             this.tslCycleCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tslErrCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tmrUI = new System.Windows.Forms.Timer(this.components);
+            this.lblPntCntAdmin = new System.Windows.Forms.Label();
+            this.labelSlotAdmin = new System.Windows.Forms.Label();
+            this.numSlotAdmin = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numSlotAdmin)).BeginInit();
+            this.labelDescAdmin = new System.Windows.Forms.Label();
+            this.txtDescAdmin = new System.Windows.Forms.TextBox();
+            this.labelGainAdmin = new System.Windows.Forms.Label();
+            this.numGainAdmin = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numGainAdmin)).BeginInit();
+            this.cmbUOMAdmin = new System.Windows.Forms.ComboBox();
+            this.chkEditEnabledAdmin = new System.Windows.Forms.CheckBox();
+            this.btnDeleteRowAdmin = new System.Windows.Forms.Button();
+            this.btnResetDataAdmin = new System.Windows.Forms.Button();
+            this.btnSaveToClipBoardAdmin = new System.Windows.Forms.Button();
+            this.btnReadFromClipBoardAdmin = new System.Windows.Forms.Button();
+            this.chkSaveToSensorAdmin = new System.Windows.Forms.CheckBox();
+            this.dgvCalAdmin = new System.Windows.Forms.DataGridView();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvCalAdmin)).BeginInit();
+            this.chtDMScalAdmin = new SelleLin.ChartSync1();
+            ((System.ComponentModel.ISupportInitialize)(this.chtDMScalAdmin)).BeginInit();
+            this.labelStage = new System.Windows.Forms.Label();
+            this.cmbStageCom = new SelleLin.ComboSync1();
+            this.cmbStageType = new System.Windows.Forms.ComboBox();
+            this.labelDelay = new System.Windows.Forms.Label();
+            this.numDelay = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numDelay)).BeginInit();
+            this.cmbFmodels = new System.Windows.Forms.ComboBox();
+            this.cmbFcalSlots = new System.Windows.Forms.ComboBox();
+            this.chkDautoPeak = new System.Windows.Forms.CheckBox();
+            this.labelNearRange = new System.Windows.Forms.Label();
+            this.txtMaxRangeN = new System.Windows.Forms.TextBox();
+            this.labelPntN = new System.Windows.Forms.Label();
+            this.numPntCntN = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numPntCntN)).BeginInit();
+            this.labelFarRange = new System.Windows.Forms.Label();
+            this.txtMaxRangeF = new System.Windows.Forms.TextBox();
+            this.labelPntF = new System.Windows.Forms.Label();
+            this.numPntCntF = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numPntCntF)).BeginInit();
+            this.btnFcalStart = new System.Windows.Forms.Button();
+            this.lblPntCntFcal = new System.Windows.Forms.Label();
+            this.labelSlotFcal = new System.Windows.Forms.Label();
+            this.numSlotFcal = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numSlotFcal)).BeginInit();
+            this.labelDescFcal = new System.Windows.Forms.Label();
+            this.txtDescFcal = new System.Windows.Forms.TextBox();
+            this.labelGainFcal = new System.Windows.Forms.Label();
+            this.numGainFcal = new System.Windows.Forms.NumericUpDown();
+            ((System.ComponentModel.ISupportInitialize)(this.numGainFcal)).BeginInit();
+            this.btnSaveToClipBoardFcal = new System.Windows.Forms.Button();
+            this.chkSaveToSensorFcal = new System.Windows.Forms.CheckBox();
+            this.dgvCalFcal = new System.Windows.Forms.DataGridView();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvCalFcal)).BeginInit();
+            this.chtDMScalFcal = new SelleLin.ChartSync1();
+            ((System.ComponentModel.ISupportInitialize)(this.chtDMScalFcal)).BeginInit();
+            this.labelConf = new System.Windows.Forms.Label();
+            this.txtConfMinMax = new System.Windows.Forms.TextBox();
+            this.chtConfirm = new SelleLin.ChartSync1();
+            ((System.ComponentModel.ISupportInitialize)(this.chtConfirm)).BeginInit();
             this.labelBTmode = new System.Windows.Forms.Label();
             this.cmbBTmode = new System.Windows.Forms.ComboBox();
             this.btnScanBT = new System.Windows.Forms.Button();
@@ -298,6 +357,53 @@ namespace CyriVel
             this.grpCmsLog.Controls.Add(this.lblCmsLogFile);
             this.grpCmsLog.Controls.Add(this.chkCmsLogSave);
             this.grpCmsLog.Controls.Add(this.lblCmsLogWrites);
+            this.tabAdminCal.Controls.Add(this.lblPntCntAdmin);
+            this.tabAdminCal.Controls.Add(this.labelSlotAdmin);
+            this.tabAdminCal.Controls.Add(this.numSlotAdmin);
+            this.tabAdminCal.Controls.Add(this.labelDescAdmin);
+            this.tabAdminCal.Controls.Add(this.txtDescAdmin);
+            this.tabAdminCal.Controls.Add(this.labelGainAdmin);
+            this.tabAdminCal.Controls.Add(this.numGainAdmin);
+            this.tabAdminCal.Controls.Add(this.cmbUOMAdmin);
+            this.tabAdminCal.Controls.Add(this.chkEditEnabledAdmin);
+            this.tabAdminCal.Controls.Add(this.btnDeleteRowAdmin);
+            this.tabAdminCal.Controls.Add(this.btnResetDataAdmin);
+            this.tabAdminCal.Controls.Add(this.btnSaveToClipBoardAdmin);
+            this.tabAdminCal.Controls.Add(this.btnReadFromClipBoardAdmin);
+            this.tabAdminCal.Controls.Add(this.chkSaveToSensorAdmin);
+            this.tabAdminCal.Controls.Add(this.dgvCalAdmin);
+            this.tabAdminCal.Controls.Add(this.chtDMScalAdmin);
+            this.tabFactoryCal.Controls.Add(this.labelStage);
+            this.tabFactoryCal.Controls.Add(this.cmbStageCom);
+            this.tabFactoryCal.Controls.Add(this.cmbStageType);
+            this.tabFactoryCal.Controls.Add(this.labelDelay);
+            this.tabFactoryCal.Controls.Add(this.numDelay);
+            this.tabFactoryCal.Controls.Add(this.cmbFmodels);
+            this.tabFactoryCal.Controls.Add(this.cmbFcalSlots);
+            this.tabFactoryCal.Controls.Add(this.chkDautoPeak);
+            this.tabFactoryCal.Controls.Add(this.labelNearRange);
+            this.tabFactoryCal.Controls.Add(this.txtMaxRangeN);
+            this.tabFactoryCal.Controls.Add(this.labelPntN);
+            this.tabFactoryCal.Controls.Add(this.numPntCntN);
+            this.tabFactoryCal.Controls.Add(this.labelFarRange);
+            this.tabFactoryCal.Controls.Add(this.txtMaxRangeF);
+            this.tabFactoryCal.Controls.Add(this.labelPntF);
+            this.tabFactoryCal.Controls.Add(this.numPntCntF);
+            this.tabFactoryCal.Controls.Add(this.btnFcalStart);
+            this.tabFactoryCal.Controls.Add(this.lblPntCntFcal);
+            this.tabFactoryCal.Controls.Add(this.labelSlotFcal);
+            this.tabFactoryCal.Controls.Add(this.numSlotFcal);
+            this.tabFactoryCal.Controls.Add(this.labelDescFcal);
+            this.tabFactoryCal.Controls.Add(this.txtDescFcal);
+            this.tabFactoryCal.Controls.Add(this.labelGainFcal);
+            this.tabFactoryCal.Controls.Add(this.numGainFcal);
+            this.tabFactoryCal.Controls.Add(this.btnSaveToClipBoardFcal);
+            this.tabFactoryCal.Controls.Add(this.chkSaveToSensorFcal);
+            this.tabFactoryCal.Controls.Add(this.dgvCalFcal);
+            this.tabFactoryCal.Controls.Add(this.chtDMScalFcal);
+            this.tabFactoryCal.Controls.Add(this.labelConf);
+            this.tabFactoryCal.Controls.Add(this.txtConfMinMax);
+            this.tabFactoryCal.Controls.Add(this.chtConfirm);
             this.tabMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabMain.Location = new System.Drawing.Point(0, 0);
             this.tabMain.Name = "tabMain";
@@ -1237,6 +1343,348 @@ namespace CyriVel
             this.lblCmsLogWrites.Size = new System.Drawing.Size(200, 20);
             this.lblCmsLogWrites.Text = "Log Writes: 0";
             // 
+            // lblPntCntAdmin
+            // 
+            this.lblPntCntAdmin.Location = new System.Drawing.Point(6, 10);
+            this.lblPntCntAdmin.Name = "lblPntCnt";
+            this.lblPntCntAdmin.Size = new System.Drawing.Size(110, 18);
+            this.lblPntCntAdmin.Text = "Point Count:0";
+            // 
+            // labelSlotAdmin
+            // 
+            this.labelSlotAdmin.Location = new System.Drawing.Point(120, 10);
+            this.labelSlotAdmin.Name = "labelSlot";
+            this.labelSlotAdmin.Size = new System.Drawing.Size(34, 18);
+            this.labelSlotAdmin.Text = "Slot";
+            // 
+            // numSlotAdmin
+            // 
+            this.numSlotAdmin.Location = new System.Drawing.Point(156, 8);
+            this.numSlotAdmin.Name = "numSlot";
+            this.numSlotAdmin.Size = new System.Drawing.Size(50, 20);
+            this.numSlotAdmin.Maximum = new decimal(new int[] { 24, 0, 0, 0 });
+            // 
+            // labelDescAdmin
+            // 
+            this.labelDescAdmin.Location = new System.Drawing.Point(214, 10);
+            this.labelDescAdmin.Name = "labelDesc";
+            this.labelDescAdmin.Size = new System.Drawing.Size(70, 18);
+            this.labelDescAdmin.Text = "Description";
+            // 
+            // txtDescAdmin
+            // 
+            this.txtDescAdmin.Location = new System.Drawing.Point(286, 8);
+            this.txtDescAdmin.Name = "txtDesc";
+            this.txtDescAdmin.Size = new System.Drawing.Size(160, 20);
+            // 
+            // labelGainAdmin
+            // 
+            this.labelGainAdmin.Location = new System.Drawing.Point(454, 10);
+            this.labelGainAdmin.Name = "labelGain";
+            this.labelGainAdmin.Size = new System.Drawing.Size(34, 18);
+            this.labelGainAdmin.Text = "Gain";
+            // 
+            // numGainAdmin
+            // 
+            this.numGainAdmin.Location = new System.Drawing.Point(490, 8);
+            this.numGainAdmin.Name = "numGain";
+            this.numGainAdmin.Size = new System.Drawing.Size(60, 20);
+            this.numGainAdmin.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
+            // 
+            // cmbUOMAdmin
+            // 
+            this.cmbUOMAdmin.Location = new System.Drawing.Point(560, 8);
+            this.cmbUOMAdmin.Name = "cmbUOM";
+            this.cmbUOMAdmin.Size = new System.Drawing.Size(90, 21);
+            this.cmbUOMAdmin.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // chkEditEnabledAdmin
+            // 
+            this.chkEditEnabledAdmin.Location = new System.Drawing.Point(6, 36);
+            this.chkEditEnabledAdmin.Name = "chkEditEnabled";
+            this.chkEditEnabledAdmin.Size = new System.Drawing.Size(110, 26);
+            this.chkEditEnabledAdmin.Text = "Edit Mode OFF";
+            this.chkEditEnabledAdmin.Appearance = System.Windows.Forms.Appearance.Button;
+            this.chkEditEnabledAdmin.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // btnDeleteRowAdmin
+            // 
+            this.btnDeleteRowAdmin.Location = new System.Drawing.Point(122, 36);
+            this.btnDeleteRowAdmin.Name = "btnDeleteRow";
+            this.btnDeleteRowAdmin.Size = new System.Drawing.Size(90, 26);
+            this.btnDeleteRowAdmin.Text = "Delete row";
+            // 
+            // btnResetDataAdmin
+            // 
+            this.btnResetDataAdmin.Location = new System.Drawing.Point(218, 36);
+            this.btnResetDataAdmin.Name = "btnResetData";
+            this.btnResetDataAdmin.Size = new System.Drawing.Size(70, 26);
+            this.btnResetDataAdmin.Text = "Reset";
+            // 
+            // btnSaveToClipBoardAdmin
+            // 
+            this.btnSaveToClipBoardAdmin.Location = new System.Drawing.Point(294, 36);
+            this.btnSaveToClipBoardAdmin.Name = "btnSaveToClipBoard";
+            this.btnSaveToClipBoardAdmin.Size = new System.Drawing.Size(120, 26);
+            this.btnSaveToClipBoardAdmin.Text = "Save to clipboard";
+            // 
+            // btnReadFromClipBoardAdmin
+            // 
+            this.btnReadFromClipBoardAdmin.Location = new System.Drawing.Point(420, 36);
+            this.btnReadFromClipBoardAdmin.Name = "btnReadFromClipBoard";
+            this.btnReadFromClipBoardAdmin.Size = new System.Drawing.Size(130, 26);
+            this.btnReadFromClipBoardAdmin.Text = "Read from clipboard";
+            // 
+            // chkSaveToSensorAdmin
+            // 
+            this.chkSaveToSensorAdmin.Location = new System.Drawing.Point(556, 36);
+            this.chkSaveToSensorAdmin.Name = "chkSaveToSensor";
+            this.chkSaveToSensorAdmin.Size = new System.Drawing.Size(110, 26);
+            this.chkSaveToSensorAdmin.Text = "Save To Sensor";
+            this.chkSaveToSensorAdmin.Appearance = System.Windows.Forms.Appearance.Button;
+            this.chkSaveToSensorAdmin.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // dgvCalAdmin
+            // 
+            this.dgvCalAdmin.Location = new System.Drawing.Point(6, 68);
+            this.dgvCalAdmin.Name = "dgvCal";
+            this.dgvCalAdmin.Size = new System.Drawing.Size(330, 540);
+            // 
+            // chtDMScalAdmin
+            // 
+            this.chtDMScalAdmin.Location = new System.Drawing.Point(342, 68);
+            this.chtDMScalAdmin.Name = "chtDMScal";
+            this.chtDMScalAdmin.Size = new System.Drawing.Size(626, 540);
+            this.chtDMScalAdmin.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea { Name = "ChartArea1" });
+            this.chtDMScalAdmin.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("Cal") { ChartArea = "ChartArea1", ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line });
+            this.chtDMScalAdmin.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("SNR") { ChartArea = "ChartArea1", ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line, YAxisType = System.Windows.Forms.DataVisualization.Charting.AxisType.Secondary });
+            this.chtDMScalAdmin.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend { Name = "Legend1" });
+            // 
+            // labelStage
+            // 
+            this.labelStage.Location = new System.Drawing.Point(6, 10);
+            this.labelStage.Name = "labelStage";
+            this.labelStage.Size = new System.Drawing.Size(40, 18);
+            this.labelStage.Text = "Stage";
+            // 
+            // cmbStageCom
+            // 
+            this.cmbStageCom.Location = new System.Drawing.Point(48, 8);
+            this.cmbStageCom.Name = "cmbStageCom";
+            this.cmbStageCom.Size = new System.Drawing.Size(200, 21);
+            this.cmbStageCom.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbStageCom.INIvalue = SelleLin.INI.eINI.stage;
+            // 
+            // cmbStageType
+            // 
+            this.cmbStageType.Location = new System.Drawing.Point(254, 8);
+            this.cmbStageType.Name = "cmbStageType";
+            this.cmbStageType.Size = new System.Drawing.Size(100, 21);
+            this.cmbStageType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // labelDelay
+            // 
+            this.labelDelay.Location = new System.Drawing.Point(362, 10);
+            this.labelDelay.Name = "labelDelay";
+            this.labelDelay.Size = new System.Drawing.Size(60, 18);
+            this.labelDelay.Text = "Settle (s)";
+            // 
+            // numDelay
+            // 
+            this.numDelay.Location = new System.Drawing.Point(424, 8);
+            this.numDelay.Name = "numDelay";
+            this.numDelay.Size = new System.Drawing.Size(50, 20);
+            this.numDelay.DecimalPlaces = 1;
+            this.numDelay.Value = new decimal(new int[] { 5, 0, 0, 65536 });
+            // 
+            // cmbFmodels
+            // 
+            this.cmbFmodels.Location = new System.Drawing.Point(482, 8);
+            this.cmbFmodels.Name = "cmbFmodels";
+            this.cmbFmodels.Size = new System.Drawing.Size(200, 21);
+            this.cmbFmodels.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // cmbFcalSlots
+            // 
+            this.cmbFcalSlots.Location = new System.Drawing.Point(688, 8);
+            this.cmbFcalSlots.Name = "cmbFcalSlots";
+            this.cmbFcalSlots.Size = new System.Drawing.Size(130, 21);
+            this.cmbFcalSlots.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // chkDautoPeak
+            // 
+            this.chkDautoPeak.Location = new System.Drawing.Point(826, 8);
+            this.chkDautoPeak.Name = "chkDautoPeak";
+            this.chkDautoPeak.Size = new System.Drawing.Size(100, 22);
+            this.chkDautoPeak.Text = "Auto peak";
+            this.chkDautoPeak.Checked = true;
+            // 
+            // labelNearRange
+            // 
+            this.labelNearRange.Location = new System.Drawing.Point(6, 40);
+            this.labelNearRange.Name = "labelNearRange";
+            this.labelNearRange.Size = new System.Drawing.Size(80, 18);
+            this.labelNearRange.Text = "Near range";
+            // 
+            // txtMaxRangeN
+            // 
+            this.txtMaxRangeN.Location = new System.Drawing.Point(88, 38);
+            this.txtMaxRangeN.Name = "txtMaxRangeN";
+            this.txtMaxRangeN.Size = new System.Drawing.Size(70, 20);
+            this.txtMaxRangeN.Text = "50 mI";
+            // 
+            // labelPntN
+            // 
+            this.labelPntN.Location = new System.Drawing.Point(164, 40);
+            this.labelPntN.Name = "labelPntN";
+            this.labelPntN.Size = new System.Drawing.Size(44, 18);
+            this.labelPntN.Text = "points";
+            // 
+            // numPntCntN
+            // 
+            this.numPntCntN.Location = new System.Drawing.Point(210, 38);
+            this.numPntCntN.Name = "numPntCntN";
+            this.numPntCntN.Size = new System.Drawing.Size(50, 20);
+            this.numPntCntN.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
+            this.numPntCntN.Value = new decimal(new int[] { 5, 0, 0, 0 });
+            // 
+            // labelFarRange
+            // 
+            this.labelFarRange.Location = new System.Drawing.Point(270, 40);
+            this.labelFarRange.Name = "labelFarRange";
+            this.labelFarRange.Size = new System.Drawing.Size(70, 18);
+            this.labelFarRange.Text = "Far range";
+            // 
+            // txtMaxRangeF
+            // 
+            this.txtMaxRangeF.Location = new System.Drawing.Point(342, 38);
+            this.txtMaxRangeF.Name = "txtMaxRangeF";
+            this.txtMaxRangeF.Size = new System.Drawing.Size(70, 20);
+            this.txtMaxRangeF.Text = "0";
+            // 
+            // labelPntF
+            // 
+            this.labelPntF.Location = new System.Drawing.Point(418, 40);
+            this.labelPntF.Name = "labelPntF";
+            this.labelPntF.Size = new System.Drawing.Size(44, 18);
+            this.labelPntF.Text = "points";
+            // 
+            // numPntCntF
+            // 
+            this.numPntCntF.Location = new System.Drawing.Point(464, 38);
+            this.numPntCntF.Name = "numPntCntF";
+            this.numPntCntF.Size = new System.Drawing.Size(50, 20);
+            this.numPntCntF.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
+            // 
+            // btnFcalStart
+            // 
+            this.btnFcalStart.Location = new System.Drawing.Point(526, 34);
+            this.btnFcalStart.Name = "btnFcalStart";
+            this.btnFcalStart.Size = new System.Drawing.Size(110, 26);
+            this.btnFcalStart.Text = "Start";
+            // 
+            // lblPntCntFcal
+            // 
+            this.lblPntCntFcal.Location = new System.Drawing.Point(6, 70);
+            this.lblPntCntFcal.Name = "lblPntCnt";
+            this.lblPntCntFcal.Size = new System.Drawing.Size(110, 18);
+            this.lblPntCntFcal.Text = "Point Count:0";
+            // 
+            // labelSlotFcal
+            // 
+            this.labelSlotFcal.Location = new System.Drawing.Point(120, 70);
+            this.labelSlotFcal.Name = "labelSlot";
+            this.labelSlotFcal.Size = new System.Drawing.Size(34, 18);
+            this.labelSlotFcal.Text = "Slot";
+            // 
+            // numSlotFcal
+            // 
+            this.numSlotFcal.Location = new System.Drawing.Point(156, 68);
+            this.numSlotFcal.Name = "numSlot";
+            this.numSlotFcal.Size = new System.Drawing.Size(50, 20);
+            this.numSlotFcal.Maximum = new decimal(new int[] { 24, 0, 0, 0 });
+            // 
+            // labelDescFcal
+            // 
+            this.labelDescFcal.Location = new System.Drawing.Point(214, 70);
+            this.labelDescFcal.Name = "labelDesc";
+            this.labelDescFcal.Size = new System.Drawing.Size(70, 18);
+            this.labelDescFcal.Text = "Description";
+            // 
+            // txtDescFcal
+            // 
+            this.txtDescFcal.Location = new System.Drawing.Point(286, 68);
+            this.txtDescFcal.Name = "txtDesc";
+            this.txtDescFcal.Size = new System.Drawing.Size(160, 20);
+            // 
+            // labelGainFcal
+            // 
+            this.labelGainFcal.Location = new System.Drawing.Point(454, 70);
+            this.labelGainFcal.Name = "labelGain";
+            this.labelGainFcal.Size = new System.Drawing.Size(34, 18);
+            this.labelGainFcal.Text = "Gain";
+            // 
+            // numGainFcal
+            // 
+            this.numGainFcal.Location = new System.Drawing.Point(490, 68);
+            this.numGainFcal.Name = "numGain";
+            this.numGainFcal.Size = new System.Drawing.Size(60, 20);
+            this.numGainFcal.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
+            // 
+            // btnSaveToClipBoardFcal
+            // 
+            this.btnSaveToClipBoardFcal.Location = new System.Drawing.Point(560, 64);
+            this.btnSaveToClipBoardFcal.Name = "btnSaveToClipBoard";
+            this.btnSaveToClipBoardFcal.Size = new System.Drawing.Size(120, 26);
+            this.btnSaveToClipBoardFcal.Text = "Save to clipboard";
+            // 
+            // chkSaveToSensorFcal
+            // 
+            this.chkSaveToSensorFcal.Location = new System.Drawing.Point(686, 64);
+            this.chkSaveToSensorFcal.Name = "chkSaveToSensor";
+            this.chkSaveToSensorFcal.Size = new System.Drawing.Size(110, 26);
+            this.chkSaveToSensorFcal.Text = "Save To Sensor";
+            this.chkSaveToSensorFcal.Appearance = System.Windows.Forms.Appearance.Button;
+            this.chkSaveToSensorFcal.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // dgvCalFcal
+            // 
+            this.dgvCalFcal.Location = new System.Drawing.Point(6, 96);
+            this.dgvCalFcal.Name = "dgvCal";
+            this.dgvCalFcal.Size = new System.Drawing.Size(330, 512);
+            // 
+            // chtDMScalFcal
+            // 
+            this.chtDMScalFcal.Location = new System.Drawing.Point(342, 96);
+            this.chtDMScalFcal.Name = "chtDMScal";
+            this.chtDMScalFcal.Size = new System.Drawing.Size(626, 300);
+            this.chtDMScalFcal.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea { Name = "ChartArea1" });
+            this.chtDMScalFcal.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("Cal") { ChartArea = "ChartArea1", ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line });
+            this.chtDMScalFcal.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("SNR") { ChartArea = "ChartArea1", ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line, YAxisType = System.Windows.Forms.DataVisualization.Charting.AxisType.Secondary });
+            this.chtDMScalFcal.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend { Name = "Legend1" });
+            // 
+            // labelConf
+            // 
+            this.labelConf.Location = new System.Drawing.Point(342, 404);
+            this.labelConf.Name = "labelConf";
+            this.labelConf.Size = new System.Drawing.Size(110, 18);
+            this.labelConf.Text = "Confirm error +-";
+            // 
+            // txtConfMinMax
+            // 
+            this.txtConfMinMax.Location = new System.Drawing.Point(454, 402);
+            this.txtConfMinMax.Name = "txtConfMinMax";
+            this.txtConfMinMax.Size = new System.Drawing.Size(70, 20);
+            this.txtConfMinMax.Text = "1 mI";
+            // 
+            // chtConfirm
+            // 
+            this.chtConfirm.Location = new System.Drawing.Point(342, 428);
+            this.chtConfirm.Name = "chtConfirm";
+            this.chtConfirm.Size = new System.Drawing.Size(626, 180);
+            this.chtConfirm.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea { Name = "ChartArea1" });
+            this.chtConfirm.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("Confirm") { ChartArea = "ChartArea1", ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Point });
+            // 
             // chartAreaData
             // 
             chartAreaData.Name = "ChartArea1";
@@ -1298,6 +1746,18 @@ namespace CyriVel
             ((System.ComponentModel.ISupportInitialize)(this.numGain)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.numTempSet)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.chtData)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numSlotAdmin)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numGainAdmin)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvCalAdmin)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chtDMScalAdmin)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numDelay)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numPntCntN)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numPntCntF)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numSlotFcal)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numGainFcal)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvCalFcal)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chtDMScalFcal)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chtConfirm)).EndInit();
             this.tabMain.ResumeLayout(false);
             this.statusMain.ResumeLayout(false);
             this.statusMain.PerformLayout();
@@ -1323,6 +1783,53 @@ namespace CyriVel
         private System.Windows.Forms.ToolStripStatusLabel tslCycleCnt;
         private System.Windows.Forms.ToolStripStatusLabel tslErrCnt;
         private System.Windows.Forms.Timer tmrUI;
+        private System.Windows.Forms.Label lblPntCntAdmin;
+        private System.Windows.Forms.Label labelSlotAdmin;
+        private System.Windows.Forms.NumericUpDown numSlotAdmin;
+        private System.Windows.Forms.Label labelDescAdmin;
+        private System.Windows.Forms.TextBox txtDescAdmin;
+        private System.Windows.Forms.Label labelGainAdmin;
+        private System.Windows.Forms.NumericUpDown numGainAdmin;
+        private System.Windows.Forms.ComboBox cmbUOMAdmin;
+        private System.Windows.Forms.CheckBox chkEditEnabledAdmin;
+        private System.Windows.Forms.Button btnDeleteRowAdmin;
+        private System.Windows.Forms.Button btnResetDataAdmin;
+        private System.Windows.Forms.Button btnSaveToClipBoardAdmin;
+        private System.Windows.Forms.Button btnReadFromClipBoardAdmin;
+        private System.Windows.Forms.CheckBox chkSaveToSensorAdmin;
+        private System.Windows.Forms.DataGridView dgvCalAdmin;
+        private SelleLin.ChartSync1 chtDMScalAdmin;
+        private System.Windows.Forms.Label labelStage;
+        private SelleLin.ComboSync1 cmbStageCom;
+        private System.Windows.Forms.ComboBox cmbStageType;
+        private System.Windows.Forms.Label labelDelay;
+        private System.Windows.Forms.NumericUpDown numDelay;
+        private System.Windows.Forms.ComboBox cmbFmodels;
+        private System.Windows.Forms.ComboBox cmbFcalSlots;
+        private System.Windows.Forms.CheckBox chkDautoPeak;
+        private System.Windows.Forms.Label labelNearRange;
+        private System.Windows.Forms.TextBox txtMaxRangeN;
+        private System.Windows.Forms.Label labelPntN;
+        private System.Windows.Forms.NumericUpDown numPntCntN;
+        private System.Windows.Forms.Label labelFarRange;
+        private System.Windows.Forms.TextBox txtMaxRangeF;
+        private System.Windows.Forms.Label labelPntF;
+        private System.Windows.Forms.NumericUpDown numPntCntF;
+        private System.Windows.Forms.Button btnFcalStart;
+        private System.Windows.Forms.Label lblPntCntFcal;
+        private System.Windows.Forms.Label labelSlotFcal;
+        private System.Windows.Forms.NumericUpDown numSlotFcal;
+        private System.Windows.Forms.Label labelDescFcal;
+        private System.Windows.Forms.TextBox txtDescFcal;
+        private System.Windows.Forms.Label labelGainFcal;
+        private System.Windows.Forms.NumericUpDown numGainFcal;
+        private System.Windows.Forms.Button btnSaveToClipBoardFcal;
+        private System.Windows.Forms.CheckBox chkSaveToSensorFcal;
+        private System.Windows.Forms.DataGridView dgvCalFcal;
+        private SelleLin.ChartSync1 chtDMScalFcal;
+        private System.Windows.Forms.Label labelConf;
+        private System.Windows.Forms.TextBox txtConfMinMax;
+        private SelleLin.ChartSync1 chtConfirm;
         private System.Windows.Forms.Label labelBTmode;
         private System.Windows.Forms.ComboBox cmbBTmode;
         private System.Windows.Forms.Button btnScanBT;

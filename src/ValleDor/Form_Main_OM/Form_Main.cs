@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -14,6 +15,7 @@ namespace CyriVel
         public UIstate UI;
         public clsMainLoop mainLoop;
         public clsUcDMSconfig ucDMS = new clsUcDMSconfig();
+        public clsAdminCal adminCal = new clsAdminCal();
         private ComboSync1[] cmbDMSA;
         private CheckBox[] chkDMSA;
         private ucCMS_V1[] ucChA;
@@ -90,6 +92,55 @@ namespace CyriVel
             cmbBTmode.SelectedItem = ComUtilV1.BT_State(ComUtilV1.E_BTmode.noChange);
             btnCmsLogFile.FileName = lblCmsLogFile.Text = utilCMS.CMSdefaultFile();
             btnCmsLogFile.PropertyChanged += (s, e) => lblCmsLogFile.Text = btnCmsLogFile.FileName;
+
+            //Admin Cal tab
+            adminCal.LC.numSlot = numSlotAdmin;
+            adminCal.LC.txtDesc = txtDescAdmin;
+            adminCal.LC.cmbUOM = cmbUOMAdmin;
+            adminCal.LC.numGain = numGainAdmin;
+            adminCal.LC.lblPntCnt = lblPntCntAdmin;
+            adminCal.LC.btnSaveToClipBoard = btnSaveToClipBoardAdmin;
+            adminCal.LC.btnResetData = btnResetDataAdmin;
+            adminCal.LC.btnReadFromClipBoard = btnReadFromClipBoardAdmin;
+            adminCal.LC.btnDeleteRow = btnDeleteRowAdmin;
+            adminCal.LC.chkSaveToSensor = chkSaveToSensorAdmin;
+            adminCal.LC.chkEditEnabled = chkEditEnabledAdmin;
+            adminCal.LC.dgvCal = dgvCalAdmin;
+            adminCal.LC.chtDMScal = chtDMScalAdmin;
+            for (int i = 0; i < 4; i++) cmbUOMAdmin.Items.Add(clsUOM.UOMenumStr(clsUOM.UOMcomboToEnum(i)));
+            adminCal.bind();
+
+            //Factory Cal tab
+            clsFactoryCal.uclinkedControls fc = clsFactoryCal.LC;
+            fc.numSlot = numSlotFcal;
+            fc.txtDesc = txtDescFcal;
+            fc.numGain = numGainFcal;
+            fc.txtMaxRangeN = txtMaxRangeN;
+            fc.numPntCntN = numPntCntN;
+            fc.txtMaxRangeF = txtMaxRangeF;
+            fc.numPntCntF = numPntCntF;
+            fc.lblPntCnt = lblPntCntFcal;
+            fc.btnSaveToClipBoard = btnSaveToClipBoardFcal;
+            fc.chkSaveToSensor = chkSaveToSensorFcal;
+            fc.dgvCal = dgvCalFcal;
+            fc.cmbFmodels = cmbFmodels;
+            fc.cmbFcalSlots = cmbFcalSlots;
+            fc.chkDautoPeak = chkDautoPeak;
+            fc.numDelay = numDelay;
+            fc.txtConfMinMax = txtConfMinMax;
+            fc.cmbStageCom = cmbStageCom;
+            fc.cmbStageType = cmbStageType;
+            fc.chtConfirm = chtConfirm;
+            fc.chtDMScal = chtDMScalFcal;
+            fc.mainLoop = mainLoop;
+            using (StreamReader sr = new StreamReader(typeof(Form_Main).Assembly.GetManifestResourceStream("CyriVel.FcalData.txt")))
+                fc.DefFcalData = sr.ReadToEnd();
+            ComUtilV1.AddCmbBox(cmbStageCom);
+            cmbStageCom.SelectionChangeCommitted += cmbDMS_SelectionChangeCommitted;
+            cmbStageType.Items.AddRange(Enum.GetNames(typeof(Stage.E_stageType)));
+            cmbStageType.SelectedIndex = cmbStageType.FindStringExact(INI.ReadVal(INI.eINI.stageType));
+            cmbStageType.SelectionChangeCommitted += (s, e) => INI.WriteVal(INI.eINI.stageType, cmbStageType.Text);
+            fc.bind();
 
             //status strip follows the state objects
             tslDMSstate.Text = mainLoop.MLstate.ToString();
@@ -292,8 +343,12 @@ namespace CyriVel
         /// </summary>
         private void tmrUI_Tick(object sender, EventArgs e)
         {
+            clsFactoryCal.Tdata.ProcBtnCmd(btnFcalStart);
             mainLoop.CmbChannelToUI(cmbChannel);
-            if (mainLoop.UItick_dataProcess(UI.Ch, ucDMS, ucChA, ucCmsA) && UI.Ch >= 0)
+            clsDMSv2 dms = UI.Ch >= 0 && UI.Ch < mainLoop.dmsA.Length ? mainLoop.dmsA[UI.Ch] : null;
+            if (UI.Ch >= 0) clsFactoryCal.LC.ch = UI.Ch;
+            if (dms != clsFactoryCal.dmsRef && !clsFactoryCal.CalInProgress) clsFactoryCal.SetCalData(dms, 0, clsFactoryCal.LC.uom);
+            if (mainLoop.UItick_dataProcess(UI.Ch, ucDMS, ucChA, ucCmsA, adminCal) && UI.Ch >= 0)
             {
                 ucDMS.DisplaySync(mainLoop.dmsA[UI.Ch], UI.UOM);
                 for (int i = 0; i < ucChA.Length && i < mainLoop.dmsA.Length; i++)
@@ -303,11 +358,17 @@ namespace CyriVel
                 }
                 mainLoop.DataDisplaySelection(cmbDataSel, chtData, lblDataVal, lblDataMin, lblDataMax, lblDataPkPk, UI.UOM, UI.Ch);
             }
-            if (UI.stateChange(mainLoop.dmsA, "") && UI.Ch >= 0 && UI.Ch < mainLoop.dmsA.Length)
+            if (UI.stateChange(mainLoop.dmsA, ""))
             {
-                ucDMS.DisplayInit(mainLoop.dmsA[UI.Ch]);
-                mainLoop.DataDisplaySelectionInit(cmbDataSel, mainLoop.dmsA[UI.Ch]);
+                if (dms != null)
+                {
+                    ucDMS.DisplayInit(dms);
+                    mainLoop.DataDisplaySelectionInit(cmbDataSel, dms);
+                }
+                adminCal.SetCalData(dms, dms == null || dms.CalTables[dms.Rd.calSelect] == null ? -1 : dms.Rd.calSelect, UI.UOM);
             }
+            adminCal.UpdateCalData();
+            clsFactoryCal.UpdateCalData();
         }
     }
 }
