@@ -1,5 +1,6 @@
 // Stand-in for the test bench itself: the one target whose distance every simulated device sees (the stages move
-// it), the list of device kinds, and the in-process start/stop of devices for tests (Bench.Start(spec) -> port).
+// it), the list of device kinds, and the in-process start/stop of devices for tests (Bench.Start(spec) -> port,
+// Bench.Device(port) -> the device, e.g. a DmsSensor to look at the firmware image it received).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +25,10 @@ namespace DeviceSim
                 { "neat", (spec, number) => new StageNeat(spec, number) },
                 { "air", (spec, number) => new StageAir(spec, number) },
                 { "newport", (spec, number) => new StageNewport(spec, number) },
+                { "k2700", (spec, number) => new DmmK2700(spec, number) },
+                { "ds1102e", (spec, number) => new ScopeDS1102E(spec, number) },
+                { "ds2072", (spec, number) => new ScopeDS2072(spec, number) },
+                { "dg1022", (spec, number) => new GenDG1022(spec, number) },
             };
 
         public static IEnumerable<string> Kinds { get { return kinds.Keys; } }
@@ -50,6 +55,12 @@ namespace DeviceSim
             Listener l = new Listener(device, s.Port);
             lock (gate) listeners[l.Port] = l;
             return l.Port;
+        }
+
+        /// <summary>the device listening on port (started in this process), null if there is none</summary>
+        public static SimDevice Device(int port)
+        {
+            lock (gate) return listeners.TryGetValue(port, out Listener l) ? l.Device : null;
         }
 
         /// <summary>stop the device listening on port (closes its connection); false if there is none</summary>

@@ -18,6 +18,8 @@
 //   /setCal N G uom descr  setCal slot N calGain G uom micron descr D; then point lines "distance signal snr", each
 //                            answered "setCal point i distance signal snr", until "-1 -1 0": "setCal calTable N length L"
 //                            (errors: "setCal error slot|calGain|uom|descr|point|length")
+// The bytes pass the firmware's text menu first (DmsBoot.cs): it answers the ping "/1" and starts the bootloaders, and
+// keeps the ping's wake-up bytes 0x7F and 0x00 from the lines.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -27,7 +29,7 @@ using System.Threading;
 
 namespace DeviceSim
 {
-    internal sealed class DmsCliSession
+    internal sealed class DmsCliSession : IDmsProtocol
     {
         public const int StreamPeriodMs = 5;
 
@@ -45,22 +47,29 @@ namespace DeviceSim
             this.conn = conn;
         }
 
-        public void Run()
+        /// <summary>the line being received</summary>
+        private readonly StringBuilder line = new StringBuilder();
+
+        /// <summary>the CLI has no binary blocks: the text menu may watch every line</summary>
+        public bool Busy { get { return false; } }
+
+        /// <summary>one byte from the host (DmsTextMenu passes on what is not its own)</summary>
+        public void Feed(byte b)
         {
-            StringBuilder line = new StringBuilder();
-            int b;
-            while ((b = conn.ReadByte()) >= 0)
+            if (b == '\n')
             {
-                if (b == '\n')
-                {
-                    string l = line.ToString();
-                    line.Clear();
-                    try { Handle(l); }
-                    catch (Exception e) { Console.Error.WriteLine("DeviceSim dms (CLI): '" + l + "': " + e.Message); }
-                }
-                else if (line.Length < 16384) line.Append((char)b);
+                string l = line.ToString();
+                line.Clear();
+                try { Handle(l); }
+                catch (Exception e) { Console.Error.WriteLine("DeviceSim dms (CLI): '" + l + "': " + e.Message); }
             }
-            streaming = false;
+            else if (line.Length < 16384) line.Append((char)b);
+        }
+
+        /// <summary>the connection ended or the firmware stopped (bootloader): no more stream lines</summary>
+        public void Halt()
+        {
+            lock (conn.WriteLock) streaming = false;
         }
 
         private void Handle(string raw)

@@ -27,6 +27,8 @@
 //                   order then B points in reverse order, each distance float, signal float, snr byte. D tables:
 //                   A = up to the peak, B = the far side; RC tables: all in A
 //   Single bytes 131..135 (not after a prefix) set the bit rate 9600, 19200, 57600, 115200, 38400: no reply.
+// The bytes pass the firmware's text menu first (DmsBoot.cs): it answers the ping "/1" and starts the bootloaders;
+// it leaves the bytes of a SetConfig/SetCal text block alone.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -36,7 +38,7 @@ using System.Threading;
 
 namespace DeviceSim
 {
-    internal sealed class DmsPacketSession
+    internal sealed class DmsPacketSession : IDmsProtocol
     {
         public const int StreamSamples = 255;
         public const double StreamPeriodMs = 25.5;
@@ -61,23 +63,28 @@ namespace DeviceSim
             this.conn = conn;
         }
 
-        public void Run()
+        /// <summary>inside a SetConfig/SetCal text block: its lines are values, not for the text menu</summary>
+        public bool Busy { get { return block != null; } }
+
+        /// <summary>one byte from the host (DmsTextMenu passes on what is not its own)</summary>
+        public void Feed(byte b)
         {
-            int b;
-            while ((b = conn.ReadByte()) >= 0)
+            try { Take(b); }
+            catch (Exception e)
             {
-                try { Feed((byte)b); }
-                catch (Exception e)
-                {
-                    Console.Error.WriteLine("DeviceSim dms (packet): " + e.Message);
-                    block = null;
-                    histCount = 0;
-                }
+                Console.Error.WriteLine("DeviceSim dms (packet): " + e.Message);
+                block = null;
+                histCount = 0;
             }
-            streaming = false;
         }
 
-        private void Feed(byte b)
+        /// <summary>the connection ended or the firmware stopped (bootloader): no more stream packets</summary>
+        public void Halt()
+        {
+            lock (conn.WriteLock) streaming = false;
+        }
+
+        private void Take(byte b)
         {
             if (streaming)
             {

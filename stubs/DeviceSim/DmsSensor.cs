@@ -3,6 +3,10 @@
 // DmsPacket.cs (binary packets); the option "packet" picks the packet protocol. The option "bt" is a sensor behind
 // the CMS Bluetooth module (bDMS): packet protocol, and the module answers "/Pbtb" with its battery charge (%) and
 // volts and the gravity vector (g) of its mount, which tilts slowly (ModuleLine).
+// Firmware paths (DmsBoot.cs): the text menu in front of both protocols answers the ping "/1" and starts the
+// bootloaders ("~" after a ping for the DMSv2, "/reboot" for the DMSv3 and D_X (option hw=v3|dx), "/Pbtbrst" for
+// the Bluetooth module); a firmware image the host programs is kept here (Firmware), and the DMSv2 bootloader's
+// serial-config menu sets the model and serial number (Model, Serial) the protocols report from then on.
 //
 // Optics: the signal follows the Bench's target distance through the model's response curve, plus a little noise
 // (less with more averaging):
@@ -28,8 +32,23 @@ namespace DeviceSim
 
         public readonly bool PacketMode;
         public readonly bool Module;
-        public readonly bool RC;
-        public readonly int Serial;
+        /// <summary>the hardware generation (option hw): "v2" (default), "v3" or "dx"; it picks the bootloader</summary>
+        public readonly string Hw;
+
+        /// <summary>serial number 1..32767 (option sn; the serial-config menu changes it)</summary>
+        public int Serial { get; private set; }
+
+        /// <summary>"d" (near/far) or "r" (RC) (option rc; the serial-config menu changes it)</summary>
+        public string Model { get; private set; }
+
+        /// <summary>an RC model (signal rises with distance) rather than a D model</summary>
+        public bool RC { get { return Model == "r"; } }
+
+        /// <summary>the last firmware image a bootloader received (64 KiB, 0xFF where not written); null until then</summary>
+        public byte[] Firmware
+        {
+            get { lock (Sync) return firmware == null ? null : (byte[])firmware.Clone(); }
+        }
 
         /// <summary>guards the configuration, the cal tables and the measurement state</summary>
         internal readonly object Sync = new object();
@@ -54,14 +73,23 @@ namespace DeviceSim
         private double temp;
         private double tempAt;     // clock seconds of the last temperature update
         private double lastSampleAt = -1;
+        private byte[] firmware;
+
+        // firmware paths (DmsBoot.cs), guarded by BootGate: they outlive a connection (the host reopens its port)
+        internal readonly object BootGate = new object();
+        internal DmsBootloader Boot;     // the bootloader running, null while the normal firmware runs
+        internal bool BootArmed;         // "/b" came: the normal firmware is off, waiting for "~"
+        internal int FirmwareStarts;     // counts starts of the normal firmware; a protocol session belongs to one
 
         public DmsSensor(DeviceSpec spec, int number)
         {
-            spec.Check(new[] { "packet", "rc", "bt" }, new[] { "dist", "sn", "bps" });
+            spec.Check(new[] { "packet", "rc", "bt" }, new[] { "dist", "sn", "bps", "hw" });
             Spec = spec;
             Module = spec.Has("bt");
             PacketMode = spec.Has("packet") || Module;
-            RC = spec.Has("rc");
+            Model = spec.Has("rc") ? "r" : "d";
+            Hw = spec.Values.TryGetValue("hw", out string hw) ? hw.ToLowerInvariant() : "v2";
+            if (Hw != "v2" && Hw != "v3" && Hw != "dx") throw new ArgumentException("bad value hw=" + hw + " (v2, v3 or dx)");
             Serial = (int)spec.Number("sn", 1000 + number, 1, 0x7fff);
             if (spec.Values.ContainsKey("dist")) Bench.Distance = spec.Number("dist", Bench.DefaultDistance, -1e6, 1e6);
             Tformat = TformatDef = PacketMode ? 0x0Fu : 0x3Fu;
@@ -69,7 +97,12 @@ namespace DeviceSim
             if (!ValidBps(Bps)) throw new ArgumentException("bps=" + Bps + " is not a rate the sensor knows");
             rnd = new Random(Serial * 7919 + 17);
             temp = TempTarget();
+            DefaultCals();
+        }
 
+        /// <summary>the model's factory cal tables in slots 1 and 2</summary>
+        private void DefaultCals()
+        {
             if (RC)
             {
                 Cals[1] = MakeCal("RC_0-10mm", 0, 10000, 500);
@@ -82,10 +115,54 @@ namespace DeviceSim
             }
         }
 
+        /// <summary>every byte passes the text menu (DmsBoot.cs) on its way to the protocol session or a bootloader</summary>
         public override void Serve(Connection conn)
         {
-            if (PacketMode) new DmsPacketSession(this, conn).Run();
-            else new DmsCliSession(this, conn).Run();
+            new DmsTextMenu(this, conn).Run();
+        }
+
+        /// <summary>the normal firmware's protocol session for a connection</summary>
+        internal IDmsProtocol NewSession(Connection conn)
+        {
+            if (PacketMode) return new DmsPacketSession(this, conn);
+            return new DmsCliSession(this, conn);
+        }
+
+        // ---------------------------------------------------------------- firmware paths
+
+        /// <summary>a bootloader received a whole image: keep it, and tell the user running the stand-in</summary>
+        internal void FirmwareReceived(byte[] image, int pages, int pageSize, string bootloader, int port)
+        {
+            lock (Sync) firmware = (byte[])image.Clone();
+            Console.Error.WriteLine("DeviceSim dms " + port + ": firmware image received (" + bootloader + "), " + pages
+                + " pages of " + pageSize + " bytes, crc32 " + Crc32(image).ToString("X8"));
+        }
+
+        /// <summary>the serial-config menu saved a model ("d"/"r") and serial; another model gets that model's cal tables</summary>
+        internal void SaveIdentity(string model, int serial, int port)
+        {
+            lock (Sync)
+            {
+                if (model != Model)
+                {
+                    Model = model;
+                    DefaultCals();
+                }
+                Serial = serial;
+            }
+            Console.Error.WriteLine("DeviceSim dms " + port + ": serial config saved, model " + model + ", serial " + serial);
+        }
+
+        /// <summary>CRC-32 (IEEE 802.3, as zip) of an image, for the report</summary>
+        public static uint Crc32(byte[] data)
+        {
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in data)
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+            }
+            return ~crc;
         }
 
         // ---------------------------------------------------------------- optics

@@ -19,6 +19,9 @@ namespace DeviceSim
 
         public int Port { get; }
 
+        /// <summary>the device served on this port</summary>
+        public SimDevice Device { get { return device; } }
+
         public Listener(SimDevice device, int port)
         {
             this.device = device;
@@ -82,9 +85,13 @@ namespace DeviceSim
             this.client = client;
             client.NoDelay = true;
             stream = client.GetStream();
+            Port = ((IPEndPoint)client.Client.LocalEndPoint).Port;
         }
 
         public bool IsOpen { get { return !closed; } }
+
+        /// <summary>the device's port (the listener's), for messages</summary>
+        public int Port { get; }
 
         /// <summary>next byte from the client, -1 when the connection is closed</summary>
         public int ReadByte()
@@ -110,6 +117,12 @@ namespace DeviceSim
                 try { stream.Write(data, 0, data.Length); }
                 catch (Exception) { Close(); }
             }
+        }
+
+        /// <summary>text as it is, no line end (the text menu's and the bootloaders' prompts)</summary>
+        public void Write(string text)
+        {
+            Write(Encoding.ASCII.GetBytes(text));
         }
 
         /// <summary>a text line, terminated by '\n' (what ComV1.ReadLn reads up to)</summary>

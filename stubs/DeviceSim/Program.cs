@@ -10,8 +10,11 @@
 // Kinds and their options (see Bench.Kinds):
 //   dms      the Welralor DMS distance sensor (DmsSensor.cs)
 //         packet     packet (binary) protocol; otherwise the CLI (text line) protocol
-//         bt         behind a CMS Bluetooth module (bDMS): packet protocol, and "/Pbtb" answered
+//         bt         behind a CMS Bluetooth module (bDMS): packet protocol, and "/Pbtb" answered; "/Pbtbrst" starts
+//                    the module's bootloader
 //         rc         an RC model (signal rises with distance) instead of the D near/far model
+//         hw=v2|v3|dx  the hardware generation (default v2), which picks the bootloader the host's firmware update
+//                    meets: v2 "~" after the ping "/1" (and the serial-config menu), v3 and dx "/reboot" (DmsBoot.cs)
 //         dist=N     the bench's simulated target distance in microns (shared by all devices; default 1000)
 //         sn=N       serial number 1..32767 (default 1001, 1002, ... in start order)
 //         bps=N      the sensor's bit rate at power-on (default 19200 packet, 1000000 CLI); it paces streaming
@@ -22,7 +25,9 @@
 //         speed=N    (all stages) mm/s, default 10; a move takes at most 1 s. The stages move the bench target: its
 //                    distance is the stage position (0 = home, at the sensor), see StageAxis.cs
 //
-// Tests can start the same devices in their own process: Bench.Start("dms=0,packet") returns the bound port.
+// Tests can start the same devices in their own process: Bench.Start("dms=0,packet") returns the bound port, and
+// Bench.Device(port) the device (e.g. a DmsSensor, with the Firmware image a bootloader received).
+// A dms sensor reports on stderr the firmware images and serial configs the host writes to it.
 using System;
 using System.Threading;
 
