@@ -80,6 +80,7 @@ namespace CyriVel.Tests
             Control page = btn;
             while (!(page is TabPage)) page = page.Parent;
             ((TabControl)page.Parent).SelectTab((TabPage)page);
+            Assert.True(Pump(() => btn.CanSelect, 5000));
             btn.PerformClick();
         }
 

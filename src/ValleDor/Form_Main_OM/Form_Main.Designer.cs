@@ -46,6 +46,85 @@ namespace CyriVel
             this.tslCycleCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tslErrCnt = new System.Windows.Forms.ToolStripStatusLabel();
             this.tmrUI = new System.Windows.Forms.Timer(this.components);
+            this.cmbTerminal = new SelleLin.ComboSync1();
+            this.cmbTerminalBPS = new System.Windows.Forms.ComboBox();
+            this.cmbEOL = new System.Windows.Forms.ComboBox();
+            this.btnTerminal = new System.Windows.Forms.Button();
+            this.btnClear = new System.Windows.Forms.Button();
+            this.btnClipboard = new System.Windows.Forms.Button();
+            this.txtTerminal = new System.Windows.Forms.TextBox();
+            this.labelSendByte = new System.Windows.Forms.Label();
+            this.txtSendByte = new System.Windows.Forms.TextBox();
+            this.btnSendByte = new System.Windows.Forms.Button();
+            this.chkSendEOL = new System.Windows.Forms.CheckBox();
+            this.txtPaste1 = new System.Windows.Forms.TextBox();
+            this.btnPaste1 = new System.Windows.Forms.Button();
+            this.txtPaste2 = new System.Windows.Forms.TextBox();
+            this.btnPaste2 = new System.Windows.Forms.Button();
+            this.txtPaste3 = new System.Windows.Forms.TextBox();
+            this.btnPaste3 = new System.Windows.Forms.Button();
+            this.txtPaste4 = new System.Windows.Forms.TextBox();
+            this.btnPaste4 = new System.Windows.Forms.Button();
+            this.txtPaste5 = new System.Windows.Forms.TextBox();
+            this.btnPaste5 = new System.Windows.Forms.Button();
+            this.txtPaste6 = new System.Windows.Forms.TextBox();
+            this.btnPaste6 = new System.Windows.Forms.Button();
+            this.txtPaste7 = new System.Windows.Forms.TextBox();
+            this.btnPaste7 = new System.Windows.Forms.Button();
+            this.txtPaste8 = new System.Windows.Forms.TextBox();
+            this.btnPaste8 = new System.Windows.Forms.Button();
+            this.txtPaste9 = new System.Windows.Forms.TextBox();
+            this.btnPaste9 = new System.Windows.Forms.Button();
+            this.txtPaste10 = new System.Windows.Forms.TextBox();
+            this.btnPaste10 = new System.Windows.Forms.Button();
+            this.txtPaste11 = new System.Windows.Forms.TextBox();
+            this.btnPaste11 = new System.Windows.Forms.Button();
+            this.txtPaste12 = new System.Windows.Forms.TextBox();
+            this.btnPaste12 = new System.Windows.Forms.Button();
+            this.txtPaste13 = new System.Windows.Forms.TextBox();
+            this.btnPaste13 = new System.Windows.Forms.Button();
+            this.labelCustomerCom = new System.Windows.Forms.Label();
+            this.cmbCustomerCom = new SelleLin.ComboSync1();
+            this.grpGrace = new System.Windows.Forms.GroupBox();
+            this.chkFW2_615 = new System.Windows.Forms.CheckBox();
+            this.chk39C = new System.Windows.Forms.CheckBox();
+            this.chkAVG128 = new System.Windows.Forms.CheckBox();
+            this.chkAVG4096 = new System.Windows.Forms.CheckBox();
+            this.chkBinaryOFF = new System.Windows.Forms.CheckBox();
+            this.chkBPS19200 = new System.Windows.Forms.CheckBox();
+            this.chkBPS9600 = new System.Windows.Forms.CheckBox();
+            this.chkRSforce = new System.Windows.Forms.CheckBox();
+            this.chkTSOff = new System.Windows.Forms.CheckBox();
+            this.chkGain100 = new System.Windows.Forms.CheckBox();
+            this.btnGraceStatic = new System.Windows.Forms.Button();
+            this.btnGraceDynamic = new System.Windows.Forms.Button();
+            this.grpZalveLin = new System.Windows.Forms.GroupBox();
+            this.chkPgFW2_665 = new System.Windows.Forms.CheckBox();
+            this.chkPg6250 = new System.Windows.Forms.CheckBox();
+            this.chkPgTemp40C = new System.Windows.Forms.CheckBox();
+            this.chkPgAvg4096 = new System.Windows.Forms.CheckBox();
+            this.chkPgBinOff = new System.Windows.Forms.CheckBox();
+            this.chkPgRSforce = new System.Windows.Forms.CheckBox();
+            this.chkPgTSoff = new System.Windows.Forms.CheckBox();
+            this.chkPgGain100 = new System.Windows.Forms.CheckBox();
+            this.chkPgSetPeak = new System.Windows.Forms.CheckBox();
+            this.btnZalveLin = new System.Windows.Forms.Button();
+            this.labelFWport = new System.Windows.Forms.Label();
+            this.cmbFWComPort = new SelleLin.ComboSync1();
+            this.labelFWsensor = new System.Windows.Forms.Label();
+            this.cmbFWsensorType = new System.Windows.Forms.ComboBox();
+            this.labelFWversion = new System.Windows.Forms.Label();
+            this.cmbFWversion = new System.Windows.Forms.ComboBox();
+            this.txtFileName = new System.Windows.Forms.TextBox();
+            this.btnFWfile = new SelleLin.ButtonFileBrowse();
+            this.pnlFWconfig = new System.Windows.Forms.Panel();
+            this.labelFWserial = new System.Windows.Forms.Label();
+            this.txtFWserial = new System.Windows.Forms.TextBox();
+            this.labelFWmodel = new System.Windows.Forms.Label();
+            this.cmbFWcableType = new System.Windows.Forms.ComboBox();
+            this.btnFWupdate = new System.Windows.Forms.Button();
+            this.btnFWconfig = new System.Windows.Forms.Button();
+            this.txtStatus = new System.Windows.Forms.TextBox();
             this.lblPntCntAdmin = new System.Windows.Forms.Label();
             this.labelSlotAdmin = new System.Windows.Forms.Label();
             this.numSlotAdmin = new System.Windows.Forms.NumericUpDown();
@@ -404,6 +483,85 @@ namespace CyriVel
             this.tabFactoryCal.Controls.Add(this.labelConf);
             this.tabFactoryCal.Controls.Add(this.txtConfMinMax);
             this.tabFactoryCal.Controls.Add(this.chtConfirm);
+            this.tabFirmware.Controls.Add(this.labelFWport);
+            this.tabFirmware.Controls.Add(this.cmbFWComPort);
+            this.tabFirmware.Controls.Add(this.labelFWsensor);
+            this.tabFirmware.Controls.Add(this.cmbFWsensorType);
+            this.tabFirmware.Controls.Add(this.labelFWversion);
+            this.tabFirmware.Controls.Add(this.cmbFWversion);
+            this.tabFirmware.Controls.Add(this.txtFileName);
+            this.tabFirmware.Controls.Add(this.btnFWfile);
+            this.tabFirmware.Controls.Add(this.pnlFWconfig);
+            this.tabFirmware.Controls.Add(this.btnFWupdate);
+            this.tabFirmware.Controls.Add(this.btnFWconfig);
+            this.tabFirmware.Controls.Add(this.txtStatus);
+            this.pnlFWconfig.Controls.Add(this.labelFWserial);
+            this.pnlFWconfig.Controls.Add(this.txtFWserial);
+            this.pnlFWconfig.Controls.Add(this.labelFWmodel);
+            this.pnlFWconfig.Controls.Add(this.cmbFWcableType);
+            this.tabTerminal.Controls.Add(this.cmbTerminal);
+            this.tabTerminal.Controls.Add(this.cmbTerminalBPS);
+            this.tabTerminal.Controls.Add(this.cmbEOL);
+            this.tabTerminal.Controls.Add(this.btnTerminal);
+            this.tabTerminal.Controls.Add(this.btnClear);
+            this.tabTerminal.Controls.Add(this.btnClipboard);
+            this.tabTerminal.Controls.Add(this.txtTerminal);
+            this.tabTerminal.Controls.Add(this.labelSendByte);
+            this.tabTerminal.Controls.Add(this.txtSendByte);
+            this.tabTerminal.Controls.Add(this.btnSendByte);
+            this.tabTerminal.Controls.Add(this.chkSendEOL);
+            this.tabTerminal.Controls.Add(this.txtPaste1);
+            this.tabTerminal.Controls.Add(this.btnPaste1);
+            this.tabTerminal.Controls.Add(this.txtPaste2);
+            this.tabTerminal.Controls.Add(this.btnPaste2);
+            this.tabTerminal.Controls.Add(this.txtPaste3);
+            this.tabTerminal.Controls.Add(this.btnPaste3);
+            this.tabTerminal.Controls.Add(this.txtPaste4);
+            this.tabTerminal.Controls.Add(this.btnPaste4);
+            this.tabTerminal.Controls.Add(this.txtPaste5);
+            this.tabTerminal.Controls.Add(this.btnPaste5);
+            this.tabTerminal.Controls.Add(this.txtPaste6);
+            this.tabTerminal.Controls.Add(this.btnPaste6);
+            this.tabTerminal.Controls.Add(this.txtPaste7);
+            this.tabTerminal.Controls.Add(this.btnPaste7);
+            this.tabTerminal.Controls.Add(this.txtPaste8);
+            this.tabTerminal.Controls.Add(this.btnPaste8);
+            this.tabTerminal.Controls.Add(this.txtPaste9);
+            this.tabTerminal.Controls.Add(this.btnPaste9);
+            this.tabTerminal.Controls.Add(this.txtPaste10);
+            this.tabTerminal.Controls.Add(this.btnPaste10);
+            this.tabTerminal.Controls.Add(this.txtPaste11);
+            this.tabTerminal.Controls.Add(this.btnPaste11);
+            this.tabTerminal.Controls.Add(this.txtPaste12);
+            this.tabTerminal.Controls.Add(this.btnPaste12);
+            this.tabTerminal.Controls.Add(this.txtPaste13);
+            this.tabTerminal.Controls.Add(this.btnPaste13);
+            this.tabCustomer.Controls.Add(this.labelCustomerCom);
+            this.tabCustomer.Controls.Add(this.cmbCustomerCom);
+            this.tabCustomer.Controls.Add(this.grpGrace);
+            this.tabCustomer.Controls.Add(this.grpZalveLin);
+            this.grpGrace.Controls.Add(this.chkFW2_615);
+            this.grpGrace.Controls.Add(this.chk39C);
+            this.grpGrace.Controls.Add(this.chkAVG128);
+            this.grpGrace.Controls.Add(this.chkAVG4096);
+            this.grpGrace.Controls.Add(this.chkBinaryOFF);
+            this.grpGrace.Controls.Add(this.chkBPS19200);
+            this.grpGrace.Controls.Add(this.chkBPS9600);
+            this.grpGrace.Controls.Add(this.chkRSforce);
+            this.grpGrace.Controls.Add(this.chkTSOff);
+            this.grpGrace.Controls.Add(this.chkGain100);
+            this.grpGrace.Controls.Add(this.btnGraceStatic);
+            this.grpGrace.Controls.Add(this.btnGraceDynamic);
+            this.grpZalveLin.Controls.Add(this.chkPgFW2_665);
+            this.grpZalveLin.Controls.Add(this.chkPg6250);
+            this.grpZalveLin.Controls.Add(this.chkPgTemp40C);
+            this.grpZalveLin.Controls.Add(this.chkPgAvg4096);
+            this.grpZalveLin.Controls.Add(this.chkPgBinOff);
+            this.grpZalveLin.Controls.Add(this.chkPgRSforce);
+            this.grpZalveLin.Controls.Add(this.chkPgTSoff);
+            this.grpZalveLin.Controls.Add(this.chkPgGain100);
+            this.grpZalveLin.Controls.Add(this.chkPgSetPeak);
+            this.grpZalveLin.Controls.Add(this.btnZalveLin);
             this.tabMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabMain.Location = new System.Drawing.Point(0, 0);
             this.tabMain.Name = "tabMain";
@@ -1685,6 +1843,574 @@ namespace CyriVel
             this.chtConfirm.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea { Name = "ChartArea1" });
             this.chtConfirm.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("Confirm") { ChartArea = "ChartArea1", ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Point });
             // 
+            // labelFWport
+            // 
+            this.labelFWport.Location = new System.Drawing.Point(6, 10);
+            this.labelFWport.Name = "labelFWport";
+            this.labelFWport.Size = new System.Drawing.Size(60, 18);
+            this.labelFWport.Text = "Port";
+            // 
+            // cmbFWComPort
+            // 
+            this.cmbFWComPort.Location = new System.Drawing.Point(70, 8);
+            this.cmbFWComPort.Name = "cmbFWComPort";
+            this.cmbFWComPort.Size = new System.Drawing.Size(240, 21);
+            this.cmbFWComPort.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbFWComPort.INIvalue = SelleLin.INI.eINI.FWupdate;
+            // 
+            // labelFWsensor
+            // 
+            this.labelFWsensor.Location = new System.Drawing.Point(6, 38);
+            this.labelFWsensor.Name = "labelFWsensor";
+            this.labelFWsensor.Size = new System.Drawing.Size(60, 18);
+            this.labelFWsensor.Text = "Sensor";
+            // 
+            // cmbFWsensorType
+            // 
+            this.cmbFWsensorType.Location = new System.Drawing.Point(70, 36);
+            this.cmbFWsensorType.Name = "cmbFWsensorType";
+            this.cmbFWsensorType.Size = new System.Drawing.Size(120, 21);
+            this.cmbFWsensorType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbFWsensorType.Items.AddRange(new object[] { "DMSv2", "DMSv3", "BT module", "D_X" });
+            // 
+            // labelFWversion
+            // 
+            this.labelFWversion.Location = new System.Drawing.Point(6, 66);
+            this.labelFWversion.Name = "labelFWversion";
+            this.labelFWversion.Size = new System.Drawing.Size(60, 18);
+            this.labelFWversion.Text = "Version";
+            // 
+            // cmbFWversion
+            // 
+            this.cmbFWversion.Location = new System.Drawing.Point(70, 64);
+            this.cmbFWversion.Name = "cmbFWversion";
+            this.cmbFWversion.Size = new System.Drawing.Size(120, 21);
+            this.cmbFWversion.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // txtFileName
+            // 
+            this.txtFileName.Location = new System.Drawing.Point(200, 64);
+            this.txtFileName.Name = "txtFileName";
+            this.txtFileName.Size = new System.Drawing.Size(300, 20);
+            // 
+            // btnFWfile
+            // 
+            this.btnFWfile.Location = new System.Drawing.Point(506, 62);
+            this.btnFWfile.Name = "btnFWfile";
+            this.btnFWfile.Size = new System.Drawing.Size(90, 24);
+            this.btnFWfile.Text = "Hex File...";
+            this.btnFWfile.FileType = SelleLin.ButtonFileBrowse.E_FileType.hex;
+            // 
+            // pnlFWconfig
+            // 
+            this.pnlFWconfig.Location = new System.Drawing.Point(6, 92);
+            this.pnlFWconfig.Name = "pnlFWconfig";
+            this.pnlFWconfig.Size = new System.Drawing.Size(500, 30);
+            // 
+            // labelFWserial
+            // 
+            this.labelFWserial.Location = new System.Drawing.Point(0, 6);
+            this.labelFWserial.Name = "labelFWserial";
+            this.labelFWserial.Size = new System.Drawing.Size(60, 18);
+            this.labelFWserial.Text = "Serial";
+            // 
+            // txtFWserial
+            // 
+            this.txtFWserial.Location = new System.Drawing.Point(64, 4);
+            this.txtFWserial.Name = "txtFWserial";
+            this.txtFWserial.Size = new System.Drawing.Size(80, 20);
+            // 
+            // labelFWmodel
+            // 
+            this.labelFWmodel.Location = new System.Drawing.Point(160, 6);
+            this.labelFWmodel.Name = "labelFWmodel";
+            this.labelFWmodel.Size = new System.Drawing.Size(50, 18);
+            this.labelFWmodel.Text = "Model";
+            // 
+            // cmbFWcableType
+            // 
+            this.cmbFWcableType.Location = new System.Drawing.Point(214, 4);
+            this.cmbFWcableType.Name = "cmbFWcableType";
+            this.cmbFWcableType.Size = new System.Drawing.Size(60, 21);
+            this.cmbFWcableType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbFWcableType.Items.AddRange(new object[] { "D", "RC" });
+            this.cmbFWcableType.SelectedIndex = 0;
+            // 
+            // btnFWupdate
+            // 
+            this.btnFWupdate.Location = new System.Drawing.Point(6, 128);
+            this.btnFWupdate.Name = "btnFWupdate";
+            this.btnFWupdate.Size = new System.Drawing.Size(120, 28);
+            this.btnFWupdate.Text = "Update";
+            // 
+            // btnFWconfig
+            // 
+            this.btnFWconfig.Location = new System.Drawing.Point(132, 128);
+            this.btnFWconfig.Name = "btnFWconfig";
+            this.btnFWconfig.Size = new System.Drawing.Size(120, 28);
+            this.btnFWconfig.Text = "Update only";
+            // 
+            // txtStatus
+            // 
+            this.txtStatus.Location = new System.Drawing.Point(6, 162);
+            this.txtStatus.Name = "txtStatus";
+            this.txtStatus.Size = new System.Drawing.Size(590, 440);
+            this.txtStatus.Multiline = true;
+            this.txtStatus.ReadOnly = true;
+            this.txtStatus.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            // 
+            // cmbTerminal
+            // 
+            this.cmbTerminal.Location = new System.Drawing.Point(6, 8);
+            this.cmbTerminal.Name = "cmbTerminal";
+            this.cmbTerminal.Size = new System.Drawing.Size(240, 21);
+            this.cmbTerminal.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbTerminal.INIvalue = SelleLin.INI.eINI.terminal;
+            // 
+            // cmbTerminalBPS
+            // 
+            this.cmbTerminalBPS.Location = new System.Drawing.Point(252, 8);
+            this.cmbTerminalBPS.Name = "cmbTerminalBPS";
+            this.cmbTerminalBPS.Size = new System.Drawing.Size(90, 21);
+            this.cmbTerminalBPS.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbTerminalBPS.Items.AddRange(new object[] { "9600", "19200", "38400", "57600", "62500", "115200", "250000", "1000000" });
+            this.cmbTerminalBPS.SelectedIndex = 1;
+            // 
+            // cmbEOL
+            // 
+            this.cmbEOL.Location = new System.Drawing.Point(348, 8);
+            this.cmbEOL.Name = "cmbEOL";
+            this.cmbEOL.Size = new System.Drawing.Size(70, 21);
+            this.cmbEOL.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // btnTerminal
+            // 
+            this.btnTerminal.Location = new System.Drawing.Point(424, 6);
+            this.btnTerminal.Name = "btnTerminal";
+            this.btnTerminal.Size = new System.Drawing.Size(90, 26);
+            this.btnTerminal.Text = "Open";
+            // 
+            // btnClear
+            // 
+            this.btnClear.Location = new System.Drawing.Point(520, 6);
+            this.btnClear.Name = "btnClear";
+            this.btnClear.Size = new System.Drawing.Size(70, 26);
+            this.btnClear.Text = "Clear";
+            // 
+            // btnClipboard
+            // 
+            this.btnClipboard.Location = new System.Drawing.Point(596, 6);
+            this.btnClipboard.Name = "btnClipboard";
+            this.btnClipboard.Size = new System.Drawing.Size(90, 26);
+            this.btnClipboard.Text = "Clipboard";
+            // 
+            // txtTerminal
+            // 
+            this.txtTerminal.Location = new System.Drawing.Point(6, 38);
+            this.txtTerminal.Name = "txtTerminal";
+            this.txtTerminal.Size = new System.Drawing.Size(580, 570);
+            this.txtTerminal.Multiline = true;
+            this.txtTerminal.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtTerminal.BackColor = System.Drawing.Color.LightGray;
+            // 
+            // labelSendByte
+            // 
+            this.labelSendByte.Location = new System.Drawing.Point(596, 42);
+            this.labelSendByte.Name = "labelSendByte";
+            this.labelSendByte.Size = new System.Drawing.Size(60, 18);
+            this.labelSendByte.Text = "Byte";
+            // 
+            // txtSendByte
+            // 
+            this.txtSendByte.Location = new System.Drawing.Point(660, 40);
+            this.txtSendByte.Name = "txtSendByte";
+            this.txtSendByte.Size = new System.Drawing.Size(50, 20);
+            // 
+            // btnSendByte
+            // 
+            this.btnSendByte.Location = new System.Drawing.Point(716, 38);
+            this.btnSendByte.Name = "btnSendByte";
+            this.btnSendByte.Size = new System.Drawing.Size(90, 24);
+            this.btnSendByte.Text = "Send byte";
+            // 
+            // chkSendEOL
+            // 
+            this.chkSendEOL.Location = new System.Drawing.Point(812, 40);
+            this.chkSendEOL.Name = "chkSendEOL";
+            this.chkSendEOL.Size = new System.Drawing.Size(140, 22);
+            this.chkSendEOL.Text = "Paste with EOL";
+            this.chkSendEOL.Checked = true;
+            // 
+            // txtPaste1
+            // 
+            this.txtPaste1.Location = new System.Drawing.Point(596, 72);
+            this.txtPaste1.Name = "txtPaste1";
+            this.txtPaste1.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste1
+            // 
+            this.btnPaste1.Location = new System.Drawing.Point(862, 70);
+            this.btnPaste1.Name = "btnPaste1";
+            this.btnPaste1.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste1.Text = "Send";
+            // 
+            // txtPaste2
+            // 
+            this.txtPaste2.Location = new System.Drawing.Point(596, 100);
+            this.txtPaste2.Name = "txtPaste2";
+            this.txtPaste2.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste2
+            // 
+            this.btnPaste2.Location = new System.Drawing.Point(862, 98);
+            this.btnPaste2.Name = "btnPaste2";
+            this.btnPaste2.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste2.Text = "Send";
+            // 
+            // txtPaste3
+            // 
+            this.txtPaste3.Location = new System.Drawing.Point(596, 128);
+            this.txtPaste3.Name = "txtPaste3";
+            this.txtPaste3.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste3
+            // 
+            this.btnPaste3.Location = new System.Drawing.Point(862, 126);
+            this.btnPaste3.Name = "btnPaste3";
+            this.btnPaste3.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste3.Text = "Send";
+            // 
+            // txtPaste4
+            // 
+            this.txtPaste4.Location = new System.Drawing.Point(596, 156);
+            this.txtPaste4.Name = "txtPaste4";
+            this.txtPaste4.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste4
+            // 
+            this.btnPaste4.Location = new System.Drawing.Point(862, 154);
+            this.btnPaste4.Name = "btnPaste4";
+            this.btnPaste4.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste4.Text = "Send";
+            // 
+            // txtPaste5
+            // 
+            this.txtPaste5.Location = new System.Drawing.Point(596, 184);
+            this.txtPaste5.Name = "txtPaste5";
+            this.txtPaste5.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste5
+            // 
+            this.btnPaste5.Location = new System.Drawing.Point(862, 182);
+            this.btnPaste5.Name = "btnPaste5";
+            this.btnPaste5.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste5.Text = "Send";
+            // 
+            // txtPaste6
+            // 
+            this.txtPaste6.Location = new System.Drawing.Point(596, 212);
+            this.txtPaste6.Name = "txtPaste6";
+            this.txtPaste6.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste6
+            // 
+            this.btnPaste6.Location = new System.Drawing.Point(862, 210);
+            this.btnPaste6.Name = "btnPaste6";
+            this.btnPaste6.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste6.Text = "Send";
+            // 
+            // txtPaste7
+            // 
+            this.txtPaste7.Location = new System.Drawing.Point(596, 240);
+            this.txtPaste7.Name = "txtPaste7";
+            this.txtPaste7.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste7
+            // 
+            this.btnPaste7.Location = new System.Drawing.Point(862, 238);
+            this.btnPaste7.Name = "btnPaste7";
+            this.btnPaste7.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste7.Text = "Send";
+            // 
+            // txtPaste8
+            // 
+            this.txtPaste8.Location = new System.Drawing.Point(596, 268);
+            this.txtPaste8.Name = "txtPaste8";
+            this.txtPaste8.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste8
+            // 
+            this.btnPaste8.Location = new System.Drawing.Point(862, 266);
+            this.btnPaste8.Name = "btnPaste8";
+            this.btnPaste8.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste8.Text = "Send";
+            // 
+            // txtPaste9
+            // 
+            this.txtPaste9.Location = new System.Drawing.Point(596, 296);
+            this.txtPaste9.Name = "txtPaste9";
+            this.txtPaste9.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste9
+            // 
+            this.btnPaste9.Location = new System.Drawing.Point(862, 294);
+            this.btnPaste9.Name = "btnPaste9";
+            this.btnPaste9.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste9.Text = "Send";
+            // 
+            // txtPaste10
+            // 
+            this.txtPaste10.Location = new System.Drawing.Point(596, 324);
+            this.txtPaste10.Name = "txtPaste10";
+            this.txtPaste10.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste10
+            // 
+            this.btnPaste10.Location = new System.Drawing.Point(862, 322);
+            this.btnPaste10.Name = "btnPaste10";
+            this.btnPaste10.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste10.Text = "Send";
+            // 
+            // txtPaste11
+            // 
+            this.txtPaste11.Location = new System.Drawing.Point(596, 352);
+            this.txtPaste11.Name = "txtPaste11";
+            this.txtPaste11.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste11
+            // 
+            this.btnPaste11.Location = new System.Drawing.Point(862, 350);
+            this.btnPaste11.Name = "btnPaste11";
+            this.btnPaste11.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste11.Text = "Send";
+            // 
+            // txtPaste12
+            // 
+            this.txtPaste12.Location = new System.Drawing.Point(596, 380);
+            this.txtPaste12.Name = "txtPaste12";
+            this.txtPaste12.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste12
+            // 
+            this.btnPaste12.Location = new System.Drawing.Point(862, 378);
+            this.btnPaste12.Name = "btnPaste12";
+            this.btnPaste12.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste12.Text = "Send";
+            // 
+            // txtPaste13
+            // 
+            this.txtPaste13.Location = new System.Drawing.Point(596, 408);
+            this.txtPaste13.Name = "txtPaste13";
+            this.txtPaste13.Size = new System.Drawing.Size(260, 20);
+            // 
+            // btnPaste13
+            // 
+            this.btnPaste13.Location = new System.Drawing.Point(862, 406);
+            this.btnPaste13.Name = "btnPaste13";
+            this.btnPaste13.Size = new System.Drawing.Size(90, 24);
+            this.btnPaste13.Text = "Send";
+            // 
+            // labelCustomerCom
+            // 
+            this.labelCustomerCom.Location = new System.Drawing.Point(6, 10);
+            this.labelCustomerCom.Name = "labelCustomerCom";
+            this.labelCustomerCom.Size = new System.Drawing.Size(40, 18);
+            this.labelCustomerCom.Text = "Port";
+            // 
+            // cmbCustomerCom
+            // 
+            this.cmbCustomerCom.Location = new System.Drawing.Point(50, 8);
+            this.cmbCustomerCom.Name = "cmbCustomerCom";
+            this.cmbCustomerCom.Size = new System.Drawing.Size(240, 21);
+            this.cmbCustomerCom.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
+            // grpGrace
+            // 
+            this.grpGrace.Location = new System.Drawing.Point(6, 40);
+            this.grpGrace.Name = "grpGrace";
+            this.grpGrace.Size = new System.Drawing.Size(300, 330);
+            this.grpGrace.Text = "Grace";
+            // 
+            // chkFW2_615
+            // 
+            this.chkFW2_615.Location = new System.Drawing.Point(12, 22);
+            this.chkFW2_615.Name = "chkFW2_615";
+            this.chkFW2_615.Size = new System.Drawing.Size(200, 22);
+            this.chkFW2_615.Text = "Firmware 2.615";
+            this.chkFW2_615.AutoCheck = false;
+            // 
+            // chk39C
+            // 
+            this.chk39C.Location = new System.Drawing.Point(12, 46);
+            this.chk39C.Name = "chk39C";
+            this.chk39C.Size = new System.Drawing.Size(200, 22);
+            this.chk39C.Text = "Temperature 39 C";
+            this.chk39C.AutoCheck = false;
+            // 
+            // chkAVG128
+            // 
+            this.chkAVG128.Location = new System.Drawing.Point(12, 70);
+            this.chkAVG128.Name = "chkAVG128";
+            this.chkAVG128.Size = new System.Drawing.Size(200, 22);
+            this.chkAVG128.Text = "Averaging 128";
+            this.chkAVG128.AutoCheck = false;
+            // 
+            // chkAVG4096
+            // 
+            this.chkAVG4096.Location = new System.Drawing.Point(12, 94);
+            this.chkAVG4096.Name = "chkAVG4096";
+            this.chkAVG4096.Size = new System.Drawing.Size(200, 22);
+            this.chkAVG4096.Text = "Averaging 4096";
+            this.chkAVG4096.AutoCheck = false;
+            // 
+            // chkBinaryOFF
+            // 
+            this.chkBinaryOFF.Location = new System.Drawing.Point(12, 118);
+            this.chkBinaryOFF.Name = "chkBinaryOFF";
+            this.chkBinaryOFF.Size = new System.Drawing.Size(200, 22);
+            this.chkBinaryOFF.Text = "Binary off";
+            this.chkBinaryOFF.AutoCheck = false;
+            // 
+            // chkBPS19200
+            // 
+            this.chkBPS19200.Location = new System.Drawing.Point(12, 142);
+            this.chkBPS19200.Name = "chkBPS19200";
+            this.chkBPS19200.Size = new System.Drawing.Size(200, 22);
+            this.chkBPS19200.Text = "19200 bps";
+            this.chkBPS19200.AutoCheck = false;
+            // 
+            // chkBPS9600
+            // 
+            this.chkBPS9600.Location = new System.Drawing.Point(12, 166);
+            this.chkBPS9600.Name = "chkBPS9600";
+            this.chkBPS9600.Size = new System.Drawing.Size(200, 22);
+            this.chkBPS9600.Text = "9600 bps";
+            this.chkBPS9600.AutoCheck = false;
+            // 
+            // chkRSforce
+            // 
+            this.chkRSforce.Location = new System.Drawing.Point(12, 190);
+            this.chkRSforce.Name = "chkRSforce";
+            this.chkRSforce.Size = new System.Drawing.Size(200, 22);
+            this.chkRSforce.Text = "RS force";
+            this.chkRSforce.AutoCheck = false;
+            // 
+            // chkTSOff
+            // 
+            this.chkTSOff.Location = new System.Drawing.Point(12, 214);
+            this.chkTSOff.Name = "chkTSOff";
+            this.chkTSOff.Size = new System.Drawing.Size(200, 22);
+            this.chkTSOff.Text = "Time stamp off";
+            this.chkTSOff.AutoCheck = false;
+            // 
+            // chkGain100
+            // 
+            this.chkGain100.Location = new System.Drawing.Point(12, 238);
+            this.chkGain100.Name = "chkGain100";
+            this.chkGain100.Size = new System.Drawing.Size(200, 22);
+            this.chkGain100.Text = "Gain 100";
+            this.chkGain100.AutoCheck = false;
+            // 
+            // btnGraceStatic
+            // 
+            this.btnGraceStatic.Location = new System.Drawing.Point(12, 270);
+            this.btnGraceStatic.Name = "btnGraceStatic";
+            this.btnGraceStatic.Size = new System.Drawing.Size(130, 28);
+            this.btnGraceStatic.Text = "Grace static";
+            // 
+            // btnGraceDynamic
+            // 
+            this.btnGraceDynamic.Location = new System.Drawing.Point(150, 270);
+            this.btnGraceDynamic.Name = "btnGraceDynamic";
+            this.btnGraceDynamic.Size = new System.Drawing.Size(130, 28);
+            this.btnGraceDynamic.Text = "Grace dynamic";
+            // 
+            // grpZalveLin
+            // 
+            this.grpZalveLin.Location = new System.Drawing.Point(316, 40);
+            this.grpZalveLin.Name = "grpZalveLin";
+            this.grpZalveLin.Size = new System.Drawing.Size(300, 330);
+            this.grpZalveLin.Text = "ZalveLin";
+            // 
+            // chkPgFW2_665
+            // 
+            this.chkPgFW2_665.Location = new System.Drawing.Point(12, 22);
+            this.chkPgFW2_665.Name = "chkPgFW2_665";
+            this.chkPgFW2_665.Size = new System.Drawing.Size(200, 22);
+            this.chkPgFW2_665.Text = "Firmware 2.665";
+            this.chkPgFW2_665.AutoCheck = false;
+            // 
+            // chkPg6250
+            // 
+            this.chkPg6250.Location = new System.Drawing.Point(12, 46);
+            this.chkPg6250.Name = "chkPg6250";
+            this.chkPg6250.Size = new System.Drawing.Size(200, 22);
+            this.chkPg6250.Text = "62500 bps";
+            this.chkPg6250.AutoCheck = false;
+            // 
+            // chkPgTemp40C
+            // 
+            this.chkPgTemp40C.Location = new System.Drawing.Point(12, 70);
+            this.chkPgTemp40C.Name = "chkPgTemp40C";
+            this.chkPgTemp40C.Size = new System.Drawing.Size(200, 22);
+            this.chkPgTemp40C.Text = "Temperature 40 C";
+            this.chkPgTemp40C.AutoCheck = false;
+            // 
+            // chkPgAvg4096
+            // 
+            this.chkPgAvg4096.Location = new System.Drawing.Point(12, 94);
+            this.chkPgAvg4096.Name = "chkPgAvg4096";
+            this.chkPgAvg4096.Size = new System.Drawing.Size(200, 22);
+            this.chkPgAvg4096.Text = "Averaging 4096";
+            this.chkPgAvg4096.AutoCheck = false;
+            // 
+            // chkPgBinOff
+            // 
+            this.chkPgBinOff.Location = new System.Drawing.Point(12, 118);
+            this.chkPgBinOff.Name = "chkPgBinOff";
+            this.chkPgBinOff.Size = new System.Drawing.Size(200, 22);
+            this.chkPgBinOff.Text = "Binary off";
+            this.chkPgBinOff.AutoCheck = false;
+            // 
+            // chkPgRSforce
+            // 
+            this.chkPgRSforce.Location = new System.Drawing.Point(12, 142);
+            this.chkPgRSforce.Name = "chkPgRSforce";
+            this.chkPgRSforce.Size = new System.Drawing.Size(200, 22);
+            this.chkPgRSforce.Text = "RS force";
+            this.chkPgRSforce.AutoCheck = false;
+            // 
+            // chkPgTSoff
+            // 
+            this.chkPgTSoff.Location = new System.Drawing.Point(12, 166);
+            this.chkPgTSoff.Name = "chkPgTSoff";
+            this.chkPgTSoff.Size = new System.Drawing.Size(200, 22);
+            this.chkPgTSoff.Text = "Time stamp off";
+            this.chkPgTSoff.AutoCheck = false;
+            // 
+            // chkPgGain100
+            // 
+            this.chkPgGain100.Location = new System.Drawing.Point(12, 190);
+            this.chkPgGain100.Name = "chkPgGain100";
+            this.chkPgGain100.Size = new System.Drawing.Size(200, 22);
+            this.chkPgGain100.Text = "Gain 100";
+            this.chkPgGain100.AutoCheck = false;
+            // 
+            // chkPgSetPeak
+            // 
+            this.chkPgSetPeak.Location = new System.Drawing.Point(12, 214);
+            this.chkPgSetPeak.Name = "chkPgSetPeak";
+            this.chkPgSetPeak.Size = new System.Drawing.Size(200, 22);
+            this.chkPgSetPeak.Text = "Set peak";
+            this.chkPgSetPeak.AutoCheck = false;
+            // 
+            // btnZalveLin
+            // 
+            this.btnZalveLin.Location = new System.Drawing.Point(12, 270);
+            this.btnZalveLin.Name = "btnZalveLin";
+            this.btnZalveLin.Size = new System.Drawing.Size(130, 28);
+            this.btnZalveLin.Text = "ZalveLin";
+            // 
             // chartAreaData
             // 
             chartAreaData.Name = "ChartArea1";
@@ -1783,6 +2509,85 @@ namespace CyriVel
         private System.Windows.Forms.ToolStripStatusLabel tslCycleCnt;
         private System.Windows.Forms.ToolStripStatusLabel tslErrCnt;
         private System.Windows.Forms.Timer tmrUI;
+        private SelleLin.ComboSync1 cmbTerminal;
+        private System.Windows.Forms.ComboBox cmbTerminalBPS;
+        private System.Windows.Forms.ComboBox cmbEOL;
+        private System.Windows.Forms.Button btnTerminal;
+        private System.Windows.Forms.Button btnClear;
+        private System.Windows.Forms.Button btnClipboard;
+        private System.Windows.Forms.TextBox txtTerminal;
+        private System.Windows.Forms.Label labelSendByte;
+        private System.Windows.Forms.TextBox txtSendByte;
+        private System.Windows.Forms.Button btnSendByte;
+        private System.Windows.Forms.CheckBox chkSendEOL;
+        private System.Windows.Forms.TextBox txtPaste1;
+        private System.Windows.Forms.Button btnPaste1;
+        private System.Windows.Forms.TextBox txtPaste2;
+        private System.Windows.Forms.Button btnPaste2;
+        private System.Windows.Forms.TextBox txtPaste3;
+        private System.Windows.Forms.Button btnPaste3;
+        private System.Windows.Forms.TextBox txtPaste4;
+        private System.Windows.Forms.Button btnPaste4;
+        private System.Windows.Forms.TextBox txtPaste5;
+        private System.Windows.Forms.Button btnPaste5;
+        private System.Windows.Forms.TextBox txtPaste6;
+        private System.Windows.Forms.Button btnPaste6;
+        private System.Windows.Forms.TextBox txtPaste7;
+        private System.Windows.Forms.Button btnPaste7;
+        private System.Windows.Forms.TextBox txtPaste8;
+        private System.Windows.Forms.Button btnPaste8;
+        private System.Windows.Forms.TextBox txtPaste9;
+        private System.Windows.Forms.Button btnPaste9;
+        private System.Windows.Forms.TextBox txtPaste10;
+        private System.Windows.Forms.Button btnPaste10;
+        private System.Windows.Forms.TextBox txtPaste11;
+        private System.Windows.Forms.Button btnPaste11;
+        private System.Windows.Forms.TextBox txtPaste12;
+        private System.Windows.Forms.Button btnPaste12;
+        private System.Windows.Forms.TextBox txtPaste13;
+        private System.Windows.Forms.Button btnPaste13;
+        private System.Windows.Forms.Label labelCustomerCom;
+        private SelleLin.ComboSync1 cmbCustomerCom;
+        private System.Windows.Forms.GroupBox grpGrace;
+        private System.Windows.Forms.CheckBox chkFW2_615;
+        private System.Windows.Forms.CheckBox chk39C;
+        private System.Windows.Forms.CheckBox chkAVG128;
+        private System.Windows.Forms.CheckBox chkAVG4096;
+        private System.Windows.Forms.CheckBox chkBinaryOFF;
+        private System.Windows.Forms.CheckBox chkBPS19200;
+        private System.Windows.Forms.CheckBox chkBPS9600;
+        private System.Windows.Forms.CheckBox chkRSforce;
+        private System.Windows.Forms.CheckBox chkTSOff;
+        private System.Windows.Forms.CheckBox chkGain100;
+        private System.Windows.Forms.Button btnGraceStatic;
+        private System.Windows.Forms.Button btnGraceDynamic;
+        private System.Windows.Forms.GroupBox grpZalveLin;
+        private System.Windows.Forms.CheckBox chkPgFW2_665;
+        private System.Windows.Forms.CheckBox chkPg6250;
+        private System.Windows.Forms.CheckBox chkPgTemp40C;
+        private System.Windows.Forms.CheckBox chkPgAvg4096;
+        private System.Windows.Forms.CheckBox chkPgBinOff;
+        private System.Windows.Forms.CheckBox chkPgRSforce;
+        private System.Windows.Forms.CheckBox chkPgTSoff;
+        private System.Windows.Forms.CheckBox chkPgGain100;
+        private System.Windows.Forms.CheckBox chkPgSetPeak;
+        private System.Windows.Forms.Button btnZalveLin;
+        private System.Windows.Forms.Label labelFWport;
+        private SelleLin.ComboSync1 cmbFWComPort;
+        private System.Windows.Forms.Label labelFWsensor;
+        private System.Windows.Forms.ComboBox cmbFWsensorType;
+        private System.Windows.Forms.Label labelFWversion;
+        private System.Windows.Forms.ComboBox cmbFWversion;
+        private System.Windows.Forms.TextBox txtFileName;
+        private SelleLin.ButtonFileBrowse btnFWfile;
+        private System.Windows.Forms.Panel pnlFWconfig;
+        private System.Windows.Forms.Label labelFWserial;
+        private System.Windows.Forms.TextBox txtFWserial;
+        private System.Windows.Forms.Label labelFWmodel;
+        private System.Windows.Forms.ComboBox cmbFWcableType;
+        private System.Windows.Forms.Button btnFWupdate;
+        private System.Windows.Forms.Button btnFWconfig;
+        private System.Windows.Forms.TextBox txtStatus;
         private System.Windows.Forms.Label lblPntCntAdmin;
         private System.Windows.Forms.Label labelSlotAdmin;
         private System.Windows.Forms.NumericUpDown numSlotAdmin;

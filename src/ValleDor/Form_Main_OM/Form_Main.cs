@@ -142,6 +142,67 @@ namespace CyriVel
             cmbStageType.SelectionChangeCommitted += (s, e) => INI.WriteVal(INI.eINI.stageType, cmbStageType.Text);
             fc.bind();
 
+            //Firmware tab
+            clsFirmwareUpdate.cmbFWComPort = cmbFWComPort;
+            clsFirmwareUpdate.cmbFWsensorType = cmbFWsensorType;
+            clsFirmwareUpdate.cmbFWversion = cmbFWversion;
+            clsFirmwareUpdate.txtFileName = txtFileName;
+            clsFirmwareUpdate.txtStatus = txtStatus;
+            clsFirmwareUpdate.pnlFWconfig = pnlFWconfig;
+            clsFirmwareUpdate.txtFWserial = txtFWserial;
+            clsFirmwareUpdate.cmbFWcableType = cmbFWcableType;
+            ComUtilV1.AddCmbBox(cmbFWComPort);
+            cmbFWComPort.SelectionChangeCommitted += cmbDMS_SelectionChangeCommitted;
+            btnFWfile.PropertyChanged += (s, e) => txtFileName.Text = btnFWfile.FileName;
+            txtFileName.VisibleChanged += (s, e) => btnFWfile.Visible = txtFileName.Visible;
+            cmbFWsensorType.SelectedIndex = 0;
+            clsFirmwareUpdate.bind();
+
+            //Terminal tab
+            clsTerminal.cmbTerminal = cmbTerminal;
+            clsTerminal.cmbTerminalBPS = cmbTerminalBPS;
+            clsTerminal.txtTerminal = txtTerminal;
+            clsTerminal.btnClear = btnClear;
+            clsTerminal.btnClipboard = btnClipboard;
+            clsTerminal.btnSendByte = btnSendByte;
+            clsTerminal.txtSendByte = txtSendByte;
+            clsTerminal.chkSendEOL = chkSendEOL;
+            clsTerminal.txtPasteA = new TextBox[] { txtPaste1, txtPaste2, txtPaste3, txtPaste4, txtPaste5, txtPaste6, txtPaste7,
+                txtPaste8, txtPaste9, txtPaste10, txtPaste11, txtPaste12, txtPaste13 };
+            clsTerminal.btnPasteA = new Button[] { btnPaste1, btnPaste2, btnPaste3, btnPaste4, btnPaste5, btnPaste6, btnPaste7,
+                btnPaste8, btnPaste9, btnPaste10, btnPaste11, btnPaste12, btnPaste13 };
+            ComUtilV1.AddCmbBox(cmbTerminal);
+            cmbTerminal.SelectionChangeCommitted += cmbDMS_SelectionChangeCommitted;
+            cmbEOL.Items.AddRange(Enum.GetNames(typeof(clsTerminal.E_EOL)));
+            cmbEOL.SelectedIndex = (int)clsTerminal.EOL;
+            cmbEOL.SelectedIndexChanged += (s, e) => clsTerminal.EOL = (clsTerminal.E_EOL)cmbEOL.SelectedIndex;
+            clsTerminal.bind();
+
+            //Customer tab
+            clsGrace.cmbCustomerCom = clsZalveLin.cmbCustomerCom = cmbCustomerCom;
+            clsGrace.chkFW2_615 = chkFW2_615;
+            clsGrace.chk39C = chk39C;
+            clsGrace.chkAVG128 = chkAVG128;
+            clsGrace.chkAVG4096 = chkAVG4096;
+            clsGrace.chkBinaryOFF = chkBinaryOFF;
+            clsGrace.chkBPS19200 = chkBPS19200;
+            clsGrace.chkBPS9600 = chkBPS9600;
+            clsGrace.chkRSforce = chkRSforce;
+            clsGrace.chkTSOff = chkTSOff;
+            clsGrace.chkGain100 = chkGain100;
+            clsZalveLin.chkPgTemp40C = chkPgTemp40C;
+            clsZalveLin.chkPgAvg4096 = chkPgAvg4096;
+            clsZalveLin.chkPgBinOff = chkPgBinOff;
+            clsZalveLin.chkPg6250 = chkPg6250;
+            clsZalveLin.chkPgRSforce = chkPgRSforce;
+            clsZalveLin.chkPgTSoff = chkPgTSoff;
+            clsZalveLin.chkPgGain100 = chkPgGain100;
+            clsZalveLin.chkPgFW2_665 = chkPgFW2_665;
+            clsZalveLin.chkPgSetPeak = chkPgSetPeak;
+            ComUtilV1.AddCmbBox(cmbCustomerCom);
+            clsGrace.bind();
+            clsZalveLin.bind();
+
             //status strip follows the state objects
             tslDMSstate.Text = mainLoop.MLstate.ToString();
             tslCycleSec.Text = mainLoop.CycleSecStr;
@@ -151,6 +212,9 @@ namespace CyriVel
             mainLoop.PropertyChanged += MainLoop_PropertyChanged;
             ErrLog.PropertyChanged += ErrLog_PropertyChanged;
 
+            //start/stop buttons of the ThreadData jobs count their clicks from now on (see tmrUI_Tick)
+            foreach (Button btn in new Button[] { btnFcalStart, btnFWupdate, btnFWconfig, btnTerminal, btnGraceStatic, btnGraceDynamic, btnZalveLin })
+                btn.TagX();
             tmrUI.Enabled = true;
         }
 
@@ -344,6 +408,12 @@ namespace CyriVel
         private void tmrUI_Tick(object sender, EventArgs e)
         {
             clsFactoryCal.Tdata.ProcBtnCmd(btnFcalStart);
+            clsFirmwareUpdate.Tdata.ProcBtnCmd(btnFWupdate);
+            clsFirmwareUpdate.Tdata.ProcBtnCmd(btnFWconfig);
+            clsTerminal.Tdata.ProcBtnCmd(btnTerminal);
+            clsGrace.Tdata.ProcBtnCmd(btnGraceStatic);
+            clsGrace.Tdata.ProcBtnCmd(btnGraceDynamic);
+            clsZalveLin.Tdata.ProcBtnCmd(btnZalveLin);
             mainLoop.CmbChannelToUI(cmbChannel);
             clsDMSv2 dms = UI.Ch >= 0 && UI.Ch < mainLoop.dmsA.Length ? mainLoop.dmsA[UI.Ch] : null;
             if (UI.Ch >= 0) clsFactoryCal.LC.ch = UI.Ch;
