@@ -14,9 +14,10 @@ out=$(mktemp)
 trap 'kill "${pids[@]}" 2> /dev/null; rm -f "$out" /dev/ttyUSB9[0-9]' EXIT
 
 # serial: CLI sensor (ttyUSB90), packet sensor (ttyUSB91); FTDI: microDMS CLI sensor, packet sensor;
-# Bluetooth: two CMS modules (bDMS), one paired and one not; serial: NEAT, AIR, NEWPORT stages (ttyUSB92..94)
-devices=(dms=0 dms=0,packet dms=0 dms=0,packet dms=0,bt dms=0,bt neat=0 air=0 newport=0)
-serial=(0 1 6 7 8)   # the devices on /dev/ttyUSB90..
+# Bluetooth: two CMS modules (bDMS), one paired and one not; serial: NEAT, AIR, NEWPORT stages (ttyUSB92..94),
+# sensors with the old 2.615 and 2.665 firmware (ttyUSB95, 96)
+devices=(dms=0 dms=0,packet dms=0 dms=0,packet dms=0,bt dms=0,bt neat=0 air=0 newport=0 dms=0,fw=2.615 dms=0,fw=2.665)
+serial=(0 1 6 7 8 9 10)   # the devices on /dev/ttyUSB90..
 mono "$sim" "${devices[@]}" > "$out" &
 pids+=($!)
 while [ "$(wc -l < "$out")" -lt ${#devices[@]} ]; do

@@ -56,6 +56,9 @@ namespace DeviceSim
         // configuration (what getConfig reports and setConfig writes)
         internal uint Tformat, TformatDef;
         internal int ReadAvg = 4;      // averaging exponent 1..12: 2^ReadAvg samples a reading
+        public readonly string OldFw;  // an old firmware (2.615, 2.665) speaking only its text menu (DmsOldMenu.cs)
+        internal bool OldTimeStamp = true, OldBinary = true;
+        internal int OldCustomBps = 62500;
         internal int SetTemp = 35;
         internal string Signature = "Welralor";
         internal int CalSelect = 1;
@@ -65,7 +68,7 @@ namespace DeviceSim
         internal int Position;
         internal string Uom = "micron";
         internal int Aout1, Aout2;
-        internal int Bps;
+        public int Bps;
         internal readonly DmsCal[] Cals = new DmsCal[CalSlots + 1];   // [0] unused
 
         private readonly Random rnd;
@@ -83,7 +86,9 @@ namespace DeviceSim
 
         public DmsSensor(DeviceSpec spec, int number)
         {
-            spec.Check(new[] { "packet", "rc", "bt" }, new[] { "dist", "sn", "bps", "hw" });
+            spec.Check(new[] { "packet", "rc", "bt" }, new[] { "dist", "sn", "bps", "hw", "fw" });
+            OldFw = spec.Values.TryGetValue("fw", out string fw) ? fw : null;
+            if (OldFw != null && OldFw != "2.615" && OldFw != "2.665") throw new ArgumentException("bad value fw=" + fw + " (2.615 or 2.665)");
             Spec = spec;
             Module = spec.Has("bt");
             PacketMode = spec.Has("packet") || Module;
@@ -118,7 +123,8 @@ namespace DeviceSim
         /// <summary>every byte passes the text menu (DmsBoot.cs) on its way to the protocol session or a bootloader</summary>
         public override void Serve(Connection conn)
         {
-            new DmsTextMenu(this, conn).Run();
+            if (OldFw != null) new DmsOldMenu(this, conn).Run();
+            else new DmsTextMenu(this, conn).Run();
         }
 
         /// <summary>the normal firmware's protocol session for a connection</summary>
