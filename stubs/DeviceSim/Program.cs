@@ -15,6 +15,7 @@
 //         rc         an RC model (signal rises with distance) instead of the D near/far model
 //         hw=v2|v3|dx  the hardware generation (default v2), which picks the bootloader the host's firmware update
 //                    meets: v2 "~" after the ping "/1" (and the serial-config menu), v3 and dx "/reboot" (DmsBoot.cs)
+//         fw=2.615|2.665  an old firmware that speaks only its text menu (DmsOldMenu.cs)
 //         dist=N     the bench's simulated target distance in microns (shared by all devices; default 1000)
 //         sn=N       serial number 1..32767 (default 1001, 1002, ... in start order)
 //         bps=N      the sensor's bit rate at power-on (default 19200 packet, 1000000 CLI); it paces streaming
@@ -24,6 +25,13 @@
 //         homed      (newport) start referenced rather than not referenced
 //         speed=N    (all stages) mm/s, default 10; a move takes at most 1 s. The stages move the bench target: its
 //                    distance is the stage position (0 = home, at the sensor), see StageAxis.cs
+//   k2700    the Keithley 2700 DMM with its 7700 card (DmmK2700.cs)
+//         term=cr|lf|crlf|lfcr  reply terminator (default crlf);  nocard  no card in slot 1;  noise=V  reading noise
+//   ds1102e  the Rigol DS1102E oscilloscope (ScopeDS1102E.cs, ScopeRigol.cs)
+//   ds2072   the Rigol DS2072 oscilloscope (ScopeDS2072.cs, ScopeRigol.cs)
+//   dg1022   the Rigol DG1022 signal generator (GenDG1022.cs): its power-on state
+//         on  output on;  func=sin|squ|ramp|puls|nois|dc;  freq=Hz;  vpp=V;  offs=V
+//                    The generator's output is wired to both scopes' CH1 and the DMM (Instruments.cs).
 //
 // Tests can start the same devices in their own process: Bench.Start("dms=0,packet") returns the bound port, and
 // Bench.Device(port) the device (e.g. a DmsSensor, with the Firmware image a bootloader received).
