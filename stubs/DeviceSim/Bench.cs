@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text;
 
 namespace DeviceSim
 {
@@ -140,5 +141,23 @@ namespace DeviceSim
 
         /// <summary>talk to one client until it disconnects (runs on that connection's own thread)</summary>
         public abstract void Serve(Connection conn);
+
+        /// <summary>the client's command lines until it disconnects: each ends with CR or LF and is kept to maxLength
+        /// characters; empty lines are skipped</summary>
+        protected static IEnumerable<string> Lines(Connection conn, int maxLength)
+        {
+            StringBuilder line = new StringBuilder();
+            int b;
+            while ((b = conn.ReadByte()) >= 0)
+            {
+                if (b == '\r' || b == '\n')
+                {
+                    string l = line.ToString();
+                    line.Clear();
+                    if (l.Trim() != "") yield return l;
+                }
+                else if (line.Length < maxLength) line.Append((char)b);
+            }
+        }
     }
 }

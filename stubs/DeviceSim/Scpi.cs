@@ -157,28 +157,20 @@ namespace DeviceSim
 
         public override void Serve(Connection conn)
         {
-            StringBuilder line = new StringBuilder();
-            int b;
-            while ((b = conn.ReadByte()) >= 0)
+            foreach (string l in Lines(conn, 4096))
             {
-                if (b == '\r' || b == '\n')
+                foreach (string part in l.Split(';'))
                 {
-                    string l = line.ToString();
-                    line.Clear();
-                    foreach (string part in l.Split(';'))
+                    if (part.Trim() == "") continue;
+                    ScpiCommand cmd = new ScpiCommand(part);
+                    try
                     {
-                        if (part.Trim() == "") continue;
-                        ScpiCommand cmd = new ScpiCommand(part);
-                        try
-                        {
-                            bool known;
-                            lock (Gate) known = Handle(conn, cmd);
-                            if (!known) Unknown(cmd);
-                        }
-                        catch (Exception e) { Console.Error.WriteLine("DeviceSim " + Spec.Kind + ": '" + cmd.Text + "': " + e.Message); }
+                        bool known;
+                        lock (Gate) known = Handle(conn, cmd);
+                        if (!known) Unknown(cmd);
                     }
+                    catch (Exception e) { Console.Error.WriteLine("DeviceSim " + Spec.Kind + ": '" + cmd.Text + "': " + e.Message); }
                 }
-                else if (line.Length < 4096) line.Append((char)b);
             }
         }
 

@@ -144,19 +144,10 @@ namespace DeviceSim
 
         public override void Serve(Connection conn)
         {
-            StringBuilder line = new StringBuilder();
-            int b;
-            while ((b = conn.ReadByte()) >= 0)
+            foreach (string l in Lines(conn, 1024))
             {
-                if (b == '\r' || b == '\n')
-                {
-                    string l = line.ToString();
-                    line.Clear();
-                    if (l.Trim() == "") continue;
-                    try { Handle(conn, l); }
-                    catch (Exception e) { Console.Error.WriteLine("DeviceSim " + Spec.Kind + ": '" + l + "': " + e.Message); }
-                }
-                else if (line.Length < 1024) line.Append((char)b);
+                try { Handle(conn, l); }
+                catch (Exception e) { Console.Error.WriteLine("DeviceSim " + Spec.Kind + ": '" + l + "': " + e.Message); }
             }
         }
 
