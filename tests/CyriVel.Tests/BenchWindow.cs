@@ -84,6 +84,15 @@ namespace CyriVel.Tests
             btn.PerformClick();
         }
 
+        /// <summary>
+        /// Run clicked, and the main loop running
+        /// </summary>
+        public void Run()
+        {
+            Click("btnRun");
+            Assert.True(State(clsMainLoop.E_MLstate.run));
+        }
+
         public bool State(clsMainLoop.E_MLstate state, int timeoutMs = 30000)
         {
             return Pump(() => W.mainLoop.MLstate == state, timeoutMs);

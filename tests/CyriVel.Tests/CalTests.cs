@@ -60,8 +60,7 @@ namespace CyriVel.Tests
             using (BenchWindow b = new BenchWindow("microDMS f1|dms=0", "Welralor stage f1|" + stage))
             {
                 b.Channel(1, "microDMS f1");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 clsDMSv2 dms = b.W.mainLoop.dmsA[0];
                 ComboSync1 com = b.Get<ComboSync1>("cmbStageCom");
                 com.SelectedIndex = com.FindStringExact("USB: Welralor stage f1");
@@ -95,8 +94,7 @@ namespace CyriVel.Tests
             using (BenchWindow b = new BenchWindow("Welralor DMS a1|dms=0,packet"))
             {
                 b.Channel(1, "Welralor DMS a1");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 DataGridView grid = b.Get<DataGridView>("dgvCal", "tabAdminCal");
                 Assert.True(BenchWindow.Pump(() => grid.DataSource != null));
                 b.Get<CheckBox>("chkEditEnabled", "tabAdminCal").Checked = true;
@@ -108,8 +106,7 @@ namespace CyriVel.Tests
 
                 b.Click("btnStop");
                 Assert.True(b.State(clsMainLoop.E_MLstate.off));
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 CalTable read = b.W.mainLoop.dmsA[0].CalTables[2];
                 Assert.Equal("edited", read.description.Trim());                    // 24 characters, space padded
                 Assert.Equal(0.5, read.Pnts[3].signal, 6);
@@ -123,8 +120,7 @@ namespace CyriVel.Tests
             using (BenchWindow b = new BenchWindow("microDMS a2|dms=0"))
             {
                 b.Channel(1, "microDMS a2");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 DataGridView grid = b.Get<DataGridView>("dgvCal", "tabAdminCal");
                 Assert.True(BenchWindow.Pump(() => grid.DataSource != null));
                 CalTable active = b.W.mainLoop.dmsA[0].CalTables[1];
@@ -141,8 +137,7 @@ namespace CyriVel.Tests
             using (BenchWindow b = new BenchWindow("microDMS f2|dms=0"))
             {
                 b.Channel(1, "microDMS f2");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 Assert.Equal("Point count must be between 2 - 255", Start(b, "50 mI", 1, "0", 0));
                 Assert.Equal("Far side must be >= Near side", Start(b, "50 mI", 5, "30 mI", 3));
                 Assert.Equal("Max Range exceeded", Start(b, "5 inch", 5, "0", 0));

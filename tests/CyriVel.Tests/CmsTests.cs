@@ -17,8 +17,7 @@ namespace CyriVel.Tests
             {
                 b.Get<ComboBox>("cmbRow1").SelectedIndex = 2;
                 b.Channel(1, "bDMS c1");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 clsDMSv2 dms = b.W.mainLoop.dmsA[0];
                 Assert.False(dms.CLImode);
                 Assert.True(BenchWindow.Pump(() => dms.target.cms != null && dms.target.near.ToDbl() > 0));
@@ -48,8 +47,7 @@ namespace CyriVel.Tests
 
                 ComConnectV1 con = (ComConnectV1)b.Get<ComboSync1>("cmbDMS1").SelectedItem;
                 Assert.True(InTheHand.Net.Bluetooth.BluetoothSecurity.PairRequest(con.BTinfo.DeviceAddress, "1234"));
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
             }
         }
 
@@ -70,8 +68,7 @@ namespace CyriVel.Tests
             {
                 b.Get<ComboBox>("cmbRow1").SelectedIndex = 4;
                 b.Channel(1, "bDMS c4");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 b.Get<ButtonFileBrowse>("btnCmsLogFile").FileName = file;
                 b.Get<CheckBox>("chkCmsLogSave").Checked = true;
                 Assert.True(BenchWindow.Pump(() => b.W.mainLoop.logLoop.LogWrites >= 3));

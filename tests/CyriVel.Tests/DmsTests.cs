@@ -19,8 +19,7 @@ namespace CyriVel.Tests
             {
                 DeviceSim.Bench.Distance = 1200;
                 b.Channel(1, "microDMS t1");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 clsDMSv2 dms = b.W.mainLoop.dmsA[0];
                 Assert.True(dms.CLImode);
                 Assert.Equal(4101u, dms.Ro.serial);
@@ -39,8 +38,7 @@ namespace CyriVel.Tests
             using (BenchWindow b = new BenchWindow("Welralor DMS t2|dms=0,packet"))
             {
                 b.Channel(1, "Welralor DMS t2");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 Assert.False(b.W.mainLoop.dmsA[0].CLImode);
                 ComboBox avg = b.Get<ComboBox>("cmbAvg");
                 clsDMSv2 dms = b.W.mainLoop.dmsA[0];
@@ -50,8 +48,7 @@ namespace CyriVel.Tests
 
                 b.Click("btnStop");
                 Assert.True(b.State(clsMainLoop.E_MLstate.off));
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 Assert.Equal(9, b.W.mainLoop.dmsA[0].Rd.readAvg);
                 Assert.True(BenchWindow.Pump(() => avg.Text == "512"));
             }
@@ -63,8 +60,7 @@ namespace CyriVel.Tests
             using (BenchWindow b = new BenchWindow("Welralor DMS t3|dms=0,packet,bps=1000000"))
             {
                 b.Channel(1, "Welralor DMS t3");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 Assert.True(BenchWindow.Pump(() => b.W.mainLoop.CycleSec > 0));
                 double runRate = b.W.mainLoop.CycleSec;
                 b.Click("btnStream");
@@ -90,8 +86,7 @@ namespace CyriVel.Tests
                 b.Channel(2, "microDMS t4");
                 b.Channel(1, null, false);
                 b.Get<ButtonFileBrowse>("btnLogFile").FileName = file;
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 b.Get<CheckBox>("chkLogSave").Checked = true;
                 Assert.True(BenchWindow.Pump(() => b.W.mainLoop.logLoop.LogWrites >= 3));
                 Assert.False(b.Get<Button>("btnLogFile").Enabled);     // no file change while logging

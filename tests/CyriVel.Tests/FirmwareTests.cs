@@ -62,8 +62,7 @@ namespace CyriVel.Tests
                 Assert.DoesNotContain("Pages found", b.Get<TextBox>("txtStatus").Text);
 
                 b.Channel(1, "microDMS u3");
-                b.Click("btnRun");
-                Assert.True(b.State(clsMainLoop.E_MLstate.run));
+                b.Run();
                 Assert.Equal(1234u, b.W.mainLoop.dmsA[0].Ro.serial);
                 Assert.True(b.W.mainLoop.dmsA[0].Ro.RC);
             }
