@@ -886,6 +886,7 @@ namespace SelleLin
         Com.Read(ref junk, msTimeOut);
         byte[] sTSbyte = Encoding.ASCII.GetBytes(strSet.ToString());
         int sTSchk = ChkSum(sTSbyte, null);
+        strSet = new StringBuilder(strSet.ToString()); //the caller's data stays as it was for a retry
         strSet.Append(sTSchk);
         strSet.Append('\n');
         if (strSet.Length > 128) //usb 1 bps hack
@@ -1775,6 +1776,7 @@ namespace SelleLin
           if (!this.GetCalibrations())
           {
             ErrLog.Add("GetCalibrations failed");
+            calsInitialized = false; //reload on the next synchronize
             ConfigCnt = -1;
             target.timeStamp = DateTime.Now;
             return (DMSsyncStatus = false);

@@ -89,6 +89,7 @@ namespace CyriVel
                 if (!Com.IsOpen())
                 {
                     txtTerminal.ExAppend("*** Com Closed ***\r\n");
+                    break;
                 }
 
                 if (Com.BytesAtPort() > 0)

@@ -117,7 +117,7 @@ namespace SelleLin
         public override byte[] ReadByte(int count)
         {
             byte[] buf = new byte[count];
-            BTstream.Read(buf, 0, count);
+            Array.Resize(ref buf, BTstream.Read(buf, 0, count));
             return buf;
         }
 
@@ -163,8 +163,7 @@ namespace SelleLin
         public override string Read(int count)
         {
             byte[] buf = new byte[count];
-            BTstream.Read(buf, 0, count);
-            String s = System.Text.Encoding.Default.GetString(buf);
+            String s = System.Text.Encoding.Default.GetString(buf, 0, BTstream.Read(buf, 0, count));
             return s;
         }
 

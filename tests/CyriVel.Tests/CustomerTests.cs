@@ -20,8 +20,7 @@ namespace CyriVel.Tests
                 b.Click("btnTerminal");
                 Assert.True(BenchWindow.Pump(() => txt.Text.Contains("--open--")));
 
-                MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
-                foreach (char c in "/idn?\r") keyPress.Invoke(txt, new object[] { new KeyPressEventArgs(c) });
+                Type(txt, "/idn?\r");
                 Assert.True(BenchWindow.Pump(() => txt.Text.Contains("idn Welralor")));
 
                 b.Get<TextBox>("txtPaste3").Text = "/getConfig";
@@ -31,6 +30,30 @@ namespace CyriVel.Tests
                 b.Click("btnTerminal");
                 Assert.True(BenchWindow.Pump(() => clsTerminal.Tdata.Tstate == TagX.E_procState.Off));
             }
+        }
+
+        [Fact]
+        public void TerminalStopsOnceWhenItsPortIsLost()
+        {
+            using (BenchWindow b = new BenchWindow("microDMS t8|dms=0"))
+            {
+                ComboSync1 port = b.Get<ComboSync1>("cmbTerminal");
+                port.SelectedIndex = port.FindStringExact("USB: microDMS t8");
+                TextBox txt = b.Get<TextBox>("txtTerminal");
+                b.Click("btnTerminal");
+                Assert.True(BenchWindow.Pump(() => txt.Text.Contains("--open--")));
+
+                DeviceSim.Bench.Stop(b.Ports[0]);                      // the sensor unplugged
+                Type(txt, "/idn?\r");
+                Assert.True(BenchWindow.Pump(() => clsTerminal.Tdata.Tstate == TagX.E_procState.Off));
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(txt.Text, "Com Closed"));
+            }
+        }
+
+        private static void Type(TextBox txt, string keys)
+        {
+            MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char c in keys) keyPress.Invoke(txt, new object[] { new KeyPressEventArgs(c) });
         }
 
         [Fact]

@@ -202,6 +202,145 @@ namespace CyriVel.Tests
             peer.Stop();
         }
 
+        [Fact]
+        public void GainSetOnAChannelsPanelReachesTheSensor()
+        {
+            using (BenchWindow b = new BenchWindow("microDMS t6|dms=0"))
+            {
+                b.Channel(1, "microDMS t6");
+                b.Run();
+                clsDMSv2 dms = b.W.mainLoop.dmsA[0];
+                UserControls.ucCMS_V1 panel = b.Get<UserControls.ucCMS_V1>("ucCh1");
+                Assert.True(BenchWindow.Pump(() => panel.G.ConfigCnt == dms.ConfigCnt && panel.Enabled));
+                b.Get<NumericUpDown>("numGain", "ucCh1").Value = 80;
+                Assert.True(BenchWindow.Pump(() => dms.Rd.gain == 80));
+                Assert.False(b.Get<UserControls.ucCMS_V1>("ucCh2").Enabled);      // no sensor on channel 2
+            }
+        }
+
+        [Fact]
+        public void CalTableSentAgainAfterALostReplyIsTheSameAndFailedCalLoadsAreRetried()
+        {
+            int packet = DeviceSim.Bench.Start("dms=0,packet"), cli = DeviceSim.Bench.Start("dms=0");
+            using (Relay toPacket = new Relay(packet))
+            using (Relay toCli = new Relay(cli))
+            {
+                Environment.SetEnvironmentVariable("FTDI_DEVICES", "Welralor r1=127.0.0.1:" + toPacket.Port + ";microDMS r2=127.0.0.1:" + toCli.Port);
+                clsDMSv2 dms = Sensor(ComV1.eComTypes.FTDI, "Welralor r1");
+                Assert.Equal(0, dms.Com.Open());
+                dms.Com.cTimeOut = 500;
+                Assert.True(dms.DetectCLImode());
+                CalTable cal = Table(0, 0.1, 1000, 0.5, 2000, 1.0);
+                cal.description = "bench";
+                dms.CalNew.Add(cal);
+                toPacket.DropToHost = 3 + 9;                                  // the sensor's ready bytes and its reply
+                Assert.True(dms.SetCal());
+                string[] sent = toPacket.Sent.Split('\x87').Skip(1).Select(t => new string(t.TakeWhile(c => c < 0x80).ToArray()).TrimEnd('\n')).ToArray();
+                Assert.Equal(2, sent.Length);
+                Assert.Equal(sent[0], sent[1]);
+                dms.Com.Close();
+
+                dms = Sensor(ComV1.eComTypes.FTDI, "microDMS r2");
+                Assert.Equal(0, dms.Com.Open());
+                Assert.True(dms.DetectCLImode() && dms.DMSsynchronize());
+                Assert.Equal("D_0-6mm", dms.CalTables[1].description);
+                toCli.Mute = true;
+                Assert.False(dms.DMSsynchronize(false, true));                 // the cal reload gets no answer
+                Assert.Equal("empty", dms.CalTables[1].description);
+                toCli.Mute = false;
+                Assert.True(dms.DMSsynchronize());
+                Assert.Equal("D_0-6mm", dms.CalTables[1].description);
+                dms.Com.Close();
+            }
+            DeviceSim.Bench.Stop(packet);
+            DeviceSim.Bench.Stop(cli);
+        }
+
+        [Fact]
+        public void ReadingMoreThanArrivedGivesOnlyWhatArrived()
+        {
+            using (BenchWindow b = new BenchWindow("bDMS p1|dms=0,bt|paired", "microDMS p2|dms=0"))
+            {
+                ComboSync1 cmb = b.Get<ComboSync1>("cmbDMS1");
+                ComConnectV1 bt = (ComConnectV1)cmb.Items[b.Port("bDMS p1")];
+                ComV1 com = bt.GetComSubClass();
+                Assert.Equal(0, com.Open(bt));
+                com.WriteLn("/Pbtb");
+                string line = Arrived(com).Read(200);
+                Assert.EndsWith("\n", line);
+                Assert.Equal(5, line.Split(' ').Length);                     // the module's charge, volts and g vector
+                com.WriteLn("/Pbtb");
+                Assert.Equal((byte)'\n', Arrived(com).ReadByte(200).Last());
+                com.Close();
+
+                ComConnectV1 usb = (ComConnectV1)cmb.Items[b.Port("microDMS p2")];
+                com = usb.GetComSubClass();
+                Assert.Equal(0, com.Open(usb));
+                com.WriteLn("/idn?");
+                Assert.Matches("^idn Welralor [^\0]*\n$", Arrived(com).Read(200));
+                com.Close();
+            }
+        }
+
+        private static ComV1 Arrived(ComV1 com)
+        {
+            Assert.True(BenchWindow.Pump(() => com.BytesAtPort() > 0, 5000));
+            Thread.Sleep(200);                                                // the rest of the line
+            return com;
+        }
+
+        /// <summary>
+        /// the cable to a stand-in device, losing what crosses it: with Mute what the host sends, and the next
+        /// DropToHost bytes the device sends; Sent: what the host sent (each byte a char)
+        /// </summary>
+        private sealed class Relay : IDisposable
+        {
+            public volatile bool Mute;
+            public int DropToHost;
+            public readonly int Port;
+            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            private readonly System.Text.StringBuilder sent = new System.Text.StringBuilder();
+            private TcpClient host, device;
+
+            public Relay(int devicePort)
+            {
+                listener.Start();
+                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                new Thread(() =>
+                {
+                    host = listener.AcceptTcpClient();
+                    device = new TcpClient("127.0.0.1", devicePort);
+                    new Thread(() => Copy(host, device, true)) { IsBackground = true }.Start();
+                    Copy(device, host, false);
+                }) { IsBackground = true }.Start();
+            }
+
+            public string Sent { get { lock (sent) return sent.ToString(); } }
+
+            private void Copy(TcpClient from, TcpClient to, bool toDevice)
+            {
+                byte[] buf = new byte[4096];
+                try
+                {
+                    for (int n; (n = from.GetStream().Read(buf, 0, buf.Length)) > 0;)
+                    {
+                        int skip = toDevice ? (Mute ? n : 0) : Math.Min(n, DropToHost);
+                        if (toDevice) lock (sent) sent.Append(buf.Take(n).Select(x => (char)x).ToArray());
+                        else DropToHost -= skip;
+                        to.GetStream().Write(buf, skip, n - skip);
+                    }
+                }
+                catch (Exception) { }
+            }
+
+            public void Dispose()
+            {
+                listener.Stop();
+                host?.Close();
+                device?.Close();
+            }
+        }
+
         private static bool Detected(ComV1.eComTypes type, string name, bool open = false)
         {
             clsDMSv2 dms = Sensor(type, name);

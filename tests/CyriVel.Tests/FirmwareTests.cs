@@ -51,6 +51,35 @@ namespace CyriVel.Tests
         }
 
         [Fact]
+        public void AHexFileWithABadChecksumProgramsNothing()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, ":0401000001020304F2\n:00000001FF\n");
+            AppState.FactoryMode = true;                                        // the "File" choice
+            try
+            {
+                using (BenchWindow b = new BenchWindow("Welralor DMS u4|dms=0,packet"))
+                {
+                    byte[] before = ((DeviceSim.DmsSensor)DeviceSim.Bench.Device(b.Ports[0])).Firmware;
+                    ComboSync1 com = b.Get<ComboSync1>("cmbFWComPort");
+                    com.SelectedIndex = com.FindStringExact("USB: Welralor DMS u4");
+                    b.Get<ComboBox>("cmbFWversion").SelectedItem = "File";
+                    b.Get<TextBox>("txtFileName").Text = file;
+                    System.Threading.Thread started = clsFirmwareUpdate.Tdata.T;
+                    b.Click("btnFWupdate");
+                    Assert.Equal(new[] { "Checksum error" }, BenchWindow.PumpAnsweringOK(() => clsFirmwareUpdate.Tdata.T != started && !clsFirmwareUpdate.Tdata.T.IsAlive, 20000));
+                    Assert.Equal("Pages found: 0", b.Get<TextBox>("txtStatus").Text);
+                    Assert.Equal(before, ((DeviceSim.DmsSensor)DeviceSim.Bench.Device(b.Ports[0])).Firmware);
+                }
+            }
+            finally
+            {
+                AppState.FactoryMode = false;
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void UpdateOnlySetsSerialAndModelTheSensorThenReports()
         {
             using (BenchWindow b = new BenchWindow("microDMS u3|dms=0"))

@@ -174,7 +174,9 @@ namespace CyriVel {
         public bool FirmwareUpdate(ComConnectV1 comCon, TextBox txtStatus, E_DMS_HWtype dmsHWType, string fileName, string hexOverride) {
 
             txtStatus.ExTextSet("");
-            txtStatus.ExAppend("Pages found: " + ReadHexFile(dmsHWType, fileName, hexOverride).ToString());
+            int pages = ReadHexFile(dmsHWType, fileName, hexOverride);
+            txtStatus.ExAppend("Pages found: " + pages.ToString());
+            if (pages == 0) return false; //no image read, nothing to program
 
             ComV1 Com = comCon.GetComSubClass();
 

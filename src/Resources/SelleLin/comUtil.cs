@@ -413,7 +413,7 @@ namespace SelleLin
                         sb.Append(c);
                     if (sb.Length == maxcnt) { break; }
                 }
-                System.Threading.Tasks.Task.Delay(1).Wait();
+                else System.Threading.Tasks.Task.Delay(1).Wait();
             }
             return sb.ToString().TrimEnd();
         }
@@ -589,7 +589,7 @@ namespace SelleLin
         public override byte[] ReadByte(int count)
         {
             byte[] rdbuf = new byte[count];
-            com.Read(rdbuf, 0, count);
+            Array.Resize(ref rdbuf, com.Read(rdbuf, 0, count));
             return rdbuf;
         }
 
@@ -608,8 +608,9 @@ namespace SelleLin
         public override string Read(int count)
         {
             byte[] rdbuf = new byte[count];
-            com.Read(rdbuf, 0, count);
-            return System.Text.Encoding.Default.GetString(rdbuf);
+            int n;
+            try { n = com.Read(rdbuf, 0, count); } catch (TimeoutException) { n = 0; }
+            return System.Text.Encoding.Default.GetString(rdbuf, 0, n);
         }
 
         public override bool Read(ref byte[] rdbuf, int timeout_ms)
@@ -729,7 +730,7 @@ namespace SelleLin
             uint numBytesRead = 0;
 
             ftstatus = ftdi.Read(rdbuf, (uint)count, ref numBytesRead);
-
+            Array.Resize(ref rdbuf, (int)numBytesRead);
             return rdbuf;
         }
 
@@ -759,7 +760,7 @@ namespace SelleLin
 
             ftstatus = ftdi.Read(rdbuf, (uint)count, ref numBytesRead);
 
-            string sout = System.Text.Encoding.ASCII.GetString(rdbuf);
+            string sout = System.Text.Encoding.ASCII.GetString(rdbuf, 0, (int)numBytesRead);
             return sout;
         }
 

@@ -891,10 +891,12 @@ namespace CyriVel
                     for (int ii = 0; ii < ucA.Length; ii++)
                     {
                         if ((this.dmsA != null) && (ii < this.dmsA.Length) && (this.dmsA[ii] != null) && (this.dmsA[ii].ChEnabled))
+                        {
                             if (!blCntrUpdate)
                                 ucA[ii].G.DisplayZero();
-                            else
-                                ucA[ii].G.LC.ContrRef.Enabled = false;
+                        }
+                        else
+                            ucA[ii].G.LC.ContrRef.Enabled = false;
                     }
                 }
                 else if (objC is ucCMS_V4)
