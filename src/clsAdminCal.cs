@@ -170,7 +170,7 @@ namespace CyriVel
 
             CalTable calTemp;
             StringBuilder sb = new StringBuilder();
-            for (int t = t0; t <= t1; t++)
+            for (int t = t0; t <= t1 && t < dmsRef.CalTables.Length; t++)
             {
                 calTemp = dmsRef.GetCal(t);
                 if (calTemp.Pnts.Length <3) continue;
@@ -178,7 +178,7 @@ namespace CyriVel
                 sb.Append("Slot\t" + calTemp.slot.ToString() + "\r\n");
                 sb.Append("Desc\t" + calTemp.description + "\r\n");
                 sb.Append("Gain\t" + calTemp.calGain.ToString() + "\r\n");
-                sb.Append("UOM\tmicron\r\n");
+                sb.Append("UOM\t" + clsUOM.UOMenumStr(dtUOM.UOM) + "\r\n");
                 sb.Append("Format\tDistance\tSignal\tSNR\r\n");
                 sb.Append("Points\t" + calTemp.Pnts.Length.ToString());
                 sb.Append("\r\n");
@@ -192,7 +192,7 @@ namespace CyriVel
                 sb.Append("End\t" + dmsRef.Ro.serial.ToString() + "\t" + calTemp.slot.ToString()+"\r\n");
           
             }
-            Clipboard.SetText(sb.ToString());
+            if (sb.Length > 0) Clipboard.SetText(sb.ToString()); //nothing to copy when no slot has 3 points
         }
         void btnSaveToClipBoard_Click(object sender, EventArgs e)
         {
@@ -201,7 +201,7 @@ namespace CyriVel
         void btnDeleteRow_Click(object sender, EventArgs e)
         {
             DataGridViewSelectedCellCollection cells = LC.dgvCal.SelectedCells;
-            if (cells == null || cells.Count == 0) return;
+            if (cells == null || cells.Count == 0 || cells[0].OwningRow.IsNewRow) return; //the uncommitted new row is not removed
             DataGridViewRow row = LC.dgvCal.SelectedCells[0].OwningRow;
             LC.dgvCal.Rows.Remove(row);
             UIvalChanged = true;

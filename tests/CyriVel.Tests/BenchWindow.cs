@@ -74,9 +74,9 @@ namespace CyriVel.Tests
         /// <summary>
         /// a click as a user makes it: on the button's tab
         /// </summary>
-        public void Click(string button)
+        public void Click(string button, string tab = null)
         {
-            Button btn = Get<Button>(button);
+            Button btn = Get<Button>(button, tab);
             Control page = btn;
             while (!(page is TabPage)) page = page.Parent;
             ((TabControl)page.Parent).SelectTab((TabPage)page);

@@ -89,6 +89,77 @@ namespace CyriVel.Tests
         }
 
         [Fact]
+        public void OnePointASideIsTakenAtZeroAndTheFarRangeAndAnEditedTableIsCopiedWithItsConfirmErrors()
+        {
+            using (BenchWindow b = new BenchWindow("microDMS f3|dms=0", "Welralor stage f3|newport=0"))
+            {
+                b.Channel(1, "microDMS f3");
+                b.Run();
+                clsDMSv2 dms = b.W.mainLoop.dmsA[0];
+                Assert.True(BenchWindow.Pump(() => clsFactoryCal.dmsRef == dms));        // the tab shows the sensor
+                Clipboard.SetText("before");
+                clsFactoryCal.SaveCalConfirmToClipBoard();                             // no factory table yet
+                Assert.Equal("before", Clipboard.GetText());
+                ComboSync1 com = b.Get<ComboSync1>("cmbStageCom");
+                com.SelectedIndex = com.FindStringExact("USB: Welralor stage f3");
+                ComboBox types = b.Get<ComboBox>("cmbStageType");
+                types.SelectedIndex = types.FindStringExact("NEWPORT");
+                b.Get<TextBox>("txtMaxRangeN").Text = "30 mI";
+                b.Get<NumericUpDown>("numPntCntN").Value = 1;
+                b.Get<TextBox>("txtMaxRangeF").Text = "80 mI";
+                b.Get<NumericUpDown>("numPntCntF").Value = 1;
+                b.Get<NumericUpDown>("numDelay").Value = 0;
+
+                System.Threading.Thread before = clsFactoryCal.Tdata.T;
+                b.Click("btnFcalStart");
+                BenchWindow.PumpAnsweringOK(() => clsFactoryCal.Tdata.T != before && !clsFactoryCal.Tdata.T.IsAlive && clsFactoryCal.Tdata.Tstate == TagX.E_procState.Off);
+                double[] at = dms.CalTables[0].Pnts.Select(p => p.Distance.ToDbl()).ToArray();
+                Assert.Equal(2, at.Length);
+                Assert.InRange(at[0], -2, 2);
+                Assert.InRange(at[1], 2032 - 2, 2032 + 2);                              // 80 mI
+
+                DataGridView grid = b.Get<DataGridView>("dgvCal", "tabFactoryCal");
+                ((System.Data.DataTable)grid.DataSource).Rows.Add(90.0, 0.5, 100u);    // a point added by hand, no confirm
+                // the grid's change events and the copy button are bound in the process's first window only
+                clsFactoryCal.UImodChanged = true;
+                Assert.True(BenchWindow.Pump(() => dms.CalTables[0].Pnts.Length == 3));
+                clsFactoryCal.SaveCalConfirmToClipBoard();
+                string[][] rows = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.None).Select(r => r.Split('\t')).ToArray();
+                Assert.Equal(new[] { 5, 5, 3 }, rows.Skip(7).Take(3).Select(r => r.Length));
+                Assert.Equal("End", rows[10][0]);
+            }
+        }
+
+        [Fact]
+        public void AdminCopyLabelsTheShownUnitAndDeleteLeavesTheNewRow()
+        {
+            using (BenchWindow b = new BenchWindow("Welralor DMS a3|dms=0,packet"))
+            {
+                b.Channel(1, "Welralor DMS a3");
+                b.Run();
+                DataGridView grid = b.Get<DataGridView>("dgvCal", "tabAdminCal");
+                Assert.True(BenchWindow.Pump(() => grid.DataSource != null));
+                b.Get<ComboBox>("cmbUOM", "tabAdminCal").SelectedIndex = 1;             // mm
+                b.Click("btnSaveToClipBoard", "tabAdminCal");                           // every slot of the sensor
+                string[] lines = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.None);
+                CalTable slot1 = b.W.mainLoop.dmsA[0].CalTables[1];
+                Assert.Equal(2, lines.Count(l => l.StartsWith("Serial")));              // the two tables with points
+                Assert.Equal("UOM\tmm", lines[4]);
+                Assert.Equal(slot1.Pnts[5].Distance.ToDbl() / 1000, double.Parse(lines[7 + 5].Split('\t')[0]), 9);
+
+                Clipboard.SetText("before");
+                b.W.adminCal.SaveCalToClipBoard(5);                                     // an empty slot: nothing to copy
+                Assert.Equal("before", Clipboard.GetText());
+
+                b.Get<CheckBox>("chkEditEnabled", "tabAdminCal").Checked = true;
+                int rows = grid.Rows.Count;
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+                b.Click("btnDeleteRow", "tabAdminCal");
+                Assert.Equal(rows, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
         public void AdminTableEditedAndSavedToSensorIsReadBackNextRun()
         {
             using (BenchWindow b = new BenchWindow("Welralor DMS a1|dms=0,packet"))
@@ -150,7 +221,8 @@ namespace CyriVel.Tests
             b.Get<NumericUpDown>("numPntCntN").Value = nearPoints;
             b.Get<TextBox>("txtMaxRangeF").Text = far;
             b.Get<NumericUpDown>("numPntCntF").Value = farPoints;
-            Assert.True(BenchWindow.Pump(() => clsFactoryCal.Tdata.Tstate == TagX.E_procState.Off && b.Get<TextBox>("txtMaxRangeN").Enabled));
+            Assert.True(BenchWindow.Pump(() => clsFactoryCal.Tdata.Tstate == TagX.E_procState.Off && b.Get<TextBox>("txtMaxRangeN").Enabled
+                && b.Get<TextBox>("txtMaxRangeF").Enabled && b.Get<NumericUpDown>("numPntCntF").Enabled));
             b.Click("btnFcalStart");
             return BenchWindow.CloseMessageBox();
         }

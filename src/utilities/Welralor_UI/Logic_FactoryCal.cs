@@ -157,6 +157,8 @@ namespace CyriVel
             LC.txtMaxRangeN.ExEnabled(true);
             LC.numDelay.ExEnabled(true);
             LC.numPntCntN.ExEnabled(true);
+            LC.txtMaxRangeF.ExEnabled(true);
+            LC.numPntCntF.ExEnabled(true);
             
 
         }
@@ -232,11 +234,11 @@ namespace CyriVel
 
                 for (int p = 0; p < PntCntN; p++)
                 {
-                    distDest[p] = (double)p / (PntCntN - 1) * MaxDistN;
+                    distDest[p] = (double)p / Math.Max(PntCntN - 1, 1) * MaxDistN; //one point: at zero
                 }
                 for (int p = 0; p < PntCntF; p++)
                 {
-                    double ratio = (double)p / (PntCntF - 1);
+                    double ratio = PntCntF == 1 ? 1 : (double)p / (PntCntF - 1); //one point: at the far range
                     distDest[p + PntCntN] = MaxDistN + ratio * (MaxDistF - MaxDistN);
                 }
 
@@ -300,7 +302,7 @@ namespace CyriVel
                 }
                 
                 dA[LC.ch].CalNew.Confirm = new DMScalConfirmPt[PntCntN + PntCntF];
-                RefreshDisplay(); //refresh the chart and
+                LC.chtConfirm.InvokeIfRequired(RefreshDisplay); //refresh the chart and
                 for (int i = 0; i < distDest.Length && Tdata.LoopReqCheck(); i++)
                 {
                     if (distDest[i].Distance == 0)
@@ -444,6 +446,7 @@ namespace CyriVel
             CalTable cT;
             StringBuilder sb = new StringBuilder();
             cT = dmsRef.CalTables[0];
+            if (cT == null) return; //no factory table yet
             sb.Append("Serial\t" + dmsRef.Ro.serial.ToString() + "\r\n");
             sb.Append("Slot\t" + cT.slot.ToString() + "\r\n");
             sb.Append("Desc\t" + cT.description + "\r\n");
@@ -455,7 +458,8 @@ namespace CyriVel
             for (int i = 0; i < cT.Pnts.Length; i++)
             {
                 sb.Append(cT.Pnts[i].Distance.ToDbl(calDt.UOM).ToString() + "\t" + cT.Pnts[i].signal.ToString() + "\t"+cT.Pnts[i].snr.ToString());
-                sb.Append("\t" + dmsRef.CalNew.Confirm[i].Distance.ToDbl(calDt.UOM).ToString() + "\t" + dmsRef.CalNew.Confirm[i].DistError.ToDbl(calDt.UOM).ToString());
+                if (dmsRef.CalNew.Confirm != null && i < dmsRef.CalNew.Confirm.Length && dmsRef.CalNew.Confirm[i] != null)
+                    sb.Append("\t" + dmsRef.CalNew.Confirm[i].Distance.ToDbl(calDt.UOM).ToString() + "\t" + dmsRef.CalNew.Confirm[i].DistError.ToDbl(calDt.UOM).ToString());
                 sb.Append("\r\n");
             }
             sb.Append("End\t" + dmsRef.Ro.serial.ToString() + "\t" + cT.slot.ToString() + "\r\n");
