@@ -74,13 +74,13 @@ namespace SelleLin
             if (ans == "DC") coup = E_coupling.DC;
             if (ans == "AC") coup = E_coupling.AC;
             if (ans == "GND") coup = E_coupling.GND;
-            Coupling[0] = coup;
+            Coupling[chToInt(ch) - 1] = coup;
             return coup;
         }
 
         public override E_coupling Coupling_set(Scope.E_CH ch, E_coupling coup)
         {
-            if (Coupling[0] == coup) return coup;
+            if (Coupling[chToInt(ch) - 1] == coup) return coup;
 
             change_flag = true;
             string str = ":" + chTostr(ch) + ":COUP " + coup.ToString();
@@ -125,13 +125,13 @@ namespace SelleLin
             string ans = Com.ReadLn().Trim();
             double ret;
             if (!Double.TryParse(ans, out ret)) ret = 0.0;
-            Vdiv[0] = ret;
+            Vdiv[chToInt(ch) - 1] = ret;
             return ret;
         }
 
         public override double Vdiv_set(Scope.E_CH ch, double vdiv)
         {
-            if (Vdiv[0] == vdiv) return vdiv;
+            if (Vdiv[chToInt(ch) - 1] == vdiv) return vdiv;
             change_flag = true;
             string str = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000");
             Com.WriteLn(str); Task.Delay(100).Wait();
@@ -148,13 +148,13 @@ namespace SelleLin
             string ans = Com.ReadLn().Trim();
             double ret;
             if (!Double.TryParse(ans, out ret)) ret = 0.0;
-            Offset[0] = ret;
+            Offset[chToInt(ch) - 1] = ret;
             return ret;
         }
 
         public override double Offset_set(Scope.E_CH ch, double offset)
         {
-            if (Offset[0] == offset) return offset;
+            if (Offset[chToInt(ch) - 1] == offset) return offset;
             change_flag = true;
             string str = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000");
             Com.WriteLn(str); Task.Delay(100).Wait();
@@ -227,7 +227,7 @@ namespace SelleLin
             Com.WriteLn(":WAV:MODE NORMal");
             Com.WriteLn(":WAV:POIN:MODE?");
             String ret = Com.ReadLn();
-            Com.WriteLn(":WAV:DATA?");
+            Com.WriteLn(":WAV:DATA? " + chTostr(ch));
 
             Array.Clear(datab, 0, datab.Length);
             Com.Read(ref datab, 1000);
@@ -236,13 +236,13 @@ namespace SelleLin
             {
                 byte d = datab[i];
                 int m = 125 - d;
-                double n = ((double)m * (Vdiv[0] / 25.0));
-                double o = n - Offset[0];
+                double n = ((double)m * (Vdiv[chToInt(ch) - 1] / 25.0));
+                double o = n - Offset[chToInt(ch) - 1];
                 data[i - wavDataOffset] = o;               
             }
             Sdelta = Sdiv / 50.0;
-            chartmax = Vdiv[0] * 4.0 - Offset[0];
-            chartmin = Vdiv[0] * -4.0 - Offset[0];
+            chartmax = Vdiv[chToInt(ch) - 1] * 4.0 - Offset[chToInt(ch) - 1];
+            chartmin = Vdiv[chToInt(ch) - 1] * -4.0 - Offset[chToInt(ch) - 1];
         }
 
         public override void Measure_get()

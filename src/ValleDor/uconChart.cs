@@ -53,8 +53,6 @@ namespace SelleLin
         // return a bitmap of the chart image
         public System.Drawing.Bitmap ChartImage()
         {
-            System.Drawing.Printing.PrintDocument Prt = new System.Drawing.Printing.PrintDocument();
-           MessageBox.Show(Prt.DefaultPageSettings.PrinterResolution.X.ToString());
             int bmH = chart.Height;
             int bmW = chart.Width;
             Bitmap bm = new Bitmap(bmW, bmH);

@@ -38,6 +38,15 @@ namespace CyriVel.Tests
         }
 
         [Fact]
+        public void DistanceTextKeepsItsSignBeforeAUnit()
+        {
+            clsUOM.DistUOM d = clsUOM.DistUOMstr("-5 mI", clsUOM.E_UOM.micron);
+            Assert.Equal(-5, d.Distance);
+            Assert.Equal(clsUOM.E_UOM.mI, d.UOM);
+            Assert.Equal(12, clsUOM.DistUOMstr("12 milli-inch", clsUOM.E_UOM.micron).Distance);
+        }
+
+        [Fact]
         public void SensorModelDataSkipsAnUnknownLabelAndWarnsOfAMissingValue()
         {
             clsFactoryCal.clsFcalData[] models = null;

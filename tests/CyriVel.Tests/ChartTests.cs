@@ -46,6 +46,10 @@ namespace CyriVel.Tests
             Assert.True(ca.AxisX.ScaleView.IsZoomed);
             Assert.Equal(9, ca.AxisX.ScaleView.Size, 2);
             Assert.Equal(0.9, ca.AxisY.ScaleView.Size, 2);
+
+            System.Drawing.Bitmap image = null;
+            Assert.Empty(BenchWindow.MessageBoxes(() => image = uc.ChartImage()));
+            Assert.Equal(cht.Size, image.Size);
         }
 
         [Fact]

@@ -88,6 +88,27 @@ namespace CyriVel.Tests
         }
 
         [Fact]
+        public void Channel2IsSetAndCapturedApartFromChannel1()
+        {
+            foreach (Tuple<Scope, ComConnectV1> s in new[] { Tuple.Create(Scope.GetSubObj("Rigol_1102E"), Port("USB: DS1102E 1")),
+                Tuple.Create(Scope.GetSubObj("Rigol_2072"), Port(Ds2072)) })
+            {
+                Scope scope = s.Item1;
+                Assert.True(scope.Init(s.Item2));
+                Assert.Empty(BenchWindow.MessageBoxes(() =>
+                {
+                    scope.Vdiv_set(Scope.E_CH.CH1, 0.5);
+                    scope.Vdiv_set(Scope.E_CH.CH2, 0.5);                         // the same scale on the other channel
+                    scope.Offset_set(Scope.E_CH.CH2, 0.2);
+                    scope.Wav(Scope.E_CH.CH2);
+                }));
+                Assert.Equal(new[] { 0.5, 0.5 }, new[] { scope.Vdiv_get(Scope.E_CH.CH1), scope.Vdiv_get(Scope.E_CH.CH2) });
+                Assert.Equal(0.2, scope.Offset[1]);
+                Assert.All(scope.data, v => Assert.Equal(0, v, 1));               // CH2: nothing wired
+            }
+        }
+
+        [Fact]
         public void InitRefusesAPortWithNothingOrAnotherInstrumentBehind()
         {
             ComConnectV1 none = new ComConnectV1 { Name = "COM: /dev/ttyUSB89", ConnectString = "/dev/ttyUSB89" };

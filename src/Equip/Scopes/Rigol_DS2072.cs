@@ -67,13 +67,13 @@ namespace SelleLin
             if (s == "AC") c = E_coupling.AC;
             if (s == "GND")c = E_coupling.GND;
 
-            Coupling[0] = c;
+            Coupling[chToInt(ch) - 1] = c;
             return c;                
         }
 
         public override E_coupling Coupling_set(E_CH ch, E_coupling coup)
         {
-            if (Coupling[0] == coup) return coup;
+            if (Coupling[chToInt(ch) - 1] == coup) return coup;
 
             change_flag = true;
             string cmd = ":" + chTostr(ch) + ":COUP " + coup.ToString();
@@ -117,14 +117,14 @@ namespace SelleLin
             string s = Com.ReadLn().Trim();
             double rtn = 0;
             if (!double.TryParse(s, out rtn)) rtn = 0;
-            this.Vdiv[0] = rtn;
+            this.Vdiv[chToInt(ch) - 1] = rtn;
             return rtn;
 
         }
 
         public override double Vdiv_set(E_CH ch, double vdiv)
         {
-            if (Vdiv[0] == vdiv) return vdiv;
+            if (Vdiv[chToInt(ch) - 1] == vdiv) return vdiv;
 
             change_flag = true;
             string cmd = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000");
@@ -144,14 +144,14 @@ namespace SelleLin
             string s = Com.ReadLn().Trim();
             double rtn=0;
             if (!double.TryParse(s, out rtn)) rtn = 0;
-            this.Offset[0] = rtn;
+            this.Offset[chToInt(ch) - 1] = rtn;
             return rtn;
 
         }
 
         public override double Offset_set(E_CH ch, double offset)
         {
-            if (Offset[0] == offset) return offset;
+            if (Offset[chToInt(ch) - 1] == offset) return offset;
 
             change_flag = true;
             string cmd = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000");
@@ -237,6 +237,7 @@ namespace SelleLin
             Com.WriteLn(":WAV:BEGin");
             Com.WriteLn(":WAV:STATus?");
             string s = Com.ReadLn();
+            Com.WriteLn(":WAV:SOUR " + chTostr(ch));
             Com.WriteLn(":WAV:DATA?");
 
             Array.Clear(datab, 0, datab.Length);
@@ -247,14 +248,14 @@ namespace SelleLin
                 byte b = datab[i];
 
                 int j = (int)b - 125;
-                double e = j * (Vdiv[0] / 25);
-                double ee = e - Offset[0];
+                double e = j * (Vdiv[chToInt(ch) - 1] / 25);
+                double ee = e - Offset[chToInt(ch) - 1];
                 data[i - this.wavDataOffset] = ee;
             }
 
             Sdelta = Sdiv / 100;
-            chartmax = (Vdiv[0] * 4) - Offset[0];
-            chartmin = (Vdiv[0] * -4) - Offset[0];
+            chartmax = (Vdiv[chToInt(ch) - 1] * 4) - Offset[chToInt(ch) - 1];
+            chartmin = (Vdiv[chToInt(ch) - 1] * -4) - Offset[chToInt(ch) - 1];
         }
 
         public override void Measure_get()

@@ -216,6 +216,7 @@ namespace SelleLin
             Regex nNumRgx = new Regex(@"[^0-9.,]");                 //where numbers do not exist
             string str_uom = nUOMrgx.Replace(strUOM, "");
             string str_dist = nNumRgx.Replace(strUOM, "").ToLower();
+            if (strUOM.Trim().StartsWith("-")) str_dist = "-" + str_dist; //the sign is not a digit
             rtrn.UOM = clsUOM.UOMstrEnum(str_uom, defUOM);
             double.TryParse(str_dist, out rtrn.Distance);
             return rtrn;
