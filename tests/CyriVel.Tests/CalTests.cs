@@ -71,18 +71,7 @@ namespace CyriVel.Tests
                 b.Channel(1, "microDMS f1");
                 b.Run();
                 clsDMSv2 dms = b.W.mainLoop.dmsA[0];
-                ComboSync1 com = b.Get<ComboSync1>("cmbStageCom");
-                com.SelectedIndex = com.FindStringExact("USB: Welralor stage f1");
-                ComboBox types = b.Get<ComboBox>("cmbStageType");
-                types.SelectedIndex = types.FindStringExact(type);
-                b.Get<TextBox>("txtMaxRangeN").Text = "50 mI";
-                b.Get<NumericUpDown>("numPntCntN").Value = 5;
-                b.Get<NumericUpDown>("numDelay").Value = 0;
-
-                System.Threading.Thread before = clsFactoryCal.Tdata.T;
-                b.Click("btnFcalStart");
-                Assert.Contains("Start Calibration", BenchWindow.PumpAnsweringOK(() => clsFactoryCal.Tdata.T != before &&
-                    !clsFactoryCal.Tdata.T.IsAlive && clsFactoryCal.Tdata.Tstate == TagX.E_procState.Off));
+                Assert.Contains("Start Calibration", Calibrate(b, "Welralor stage f1", type, "50 mI", 5, "0", 0));
 
                 CalPnt[] p = dms.CalTables[0].Pnts;
                 Assert.Equal(5, p.Length);
@@ -109,19 +98,7 @@ namespace CyriVel.Tests
                 Clipboard.SetText("before");
                 clsFactoryCal.SaveCalConfirmToClipBoard();                             // no factory table yet
                 Assert.Equal("before", Clipboard.GetText());
-                ComboSync1 com = b.Get<ComboSync1>("cmbStageCom");
-                com.SelectedIndex = com.FindStringExact("USB: Welralor stage f3");
-                ComboBox types = b.Get<ComboBox>("cmbStageType");
-                types.SelectedIndex = types.FindStringExact("NEWPORT");
-                b.Get<TextBox>("txtMaxRangeN").Text = "30 mI";
-                b.Get<NumericUpDown>("numPntCntN").Value = 1;
-                b.Get<TextBox>("txtMaxRangeF").Text = "80 mI";
-                b.Get<NumericUpDown>("numPntCntF").Value = 1;
-                b.Get<NumericUpDown>("numDelay").Value = 0;
-
-                System.Threading.Thread before = clsFactoryCal.Tdata.T;
-                b.Click("btnFcalStart");
-                BenchWindow.PumpAnsweringOK(() => clsFactoryCal.Tdata.T != before && !clsFactoryCal.Tdata.T.IsAlive && clsFactoryCal.Tdata.Tstate == TagX.E_procState.Off);
+                Calibrate(b, "Welralor stage f3", "NEWPORT", "30 mI", 1, "80 mI", 1);
                 double[] at = dms.CalTables[0].Pnts.Select(p => p.Distance.ToDbl()).ToArray();
                 Assert.Equal(2, at.Length);
                 Assert.InRange(at[0], -2, 2);
@@ -144,10 +121,7 @@ namespace CyriVel.Tests
         {
             using (BenchWindow b = new BenchWindow("Welralor DMS a3|dms=0,packet"))
             {
-                b.Channel(1, "Welralor DMS a3");
-                b.Run();
-                DataGridView grid = b.Get<DataGridView>("dgvCal", "tabAdminCal");
-                Assert.True(BenchWindow.Pump(() => grid.DataSource != null));
+                DataGridView grid = AdminGrid(b, "Welralor DMS a3");
                 b.Get<ComboBox>("cmbUOM", "tabAdminCal").SelectedIndex = 1;             // mm
                 b.Click("btnSaveToClipBoard", "tabAdminCal");                           // every slot of the sensor
                 string[] lines = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.None);
@@ -173,10 +147,7 @@ namespace CyriVel.Tests
         {
             using (BenchWindow b = new BenchWindow("Welralor DMS a1|dms=0,packet"))
             {
-                b.Channel(1, "Welralor DMS a1");
-                b.Run();
-                DataGridView grid = b.Get<DataGridView>("dgvCal", "tabAdminCal");
-                Assert.True(BenchWindow.Pump(() => grid.DataSource != null));
+                DataGridView grid = AdminGrid(b, "Welralor DMS a1");
                 b.Get<CheckBox>("chkEditEnabled", "tabAdminCal").Checked = true;
                 ((System.Data.DataTable)grid.DataSource).Rows[3]["Signal"] = 0.5;
                 b.Get<NumericUpDown>("numSlot", "tabAdminCal").Value = 2;
@@ -199,10 +170,7 @@ namespace CyriVel.Tests
         {
             using (BenchWindow b = new BenchWindow("microDMS a2|dms=0"))
             {
-                b.Channel(1, "microDMS a2");
-                b.Run();
-                DataGridView grid = b.Get<DataGridView>("dgvCal", "tabAdminCal");
-                Assert.True(BenchWindow.Pump(() => grid.DataSource != null));
+                DataGridView grid = AdminGrid(b, "microDMS a2");
                 CalTable active = b.W.mainLoop.dmsA[0].CalTables[1];
                 b.Get<ComboBox>("cmbUOM", "tabAdminCal").SelectedIndex = 1;         // mm
                 System.Data.DataTable dt = (System.Data.DataTable)grid.DataSource;
@@ -222,6 +190,38 @@ namespace CyriVel.Tests
                 Assert.Equal("Far side must be >= Near side", Start(b, "50 mI", 5, "30 mI", 3));
                 Assert.Equal("Max Range exceeded", Start(b, "5 inch", 5, "0", 0));
             }
+        }
+
+        /// <summary>
+        /// a factory calibration of the running channel 1 on the stage, started as a user does; the message boxes answered
+        /// </summary>
+        private static string[] Calibrate(BenchWindow b, string stage, string type, string near, int nearPoints, string far, int farPoints)
+        {
+            ComboSync1 com = b.Get<ComboSync1>("cmbStageCom");
+            com.SelectedIndex = com.FindStringExact("USB: " + stage);
+            ComboBox types = b.Get<ComboBox>("cmbStageType");
+            types.SelectedIndex = types.FindStringExact(type);
+            b.Get<TextBox>("txtMaxRangeN").Text = near;
+            b.Get<NumericUpDown>("numPntCntN").Value = nearPoints;
+            b.Get<TextBox>("txtMaxRangeF").Text = far;
+            b.Get<NumericUpDown>("numPntCntF").Value = farPoints;
+            b.Get<NumericUpDown>("numDelay").Value = 0;
+            System.Threading.Thread before = clsFactoryCal.Tdata.T;
+            b.Click("btnFcalStart");
+            return BenchWindow.PumpAnsweringOK(() => clsFactoryCal.Tdata.T != before &&
+                !clsFactoryCal.Tdata.T.IsAlive && clsFactoryCal.Tdata.Tstate == TagX.E_procState.Off);
+        }
+
+        /// <summary>
+        /// the Admin Cal grid once the sensor runs on channel 1 and its table is shown
+        /// </summary>
+        private static DataGridView AdminGrid(BenchWindow b, string sensor)
+        {
+            b.Channel(1, sensor);
+            b.Run();
+            DataGridView grid = b.Get<DataGridView>("dgvCal", "tabAdminCal");
+            Assert.True(BenchWindow.Pump(() => grid.DataSource != null));
+            return grid;
         }
 
         private static string Start(BenchWindow b, string near, int nearPoints, string far, int farPoints)

@@ -14,11 +14,7 @@ namespace CyriVel.Tests
         {
             using (BenchWindow b = new BenchWindow("microDMS t9|dms=0"))
             {
-                ComboSync1 port = b.Get<ComboSync1>("cmbTerminal");
-                port.SelectedIndex = port.FindStringExact("USB: microDMS t9");
-                TextBox txt = b.Get<TextBox>("txtTerminal");
-                b.Click("btnTerminal");
-                Assert.True(BenchWindow.Pump(() => txt.Text.Contains("--open--")));
+                TextBox txt = OpenTerminal(b, "microDMS t9");
 
                 Type(txt, "/idn?\r");
                 Assert.True(BenchWindow.Pump(() => txt.Text.Contains("idn Welralor")));
@@ -37,17 +33,26 @@ namespace CyriVel.Tests
         {
             using (BenchWindow b = new BenchWindow("microDMS t8|dms=0"))
             {
-                ComboSync1 port = b.Get<ComboSync1>("cmbTerminal");
-                port.SelectedIndex = port.FindStringExact("USB: microDMS t8");
-                TextBox txt = b.Get<TextBox>("txtTerminal");
-                b.Click("btnTerminal");
-                Assert.True(BenchWindow.Pump(() => txt.Text.Contains("--open--")));
+                TextBox txt = OpenTerminal(b, "microDMS t8");
 
                 DeviceSim.Bench.Stop(b.Ports[0]);                      // the sensor unplugged
                 Type(txt, "/idn?\r");
                 Assert.True(BenchWindow.Pump(() => clsTerminal.Tdata.Tstate == TagX.E_procState.Off));
                 Assert.Single(System.Text.RegularExpressions.Regex.Matches(txt.Text, "Com Closed"));
             }
+        }
+
+        /// <summary>
+        /// the terminal opened on the stand-in's port from its button; its text box
+        /// </summary>
+        private static TextBox OpenTerminal(BenchWindow b, string port)
+        {
+            ComboSync1 com = b.Get<ComboSync1>("cmbTerminal");
+            com.SelectedIndex = com.FindStringExact("USB: " + port);
+            TextBox txt = b.Get<TextBox>("txtTerminal");
+            b.Click("btnTerminal");
+            Assert.True(BenchWindow.Pump(() => txt.Text.Contains("--open--")));
+            return txt;
         }
 
         private static void Type(TextBox txt, string keys)
