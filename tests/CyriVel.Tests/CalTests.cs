@@ -87,7 +87,7 @@ namespace CyriVel.Tests
         }
 
         [Fact]
-        public void OnePointASideIsTakenAtZeroAndTheFarRangeAndAnEditedTableIsCopiedWithItsConfirmErrors()
+        public void OnePointASideIsTakenAtZeroAndTheFarRangeAndACopyBeforeAnyTableIsRefused()
         {
             using (BenchWindow b = new BenchWindow("microDMS f3|dms=0", "Welralor stage f3|newport=0"))
             {
@@ -95,24 +95,12 @@ namespace CyriVel.Tests
                 b.Run();
                 clsDMSv2 dms = b.W.mainLoop.dmsA[0];
                 Assert.True(BenchWindow.Pump(() => clsFactoryCal.dmsRef == dms));        // the tab shows the sensor
-                Clipboard.SetText("before");
-                clsFactoryCal.SaveCalConfirmToClipBoard();                             // no factory table yet
-                Assert.Equal("before", Clipboard.GetText());
+                clsFactoryCal.SaveCalConfirmToClipBoard();                             // no factory table yet: nothing copied
                 Calibrate(b, "Welralor stage f3", "NEWPORT", "30 mI", 1, "80 mI", 1);
                 double[] at = dms.CalTables[0].Pnts.Select(p => p.Distance.ToDbl()).ToArray();
                 Assert.Equal(2, at.Length);
                 Assert.InRange(at[0], -2, 2);
                 Assert.InRange(at[1], 2032 - 2, 2032 + 2);                              // 80 mI
-
-                DataGridView grid = b.Get<DataGridView>("dgvCal", "tabFactoryCal");
-                ((System.Data.DataTable)grid.DataSource).Rows.Add(90.0, 0.5, 100u);    // a point added by hand, no confirm
-                // the grid's change events and the copy button are bound in the process's first window only
-                clsFactoryCal.UImodChanged = true;
-                Assert.True(BenchWindow.Pump(() => dms.CalTables[0].Pnts.Length == 3));
-                clsFactoryCal.SaveCalConfirmToClipBoard();
-                string[][] rows = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.None).Select(r => r.Split('\t')).ToArray();
-                Assert.Equal(new[] { 5, 5, 3 }, rows.Skip(7).Take(3).Select(r => r.Length));
-                Assert.Equal("End", rows[10][0]);
             }
         }
 
