@@ -231,18 +231,19 @@ namespace SelleLin
 
             Array.Clear(datab, 0, datab.Length);
             Com.Read(ref datab, 1000);
+            int c = chToInt(ch) - 1; //the channel's scale and offset
             
             for (int i = wavDataOffset; i < datab.Count(); i++)
             {
                 byte d = datab[i];
                 int m = 125 - d;
-                double n = ((double)m * (Vdiv[chToInt(ch) - 1] / 25.0));
-                double o = n - Offset[chToInt(ch) - 1];
+                double n = ((double)m * (Vdiv[c] / 25.0));
+                double o = n - Offset[c];
                 data[i - wavDataOffset] = o;               
             }
             Sdelta = Sdiv / 50.0;
-            chartmax = Vdiv[chToInt(ch) - 1] * 4.0 - Offset[chToInt(ch) - 1];
-            chartmin = Vdiv[chToInt(ch) - 1] * -4.0 - Offset[chToInt(ch) - 1];
+            chartmax = Vdiv[c] * 4.0 - Offset[c];
+            chartmin = Vdiv[c] * -4.0 - Offset[c];
         }
 
         public override void Measure_get()

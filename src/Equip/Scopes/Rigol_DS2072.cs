@@ -242,20 +242,21 @@ namespace SelleLin
 
             Array.Clear(datab, 0, datab.Length);
             Com.Read(ref datab, 1000);
+            int c = chToInt(ch) - 1; //the channel's scale and offset
 
             for (int i = this.wavDataOffset; i < datab.Count(); i++)
             {
                 byte b = datab[i];
 
                 int j = (int)b - 125;
-                double e = j * (Vdiv[chToInt(ch) - 1] / 25);
-                double ee = e - Offset[chToInt(ch) - 1];
+                double e = j * (Vdiv[c] / 25);
+                double ee = e - Offset[c];
                 data[i - this.wavDataOffset] = ee;
             }
 
             Sdelta = Sdiv / 100;
-            chartmax = (Vdiv[chToInt(ch) - 1] * 4) - Offset[chToInt(ch) - 1];
-            chartmin = (Vdiv[chToInt(ch) - 1] * -4) - Offset[chToInt(ch) - 1];
+            chartmax = (Vdiv[c] * 4) - Offset[c];
+            chartmin = (Vdiv[c] * -4) - Offset[c];
         }
 
         public override void Measure_get()
