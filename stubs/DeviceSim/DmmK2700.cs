@@ -1,5 +1,5 @@
 // Stand-in for the Keithley 2700 multimeter / switch system (6.5 digits, a 7700 20-channel multiplexer card in slot 1)
-// on its RS-232 port, as the host drives it (src/CyriVel/Keithley_2700.cs over src/CyriVel/DMM.cs). Its input
+// on its RS-232 port, as the host drives it (src/SelleLin/Keithley_2700.cs over src/SelleLin/DMM.cs). Its input
 // (Instruments.cs): the front terminals and card channel 101 are wired to the DG1022 generator's output; channels
 // 102..120 see 0 V. With a channel closed the DMM measures that channel, else the front input.
 //

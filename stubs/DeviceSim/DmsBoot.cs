@@ -1,5 +1,5 @@
 // Stand-in for the DMS sensor's firmware paths: the text menu of its normal firmware and its bootloaders, as the host's
-// firmware update (src/CyriVel_3_04/Code/clsFWupdate.cs: FWupdateC.FirmwareUpdate, DMSbootLoaderStart,
+// firmware update (src/clsFWupdate.cs: FWupdateC.FirmwareUpdate, DMSbootLoaderStart,
 // FirmwareConfigUpdate) and clsDMSv2.DMSping speak to them. Every byte from the host passes the text menu first, in
 // CLI and in packet mode; what is not the menu's goes on to the protocol session (DmsCli.cs, DmsPacket.cs).
 //

@@ -1,5 +1,5 @@
 // Stand-in for the Rigol DS1102E oscilloscope (100 MHz, 2 channels, 8 bit) as the host drives it
-// (src/CyriVel/Rigol_DS1102E.cs over src/CyriVel/Scope.cs): the commands, the bench wiring and the acquisition are
+// (src/SelleLin/Rigol_DS1102E.cs over src/SelleLin/Scope.cs): the commands, the bench wiring and the acquisition are
 // in ScopeRigol.cs; this model's differences:
 //   *IDN?        "Rigol Technologies,DS1102E,DS1EB1001000NN,00.04.01.00.02"   (NN: the device's start number)
 //   numbers      "0.000e+00" (4 significant digits), e.g. :TIM:SCAL? -> "1.000e-03", :MEAS:FREQ? -> "1.000e+03"

@@ -1,5 +1,5 @@
 // Stand-in for the Rigol DS2072 oscilloscope (70 MHz, 2 channels, 8 bit) as the host drives it
-// (src/Equip/Scopes/Rigol_DS2072.cs over src/CyriVel/Scope.cs): the commands, the bench wiring and the acquisition
+// (src/Equip/Scopes/Rigol_DS2072.cs over src/SelleLin/Scope.cs): the commands, the bench wiring and the acquisition
 // are in ScopeRigol.cs; this model's differences:
 //   *IDN?        "RIGOL TECHNOLOGIES,DS2072,DS2A1001000NN,00.01.01.00.02"   (NN: the device's start number)
 //   numbers      "0.000000e+00" (7 significant digits), e.g. :CHAN1:SCAL? -> "1.000000e+00"

@@ -1,6 +1,6 @@
 // Stand-in for what the bench's two Rigol oscilloscopes (ScopeDS1102E.cs, ScopeDS2072.cs) have in common: two
-// channels, an edge trigger, 8-bit acquisition and the SCPI commands the host classes (src/CyriVel/Scope.cs,
-// src/CyriVel/Rigol_DS1102E.cs, src/Equip/Scopes/Rigol_DS2072.cs) send. The model files give the differences: the
+// channels, an edge trigger, 8-bit acquisition and the SCPI commands the host classes (src/SelleLin/Scope.cs,
+// src/SelleLin/Rigol_DS1102E.cs, src/Equip/Scopes/Rigol_DS2072.cs) send. The model files give the differences: the
 // *IDN? string, the number format of replies, the screen (divisions, points per division), the byte order of the
 // waveform codes, the block header and the setting ranges.
 //
