@@ -795,20 +795,20 @@ namespace SelleLin
         }
         int ptr = 3;
         if ((Rd.Tformat & 0x0001) != 0) { t.delta = PacketUint16(packet, ptr); ptr += 2; } else t.delta = 0;
-        if ((Rd.Tformat & 0x0002) != 0) { t.signal = PacketSingle(packet, ptr); ptr += 4;} else { t.signal = PacketUint16(packet, ptr) * (double)Rd.peakSignal; ptr += 2; }
-        if ((Rd.Tformat & 0x0004) != 0) { t.snr = (uint)packet[ptr]; ptr += 1;} else t.snr = 0;
+        if ((Rd.Tformat & 0x0002) != 0) { t.signal = PacketSingle(packet, ptr); ptr += 4;} else { t.signal = PacketUint16(packet, ptr) * Rd.peakSignal; ptr += 2; }
+        if ((Rd.Tformat & 0x0004) != 0) { t.snr = packet[ptr]; ptr += 1;} else t.snr = 0;
         if ((Rd.Tformat & 0x0008) != 0) { t.tempBrd = 0.0625f * (PacketUint16(packet, ptr)); ptr += 2;} else t.tempBrd = 0;
         if ((Rd.Tformat & 0x0010) != 0)
         {
           if (Ro.RC)
           {
-            t.adj = (uint)PacketUint24(packet, ptr); ptr += 3;
-            t.ran = (uint)PacketUint24(packet, 15); ptr += 3;
+            t.adj = PacketUint24(packet, ptr); ptr += 3;
+            t.ran = PacketUint24(packet, 15); ptr += 3;
           }
           else
           {
-            t.ran = (uint)PacketUint24(packet, 12); ptr += 3;
-            t.adj = (uint)PacketUint24(packet, 15); ptr += 3;
+            t.ran = PacketUint24(packet, 12); ptr += 3;
+            t.adj = PacketUint24(packet, 15); ptr += 3;
           }
         }
         else 
@@ -1855,11 +1855,11 @@ namespace SelleLin
         if ((Rd.Tformat & 0x0001) != 0) //tformat PLIP packet single packet read buffer
         { t.delta = PacketUint16(packet, ptr); ptr += 2; } else t.delta = 0;
         if ((Rd.Tformat & 0x0002) != 0) //tformat PLIP packet single packet read buffer
-        { t.signal = PacketSingle(packet, ptr); ptr += 4; } else { t.signal = PacketUint16(packet, ptr) * (double)Rd.peakSignal; ptr += 2; }
+        { t.signal = PacketSingle(packet, ptr); ptr += 4; } else { t.signal = PacketUint16(packet, ptr) * Rd.peakSignal; ptr += 2; }
         if ((Rd.Tformat & 0x0004) != 0) //tformat
-        { t.snr = (uint)packet[ptr]; ptr += 1; } else t.snr = 0;
+        { t.snr = packet[ptr]; ptr += 1; } else t.snr = 0;
         if ((Rd.Tformat & 0x0008) != 0) //tformat
-        { t.tempBrd = 0.0625f * ((float)PacketUint16(packet, ptr)); ptr += 2; } else t.tempBrd = 0;
+        { t.tempBrd = 0.0625f * (PacketUint16(packet, ptr)); ptr += 2; } else t.tempBrd = 0;
         t.ran = 0;
         t.adj = 0;
         t.snr100 = (float)((t.snr) / 2.55);
