@@ -1189,8 +1189,7 @@ namespace SelleLin
           ErrLog.Add("DMSreset GetConfig failed");
           return false;
         }
-        byte[] packetB = GetPacket(E_PacketCmd.GetConfig);
-        packet = packetB;
+        packet = GetPacket(E_PacketCmd.GetConfig);
         if ((packet == null) || (packet.Length < 10))
         {
           Debug.WriteLine("GetConfig failed");
@@ -1370,8 +1369,7 @@ namespace SelleLin
           ErrLog.Add("DMSreset SetConfig failed");
           return false;
         }
-        byte[] packetB = GetPacket(E_PacketCmd.SetConfig, configTS);
-        packet = packetB;
+        packet = GetPacket(E_PacketCmd.SetConfig, configTS);
         if ((packet == null) || (packet.Length < 5))
         {
           Debug.WriteLine("SetConfig failed");
@@ -1590,8 +1588,7 @@ namespace SelleLin
           ErrLog.Add("DMSreset SetCal failed");
           return false;
         }
-        byte[] packetB = GetPacket(E_PacketCmd.SetCal, calTS);
-        packet = packetB;
+        packet = GetPacket(E_PacketCmd.SetCal, calTS);
         if ((packet == null) || (packet.Length < 4))
         {
           Debug.WriteLine("SetCal failed");
