@@ -639,8 +639,8 @@ namespace SelleLin
           return false; //table too small--ask for recalibration
         }
 
-        double lowestSignal = cp.Max(pnt => pnt.signal);
-        if (sigRatio > lowestSignal)
+        double highestSignal = cp.Max(pnt => pnt.signal);
+        if (sigRatio > highestSignal)
         {
           return false;
         }
