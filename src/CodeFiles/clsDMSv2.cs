@@ -121,19 +121,19 @@ namespace SelleLin
         System.Diagnostics.Debug.WriteLine("CMSread Com.Write failed");
         return null;
       }
-      string C1 = Com.ReadLn();
-      if (C1 == null)
+      string reply = Com.ReadLn();
+      if (reply == null)
       {
         System.Diagnostics.Debug.WriteLine("CMS Com.ReadLn failed");
         return null;
       }
-      C1 = C1.Trim();
-      if (C1 == "")
+      reply = reply.Trim();
+      if (reply == "")
       {
         System.Diagnostics.Debug.WriteLine("CMSread returned blank line");
         return null;
       }
-      string[] strA = C1.Split('\t',' ');
+      string[] strA = reply.Split('\t',' ');
       if (strA.Count() != 5)
       {
         System.Diagnostics.Debug.WriteLine("ReadBT returned wrong # of vals:" + strA.Count().ToString());
@@ -348,9 +348,9 @@ namespace SelleLin
             continue;
           Task.Delay(1).Wait();
         }
-        string C1 = Com.ReadLn();
+        string reply = Com.ReadLn();
         
-        if (!Util.SplitStr(C1, out strCliA))
+        if (!Util.SplitStr(reply, out strCliA))
           continue;
 
         if (cmd == "")
@@ -979,8 +979,8 @@ namespace SelleLin
           uint.TryParse(strA[ptr++], out cal.Pnts[i].snr);
         }
         this.CalTables[cal.slot] = cal;
-        string C1 = Com.ReadLn();
-        if (!Util.SplitStr(C1, out strA))
+        string reply = Com.ReadLn();
+        if (!Util.SplitStr(reply, out strA))
           return false;
       }
       
@@ -1518,8 +1518,8 @@ namespace SelleLin
         strB.Clear();
         strB.Append(cal.Pnts[i].Distance.ToDbl().ToString("0.######") + " " + cal.Pnts[i].signal.ToString("0.######") + " " + cal.Pnts[i].snr.ToString());
         Com.WriteLn(strB.ToString());
-        string C1 = Com.ReadLn();
-        if (!Util.SplitStr(C1, out strCliA))
+        string pointReply = Com.ReadLn();
+        if (!Util.SplitStr(pointReply, out strCliA))
           return false;
         if (strCliA[0] != "setCal")
           return false;
@@ -1527,8 +1527,8 @@ namespace SelleLin
           return false;
       }
       Com.WriteLn("-1 -1 0"); //final point
-      string C2 = Com.ReadLn();
-      if (!Util.SplitStr(C2, out strCliA))
+      string endReply = Com.ReadLn();
+      if (!Util.SplitStr(endReply, out strCliA))
         return false;
       if (strCliA[0] != "setCal")
         return false;
