@@ -334,11 +334,11 @@ namespace SelleLin
       strCliA = null;
       int stat;
       const int cCliRetryMax = 2;
-      string cmd1 = cmd;
-      if (cmd1.Contains(" "))
-        cmd1 = cmd1.Split(' ')[0];
-      if (cmd1.StartsWith("/"))
-        cmd1 = cmd1.Substring(1);
+      string cmdName = cmd;
+      if (cmdName.Contains(" "))
+        cmdName = cmdName.Split(' ')[0];
+      if (cmdName.StartsWith("/"))
+        cmdName = cmdName.Substring(1);
       for (int i = 0; i < cCliRetryMax; i++)
       {
         if (cmd != "")
@@ -356,9 +356,9 @@ namespace SelleLin
         if (cmd == "")
           return true;
 
-        if (strCliA[0] == cmd1)
+        if (strCliA[0] == cmdName)
           return true;
-        if ((strCliA[0] == "idn") && (cmd1 == "idn?"))
+        if ((strCliA[0] == "idn") && (cmdName == "idn?"))
         {
           return true;
         }
