@@ -384,11 +384,11 @@ namespace SelleLin
         }
         if (strCliA.Length < 3) return -2;
         if (strCliA[1] != "bps") return -2;
-        if (!int.TryParse(strCliA[2], out int newBPSa)) return -3;
+        if (!int.TryParse(strCliA[2], out int sensorBPS)) return -3;
         Task.Delay(100).Wait();
         Com.ClearRx();
         Com.Open(newBPS);
-        return (newBPSa);
+        return (sensorBPS);
       }
       else
       {//packet - requires fast response--
