@@ -901,13 +901,13 @@ namespace SelleLin
         else
           Com.Write(strSet.ToString());
       }
-      byte[] packet_b = new byte[2];
-      if (!Com.Read(ref packet_b, msTimeOut))
+      byte[] packetLen_b = new byte[2];
+      if (!Com.Read(ref packetLen_b, msTimeOut))
       {
         System.Diagnostics.Debug.WriteLine("GetPacket length error");
         return null;
       }
-      ushort packetLen = PacketUint16(packet_b, 0);
+      ushort packetLen = PacketUint16(packetLen_b, 0);
       byte[] packet = new byte[packetLen];
       if (!Com.Read(ref packet, msTimeOut))
       {
@@ -922,10 +922,10 @@ namespace SelleLin
       }
       int packetSum = PacketUint16(packetSum_b, 0);
 
-      int recSum = ChkSum(packet_b, packet);
+      int recSum = ChkSum(packetLen_b, packet);
       if (packetSum != recSum)
       {
-        System.Diagnostics.Debug.WriteLine("GetPacket chksum error, DMS=" + packetSum.ToString() + " PC=" + recSum.ToString() + " packlen_b len=" + packet_b.Length.ToString());
+        System.Diagnostics.Debug.WriteLine("GetPacket chksum error, DMS=" + packetSum.ToString() + " PC=" + recSum.ToString() + " packlen_b len=" + packetLen_b.Length.ToString());
         return null;
       }
       return packet;
