@@ -1089,37 +1089,37 @@ namespace SelleLin
     /// <returns></returns>
     public bool readConfigCLI(ref string[] strCliA)
     {
-      bool result = false;
+      bool parseFailed = false;
       for(int i = 1; i<strCliA.Length; i++)
       {
         switch (strCliA[i++])
         {
           case "avg":
             if (!int.TryParse(strCliA[i], out Rd.readAvg)) 
-            {result = true; Rd.readAvg = 0;}
+            {parseFailed = true; Rd.readAvg = 0;}
             break;
           case "calTable":
             if (!int.TryParse(strCliA[i], out Rd.calSelect))
-            { result = true; Rd.calSelect = 0;}
+            { parseFailed = true; Rd.calSelect = 0;}
             break;
           case "setTemp":
             if (!int.TryParse(strCliA[i], out Rd.setTemperature))
-            { result = true; Rd.setTemperature = 0;}
+            { parseFailed = true; Rd.setTemperature = 0;}
             break;
           case "gain":
             if (!uint.TryParse(strCliA[i], out Rd.gain))
-            {result = true; Rd.gain = 0;}
+            {parseFailed = true; Rd.gain = 0;}
             break;
           case "uom":
             Rd.UOM = clsUOM.UOMstrEnum(strCliA[i]);
             break;
           case "Dpeak":
             if (!double.TryParse(strCliA[i], out Rd.peakSignal))
-            {result = true; Rd.peakSignal = 1;}
+            {parseFailed = true; Rd.peakSignal = 1;}
             break;
           case "posCode":
             if (!int.TryParse(strCliA[i], out Rd.position))
-            {result = true; Rd.position = 0;}
+            {parseFailed = true; Rd.position = 0;}
             break;
           case "sign":
             Rd.signature = strCliA[i];
@@ -1128,11 +1128,11 @@ namespace SelleLin
             break;
           case "Tformat":
             if (!uint.TryParse(strCliA[i], out Rd.Tformat))
-            {result = true; Rd.Tformat=0;}
+            {parseFailed = true; Rd.Tformat=0;}
             break;
           case "TformatDef":
             if (!uint.TryParse(strCliA[i], out Rd.TformatDef))
-            { result = true; Rd.TformatDef = 0; }
+            { parseFailed = true; Rd.TformatDef = 0; }
             break;
           case "modelCode":
             Ro.modelcode = 0;
@@ -1146,21 +1146,21 @@ namespace SelleLin
             break;
           case "serial":
             if (!uint.TryParse(strCliA[i], out Ro.serial))
-            {result=true; Ro.serial=0;}
+            {parseFailed=true; Ro.serial=0;}
             break;
           case "fwVer":
             if (!float.TryParse(strCliA[i], out Ro.firmwareVer))
-            {result = true; Ro.firmwareVer=0;}
+            {parseFailed = true; Ro.firmwareVer=0;}
             break;
           case "maxsnr":
           case "maxSNR":
           case "maxSnr":
             if (!uint.TryParse(strCliA[i], out Ro.maxSNR))
-            {result=true; Ro.maxSNR=255;}
+            {parseFailed=true; Ro.maxSNR=255;}
             break;
         }
       }
-      return !result;
+      return !parseFailed;
     }
     public bool GetConfigCLI()
     {
