@@ -1877,9 +1877,9 @@ namespace SelleLin
       if (dms == E_DMS_HWtype.DMSv2)
       {
         string packetHdr = "250\nAA\n0\n3\n";
-        byte[] A = Encoding.ASCII.GetBytes(packetHdr);
+        byte[] hdrBytes = Encoding.ASCII.GetBytes(packetHdr);
         int chksum = 0;
-        foreach (byte A1 in A) chksum += A1;
+        foreach (byte hdrByte in hdrBytes) chksum += hdrByte;
         string packetHdrChkSum = chksum.ToString() + "\n";
         byte[] junk = new byte[3];
         com.Write(new byte[] { 129, 129, 129, 192, 192, 192, 153 });
