@@ -55,7 +55,7 @@ namespace CyriVel
         public event Action MainStateChanged;
         public Stopwatch TmrCycle = System.Diagnostics.Stopwatch.StartNew();
         public System.Timers.Timer tmrSec = new System.Timers.Timer(1000);
-        private Int64[] CycleTimeMsec = new Int64[256];
+        private Int64[] CycleTimeTicks = new Int64[256];
         public ConcurrentQueue<E_MainCMD> queUItoMain = new ConcurrentQueue<E_MainCMD>();
         public ConcurrentQueue<Target[]> queTargetA = new ConcurrentQueue<Target[]>();
         public int TargetHistoryMaxCnt = 4096;
@@ -204,9 +204,9 @@ namespace CyriVel
         //our processing loop requires cycle time data to calculate cycles per second in real time
         private void CycleTimeQadd()
         {
-            for (int i = CycleTimeMsec.Length - 1; i > 0; i--)
-                CycleTimeMsec[i] = CycleTimeMsec[i - 1];
-            CycleTimeMsec[0] = TmrCycle.ElapsedTicks;
+            for (int i = CycleTimeTicks.Length - 1; i > 0; i--)
+                CycleTimeTicks[i] = CycleTimeTicks[i - 1];
+            CycleTimeTicks[0] = TmrCycle.ElapsedTicks;
         }
         #region MainLoop
 
@@ -1067,10 +1067,10 @@ namespace CyriVel
             }
             double cycSec;
             int cycCnt;
-            double sec255 = (CycleTimeMsec[0] - CycleTimeMsec[255]) / (double)Stopwatch.Frequency;
-            double sec31 = (CycleTimeMsec[0] - CycleTimeMsec[31]) / (double)Stopwatch.Frequency;
-            double sec8 = (CycleTimeMsec[0] - CycleTimeMsec[8]) / (double)Stopwatch.Frequency;
-            double sec3 = (CycleTimeMsec[0] - CycleTimeMsec[3]) / (double)Stopwatch.Frequency;
+            double sec255 = (CycleTimeTicks[0] - CycleTimeTicks[255]) / (double)Stopwatch.Frequency;
+            double sec31 = (CycleTimeTicks[0] - CycleTimeTicks[31]) / (double)Stopwatch.Frequency;
+            double sec8 = (CycleTimeTicks[0] - CycleTimeTicks[8]) / (double)Stopwatch.Frequency;
+            double sec3 = (CycleTimeTicks[0] - CycleTimeTicks[3]) / (double)Stopwatch.Frequency;
             if (sec3 > .9)
             {
                 cycSec = sec3; cycCnt = 3;
