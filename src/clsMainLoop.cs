@@ -278,9 +278,9 @@ namespace CyriVel
             }
             //1. program exit condition, no DMSdata and no CMSdata enabled on all enabled channels
             errrB = true;
-            foreach (clsDMSv2 jdms in dmsA)
+            foreach (clsDMSv2 dmsD in dmsA)
             {
-                if (jdms.DMSsyncOn || jdms.CMSsyncOn)
+                if (dmsD.DMSsyncOn || dmsD.CMSsyncOn)
                     errrB = false;
             }
             if (errrB)
@@ -473,13 +473,13 @@ namespace CyriVel
                 });
             }
         }
-        private void DMSstart_comboDisplay(clsDMSv2 dms, Color c, string t)
+        private void DMSstart_comboDisplay(clsDMSv2 dms, Color c, string suffix)
         {
             if (dms.ComDev.Cmb != null)
                 dms.ComDev.Cmb.InvokeIfRequired(() =>
                 {
                     dms.ComDev.Cmb.BackColor = c;
-                    if (!String.IsNullOrEmpty(t)) dms.ComDev.Cmb.Text = dms.ComDev.ShortName + t;
+                    if (!String.IsNullOrEmpty(suffix)) dms.ComDev.Cmb.Text = dms.ComDev.ShortName + suffix;
                 });
         }
         private bool DMSstart_old()
@@ -525,9 +525,9 @@ namespace CyriVel
             }
             //1. program exit condition, no DMSdata and no CMSdata enabled on all enabled channels
             errrB = true;
-            foreach (clsDMSv2 jdms in dmsA)
+            foreach (clsDMSv2 dmsD in dmsA)
             {
-                if (jdms.DMSsyncOn || jdms.CMSsyncOn)
+                if (dmsD.DMSsyncOn || dmsD.CMSsyncOn)
                     errrB = false;
             }
             if (errrB)
@@ -854,13 +854,13 @@ namespace CyriVel
         {
             //process que items into commands
             if (queUItoMain.IsEmpty) return;
-            E_MainCMD tmpCMD;
+            E_MainCMD cmd;
             while (!queUItoMain.IsEmpty)
             {
-                if (queUItoMain.TryDequeue(out tmpCMD))
+                if (queUItoMain.TryDequeue(out cmd))
                 {
-                    Debug.WriteLine("command:" + tmpCMD.ToString());
-                    switch (tmpCMD)
+                    Debug.WriteLine("command:" + cmd.ToString());
+                    switch (cmd)
                     {
                         case E_MainCMD.DMSrun:
                             if (MLstate == E_MLstate.off) { MLstate = E_MLstate.start; }
@@ -978,18 +978,18 @@ namespace CyriVel
             Target[] tA = this.dmsA[ch].queTargetHistory.ToArray();
             if ((tA == null) || (tA.Length == 0)) { tA = new Target[] { new Target(this.dmsA[ch].target) }; }
             cht.Series[0].Points.Clear();
-            foreach (Target tA2 in tA)
+            foreach (Target tgt in tA)
             {
                 //0                         1             2              3                   4                5            6               7           8           9
-                if (index == 0) cht.Series[0].Points.AddY(tA2.signal);
-                if (index == 1) cht.Series[0].Points.AddY(tA2.snr);
-                if (index == 2) cht.Series[0].Points.AddY(tA2.snr100);
-                if (index == 3) cht.Series[0].Points.AddY(tA2.tempBrd);
-                if (index == 4) cht.Series[0].Points.AddY(tA2.near.ToDbl(uom));
-                if (index == 5) cht.Series[0].Points.AddY(tA2.far.ToDbl(uom));
-                if (index == 6) cht.Series[0].Points.AddY(tA2.snrp);
-                if (index == 7) cht.Series[0].Points.AddY(tA2.nearTare.ToDbl(uom));
-                if (index == 8) cht.Series[0].Points.AddY(tA2.farTare.ToDbl(uom));
+                if (index == 0) cht.Series[0].Points.AddY(tgt.signal);
+                if (index == 1) cht.Series[0].Points.AddY(tgt.snr);
+                if (index == 2) cht.Series[0].Points.AddY(tgt.snr100);
+                if (index == 3) cht.Series[0].Points.AddY(tgt.tempBrd);
+                if (index == 4) cht.Series[0].Points.AddY(tgt.near.ToDbl(uom));
+                if (index == 5) cht.Series[0].Points.AddY(tgt.far.ToDbl(uom));
+                if (index == 6) cht.Series[0].Points.AddY(tgt.snrp);
+                if (index == 7) cht.Series[0].Points.AddY(tgt.nearTare.ToDbl(uom));
+                if (index == 8) cht.Series[0].Points.AddY(tgt.farTare.ToDbl(uom));
             }
 
             Target T = this.dmsA[ch].target;
