@@ -67,13 +67,13 @@ namespace CyriVel
                 return;
             }
 
-            byte tc;
-            byte[] tba = new byte[1];
-            while (!QueSend.IsEmpty) QueSend.TryDequeue(out tc);
-            string tWLs;
-            while (!QueWriteLn.IsEmpty) QueWriteLn.TryDequeue(out tWLs);
+            byte txByte;
+            byte[] txBuf = new byte[1];
+            while (!QueSend.IsEmpty) QueSend.TryDequeue(out txByte);
+            string line;
+            while (!QueWriteLn.IsEmpty) QueWriteLn.TryDequeue(out line);
             string s;
-            System.Text.StringBuilder c = new System.Text.StringBuilder();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
             txtTerminal.InvokeIfRequired(() =>
             {
                 txtTerminal.AppendText("--open--\r\n");
@@ -94,31 +94,31 @@ namespace CyriVel
 
                 if (Com.BytesAtPort() > 0)
                 {
-                    c.Clear();
+                    sb.Clear();
                     while (Com.BytesAtPort() > 0)
                     {
                         s = Com.Read(1);
                         if (s == "\n") s = "\r\n";
-                        c.Append(s);
+                        sb.Append(s);
                     }
 
-                    txtTerminal.ExAppend(c.ToString());
+                    txtTerminal.ExAppend(sb.ToString());
                 }
 
                 if (!QueSend.IsEmpty)
                 {
 
-                    QueSend.TryDequeue(out tc);
-                    tba[0] = tc;
-                    Com.Write(tba);
+                    QueSend.TryDequeue(out txByte);
+                    txBuf[0] = txByte;
+                    Com.Write(txBuf);
                 }
 
                 if (!QueWriteLn.IsEmpty)
                 {
-                    QueWriteLn.TryDequeue(out tWLs);
-                    Com.WriteLn(tWLs);
-                    tWLs = Com.ReadLn();
-                    txtTerminal.ExAppend(tWLs + "\r\n");
+                    QueWriteLn.TryDequeue(out line);
+                    Com.WriteLn(line);
+                    line = Com.ReadLn();
+                    txtTerminal.ExAppend(line + "\r\n");
                 }
 
                 System.Threading.Tasks.Task.Delay(10).Wait();
