@@ -88,8 +88,8 @@ namespace CyriVel
             ResourceSet resourceSet = Resources.ResourceManager.GetResourceSet(CultureInfo.CurrentCulture, true, true);
             SortedDictionary<string, string> SD = new SortedDictionary<string, string>();
 
-            bool first = false;
-            bool second = false;
+            bool found = false;
+            bool foundTwice = false;
             string result = "";
             foreach (DictionaryEntry entry in resourceSet)
             {
@@ -99,45 +99,45 @@ namespace CyriVel
                 if (resourceKey.Contains(FWver))
                 {
                     result = entry.Value.ToString();
-                    if (first) second = true;
-                    first = true;
+                    if (found) foundTwice = true;
+                    found = true;
                 }
             }
-            if (first && !second)
+            if (found && !foundTwice)
                 return result;
 
             return null;
         }
 
-        public static string[] GetRes(clsDMSv2.E_DMS_HWtype t)
+        public static string[] GetRes(clsDMSv2.E_DMS_HWtype hwType)
         {
             ResourceSet resourceSet = Resources.ResourceManager.GetResourceSet(CultureInfo.CurrentCulture, true, true);
-            List<string> LS = new List<string>();
+            List<string> versions = new List<string>();
             foreach (DictionaryEntry entry in resourceSet)
             {
                 string resourceKey = entry.Key.ToString();
-                switch (t)
+                switch (hwType)
                 {
                     case clsDMSv2.E_DMS_HWtype.DMSv2:
                         if (!resourceKey.StartsWith("txtFW_2")) continue;
-                        LS.Add(resourceKey.Substring(6).Replace('_', '.'));
+                        versions.Add(resourceKey.Substring(6).Replace('_', '.'));
                         break;
                     case clsDMSv2.E_DMS_HWtype.DMSv3:
                         if (!resourceKey.StartsWith("txtFW_3")) continue;
-                        LS.Add(resourceKey.Substring(6).Replace('_', '.'));
+                        versions.Add(resourceKey.Substring(6).Replace('_', '.'));
                         break;
                     case clsDMSv2.E_DMS_HWtype.BTmod:
                         if (!resourceKey.StartsWith("txtFW_BTB")) continue;
-                        LS.Add(resourceKey.Substring(10).Replace('_', '.'));
+                        versions.Add(resourceKey.Substring(10).Replace('_', '.'));
                         break;
                     case clsDMSv2.E_DMS_HWtype.D_X:
                         if (!resourceKey.StartsWith("txtFW_D_X")) continue;
-                        LS.Add(resourceKey.Substring(10).Replace('_', '.'));
+                        versions.Add(resourceKey.Substring(10).Replace('_', '.'));
                         break;
                 }
             }
-            LS.Sort();
-            return LS.ToArray();
+            versions.Sort();
+            return versions.ToArray();
         }
 
         private static void funcAsync()
