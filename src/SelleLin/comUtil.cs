@@ -749,8 +749,7 @@ namespace SelleLin
                 ftstatus = ftdi.Read(rdbuf, (uint)1, ref numBytesRead);
             }
 
-            string sout = System.Text.Encoding.ASCII.GetString(s.ToArray());
-            return sout;
+            return System.Text.Encoding.ASCII.GetString(s.ToArray());
         }
 
         public override string Read(int count)
@@ -760,8 +759,7 @@ namespace SelleLin
 
             ftstatus = ftdi.Read(rdbuf, (uint)count, ref numBytesRead);
 
-            string sout = System.Text.Encoding.ASCII.GetString(rdbuf, 0, (int)numBytesRead);
-            return sout;
+            return System.Text.Encoding.ASCII.GetString(rdbuf, 0, (int)numBytesRead);
         }
 
         public override bool Read(ref byte[] rdbuf, int timeout_ms)

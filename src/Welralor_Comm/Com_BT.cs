@@ -156,15 +156,13 @@ namespace SelleLin
                 return null;
             }
 
-            String s = System.Text.Encoding.ASCII.GetString(readbytes.ToArray());
-            return s;
+            return System.Text.Encoding.ASCII.GetString(readbytes.ToArray());
         }
 
         public override string Read(int count)
         {
             byte[] buf = new byte[count];
-            String s = System.Text.Encoding.Default.GetString(buf, 0, BTstream.Read(buf, 0, count));
-            return s;
+            return System.Text.Encoding.Default.GetString(buf, 0, BTstream.Read(buf, 0, count));
         }
 
     }
