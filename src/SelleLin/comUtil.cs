@@ -657,7 +657,7 @@ namespace SelleLin
                 ftstatus = ftdi.OpenByDescription(Connect.ConnectString);
                 if (ftstatus != FTDI.FT_STATUS.FT_OK) return 1;
                 ftdi.SetBaudRate((uint)Connect.BPS);
-                ftdi.SetTimeouts((uint)2000, (uint)2000);
+                ftdi.SetTimeouts(2000, 2000);
                 ftdi.SetDataCharacteristics(8, 0, 0);
                 ftdi.SetFlowControl(0, 0x00, 0x00);
                 ftdi.SetDTR(true);
@@ -741,12 +741,12 @@ namespace SelleLin
             byte[] rdbuf = new byte[1];
             uint numBytesRead = 0;
 
-            ftstatus = ftdi.Read(rdbuf, (uint)1, ref numBytesRead);
+            ftstatus = ftdi.Read(rdbuf, 1, ref numBytesRead);
 
             while (rdbuf[0] != 0xa && numBytesRead == 1)
             {
                 s.Add(rdbuf[0]);
-                ftstatus = ftdi.Read(rdbuf, (uint)1, ref numBytesRead);
+                ftstatus = ftdi.Read(rdbuf, 1, ref numBytesRead);
             }
 
             return System.Text.Encoding.ASCII.GetString(s.ToArray());
