@@ -154,7 +154,7 @@ namespace SelleLin
                     if (com.Name.Contains("bDMS")) g_coms.Add(com);
                 }
             }
-            catch (Exception kk)
+            catch (Exception ex)
             {
             }
         }
@@ -626,7 +626,7 @@ namespace SelleLin
             }
             if (stopwatch.ElapsedMilliseconds > timeout_ms)
             {
-                var kkk = stopwatch.ElapsedMilliseconds;
+                var elapsed_ms = stopwatch.ElapsedMilliseconds;
                 System.Threading.Tasks.Task.Delay(1).Wait();
                 System.Diagnostics.Debug.WriteLine("Read timeout");
             }
