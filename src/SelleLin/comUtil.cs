@@ -274,29 +274,29 @@ namespace SelleLin
          /// <summary>
         /// Find all com devices and sets eiter default or current sellection
         /// </summary>
-         /// <param name="BTflag">Bluetooth scan mode</param>
+         /// <param name="BTscan">Bluetooth scan mode</param>
          /// <param name="setDefaults"> If true sets combobox to defalt else leaves values as they are</param>
          /// <param name="PostScan"> Action run after the scan is completed</param>
-        public static void FindComsAsyc( E_BTscan BTflag, bool setDefaults, Action PostScan)
+        public static void FindComsAsyc( E_BTscan BTscan, bool setDefaults, Action PostScan)
         {
-            FindComsAsyc(BTflag, setDefaults, PostScan, false);
+            FindComsAsyc(BTscan, setDefaults, PostScan, false);
         }
         /// <summary>
         /// Find all com devices and sets eiter default or current sellection
         /// </summary>
-        /// <param name="BTflag">Bluetooth scan mode</param>
+        /// <param name="BTscan">Bluetooth scan mode</param>
         /// <param name="setDefaults"> If true sets combobox to defalt else leaves values as they are</param>
         /// <param name="PostScan"> Action run after the scan is completed</param>
         /// <param name="BTonly"> If true only Bluetooth devices are scanned</param>
-        public static void FindComsAsyc(E_BTscan BTflag, bool setDefaults, Action PostScan, bool BTonly)
+        public static void FindComsAsyc(E_BTscan BTscan, bool setDefaults, Action PostScan, bool BTonly)
         {
-            if (comScanT == null) comScanT = new Thread(() => FindComs(BTflag, setDefaults, PostScan,BTonly));
+            if (comScanT == null) comScanT = new Thread(() => FindComs(BTscan, setDefaults, PostScan,BTonly));
             if (comScanT.IsAlive)
             {
                 comScanT.Abort();
                 comScanT.Join();
             }
-            comScanT = new Thread(() => FindComs(BTflag, setDefaults, PostScan,BTonly));
+            comScanT = new Thread(() => FindComs(BTscan, setDefaults, PostScan,BTonly));
             comScanT.IsBackground = true;
             comScanT.Start();
         }
