@@ -26,13 +26,13 @@ namespace SelleLin
             BTclient.LingerState = new LingerOption(false, 1);
             Guid serviceClass = BluetoothService.RFCommProtocol;
             BluetoothEndPoint ep = new BluetoothEndPoint(Connect.BTinfo.DeviceAddress, serviceClass);
-            bool b;
+            bool paired;
             if (!Connect.BTinfo.Authenticated && !connect.BTpairX)
             {
                 Debug.WriteLine("starting pairing operation");
                 MessageBox.Show("Alert:\n" + Connect.BTinfo.DeviceName + " requires pairing\rPress OK and respond to Windows pairing request");
-                b = BluetoothSecurity.PairRequest(connect.BTinfo.DeviceAddress, "1234");
-                if (!b) return 1;
+                paired = BluetoothSecurity.PairRequest(connect.BTinfo.DeviceAddress, "1234");
+                if (!paired) return 1;
             }
             for (int i = 1; i <= connect.BTopenRetry; i++)
             {
