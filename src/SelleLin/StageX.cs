@@ -57,7 +57,7 @@ namespace SelleLin
 
 				if(ok)
 				{
-					DateTime t1 = DateTime.Now;
+					DateTime tStart = DateTime.Now;
 					ok = false;
 					while(!ok)
 					{
@@ -67,7 +67,7 @@ namespace SelleLin
 						{
 							break;
 						}
-						if((DateTime.Now - t1).TotalMilliseconds > homeTime_ms)
+						if((DateTime.Now - tStart).TotalMilliseconds > homeTime_ms)
 						{
 							break;
 						}
