@@ -61,7 +61,7 @@ namespace SelleLin
         public void ShowTabPage(TabControl tc, String tpName)
         {
             TabPage[] tps = ((TagX)tc.Tag).TabPages;
-            ShowTabPage(tc, tps.First(i => i.Text == tpName));
+            ShowTabPage(tc, tps.First(tp => tp.Text == tpName));
         }
 
         public void ShowTabPage(TabControl tc, TabPage tp) { ShowTabPage(tc, tp, tc.TabPages.Count); }
