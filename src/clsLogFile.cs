@@ -296,18 +296,18 @@ namespace CyriVel
             {
                 if (tA[cht] != null && !double.IsNaN(tA[cht].signal))
                 {
-                    int r ;
-                    float zL ;
+                    int row ;
+                    float angleL ;
                     if (tA[cht].cms != null)
                     {
-                        r = tA[cht].cms.row;
-                        zL = tA[cht].cms.AngleL;
+                        row = tA[cht].cms.row;
+                        angleL = tA[cht].cms.AngleL;
                     }
-                    else { r = 0; zL = 0; }
-                    sbtemp.Append("\t" + r.ToString() + "\t" + tA[cht].signal.ToString("#0.######") +
+                    else { row = 0; angleL = 0; }
+                    sbtemp.Append("\t" + row.ToString() + "\t" + tA[cht].signal.ToString("#0.######") +
                         "\t" + tA[cht].snr.ToString() + "\t" + SelleLin.Util.ToDist(LogUOM, tA[cht].near, 8) +
                     "\t" + SelleLin.Util.ToDist(LogUOM, tA[cht].nearTare, 8) +
-                    "\t" + zL.ToString("##0.0") );
+                    "\t" + angleL.ToString("##0.0") );
                 }
                 else
                 {
