@@ -129,10 +129,10 @@ namespace CyriVel
                 LC.chkSaveToSensor.Text = "Saving...";
                 LC.chkSaveToSensor.BackColor = Color.Yellow;
 
-                CalTable slot = GetDataGridCal();
+                CalTable cT = GetDataGridCal();
 
                 // Send to queue and send setCal when sensor connected and stable
-                dmsRef.CalNew.Add(slot);   
+                dmsRef.CalNew.Add(cT);   
                 while (!dmsRef.CalNew.QueCal.IsEmpty || dmsRef.DMSstate == clsDMSv2.E_DMSstate.setCal)
                 {
                     Application.DoEvents();
