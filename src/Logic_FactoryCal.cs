@@ -551,7 +551,7 @@ namespace CyriVel
 
         public static clsFcalData[] ReadFcalData(string strData)
         {
-            List<clsFcalData> FcalDataA = new List<clsFcalData>();
+            List<clsFcalData> fcalList = new List<clsFcalData>();
             StringReader sr = new StringReader(strData.Trim());
             string s;
             string[] sA;
@@ -621,9 +621,9 @@ namespace CyriVel
                             break;
                     }
                 }
-                FcalDataA.Add(fD);
+                fcalList.Add(fD);
             }
-            return FcalDataA.ToArray();
+            return fcalList.ToArray();
         }
        
     }
