@@ -112,8 +112,8 @@ namespace CyriVel
             if (dms == null) {  LC.lblSignal.Enabled = false;  return; }
             LC.lblSignal.Enabled = true;
 
-            SelleLin.DMSrw c = dms.getConfigRead(ref ConfigCnt);
-            CurrDMSwr.Copy(c);
+            SelleLin.DMSrw config = dms.getConfigRead(ref ConfigCnt);
+            CurrDMSwr.Copy(config);
             PrevDMSwr.Copy(CurrDMSwr);
 
 			if (LC.lblSerial != null) LC.lblSerial.Text = dms.Ro.serial.ToString();
@@ -130,7 +130,7 @@ namespace CyriVel
 			}
 			if (LC.cmbAvg != null)
 			{
-				if ((c.readAvg >= 1) && (c.readAvg <= 12)) LC.cmbAvg.SelectedIndex = 12 - c.readAvg;
+				if ((config.readAvg >= 1) && (config.readAvg <= 12)) LC.cmbAvg.SelectedIndex = 12 - config.readAvg;
 				else LC.cmbAvg.SelectedIndex = -1;
 			}
 			if (LC.cmbCal != null) dms.CalTablesToComboBox(LC.cmbCal);
@@ -140,7 +140,7 @@ namespace CyriVel
 
 			if (LC.lblDpeak != null) 
 			{
-            	LC.lblDpeak.Text = c.peakSignal.ToString("0.0#####");	
+            	LC.lblDpeak.Text = config.peakSignal.ToString("0.0#####");	
             	PeakHold = false;
             	PeakSet = false;
             	NearTareSet = false;
@@ -149,8 +149,8 @@ namespace CyriVel
             }
 			if (LC.numGain != null) 
 			{
-				LC.numGain.Value = c.gain;
-           		LC.numTempSet.Value = c.setTemperature;
+				LC.numGain.Value = config.gain;
+           		LC.numTempSet.Value = config.setTemperature;
 			}
             ConfigCnt = dms.ConfigCnt;
         }
