@@ -35,8 +35,8 @@ namespace CyriVel {
                 hexLine.intvals = new byte[hexLine.strline.Length / 2];
                 for (int i = 0; i < hexLine.strline.Length / 2; i++) {
 
-                    string sTmp = hexLine.strline.Substring(i * 2, 2);
-                    hexLine.intvals[i] = Convert.ToByte(sTmp, 16);
+                    string byteHex = hexLine.strline.Substring(i * 2, 2);
+                    hexLine.intvals[i] = Convert.ToByte(byteHex, 16);
 
                 }
 
@@ -244,9 +244,9 @@ namespace CyriVel {
 
             for (int i = 0; i < pagedatalist.Count(); i++) {
 
-                string crap = txtStatus.ExText();
-                crap = crap.Substring(0, txtStatus.Text.Length - pastText.Length);
-                txtStatus.ExTextSet(crap);
+                string statusText = txtStatus.ExText();
+                statusText = statusText.Substring(0, txtStatus.Text.Length - pastText.Length);
+                txtStatus.ExTextSet(statusText);
 
                 pastText = "page:" + i.ToString();
                 txtStatus.ExAppend(pastText);
@@ -323,8 +323,8 @@ namespace CyriVel {
                 return false;
             }
 
-            ComV1.SendExpectRtn gr = com.SendExpect("c", "Entering configuration mode(model+", 5000);
-            if (!gr.OK) {
+            ComV1.SendExpectRtn configMode = com.SendExpect("c", "Entering configuration mode(model+", 5000);
+            if (!configMode.OK) {
                 MessageBox.Show("Firmware upload complete but serial config not found-stage 2");
                 com.Close();
                 return false;
