@@ -33,12 +33,12 @@ namespace UserControls
                 System.Diagnostics.Debug.WriteLine("UC match start");
 
 
-                DMSglobalUC.uclinkedControls dms = new DMSglobalUC.uclinkedControls();
+                DMSglobalUC.uclinkedControls emptyLC = new DMSglobalUC.uclinkedControls();
                 foreach (Control c in uc.Controls)
                 {
                     if ( (c.Name.StartsWith("label")) || (c.Name.StartsWith("skip")) ) continue;
                     try { 
-                    object obj = dms.GetType().GetProperty(c.Name).GetValue(dms, null);
+                    object obj = emptyLC.GetType().GetProperty(c.Name).GetValue(emptyLC, null);
                     }
                     catch (Exception)
                     {
@@ -421,9 +421,9 @@ namespace UserControls
         }
         public bool DisplaySync(SelleLin.clsDMSv2 dms, SelleLin.clsUOM.E_UOM uom, int distLen)
         {
-            bool cs = DisplayWr(dms);
+            bool calUpdated = DisplayWr(dms);
             DisplayTarget(dms, uom, distLen);
-            return cs;
+            return calUpdated;
         }
 
         //---middle interface
@@ -518,11 +518,11 @@ namespace UserControls
         }
         private void txtGain_Leave(object sender, EventArgs e)
         {
-            int tmp;
-            if (!Int32.TryParse(LC.txtGain.Text, out tmp)) tmp = LC.trkGain.Value;
-            if (tmp < 0 || tmp > 100) tmp = LC.trkGain.Value;
-            LC.trkGain.Value = tmp;
-            LC.txtGain.Text = tmp.ToString();
+            int gain;
+            if (!Int32.TryParse(LC.txtGain.Text, out gain)) gain = LC.trkGain.Value;
+            if (gain < 0 || gain > 100) gain = LC.trkGain.Value;
+            LC.trkGain.Value = gain;
+            LC.txtGain.Text = gain.ToString();
         }
         private void trkTempSet_ValueChanged(object sender, EventArgs e)
         {
@@ -530,11 +530,11 @@ namespace UserControls
         }
         private void txtTempSet_Leave(object sender, EventArgs e)
         {
-            int tmp;
-            if (!Int32.TryParse(LC.txtTempSet.Text, out tmp)) tmp = LC.trkTempSet.Value;
-            if (tmp < 0 || tmp > 50) tmp = LC.trkTempSet.Value;
-            LC.trkTempSet.Value = tmp;
-            LC.txtTempSet.Text = tmp.ToString();
+            int tempSet;
+            if (!Int32.TryParse(LC.txtTempSet.Text, out tempSet)) tempSet = LC.trkTempSet.Value;
+            if (tempSet < 0 || tempSet > 50) tempSet = LC.trkTempSet.Value;
+            LC.trkTempSet.Value = tempSet;
+            LC.txtTempSet.Text = tempSet.ToString();
         }
 
         private void txtBox_Numeric_KeyDown(object sender, KeyEventArgs e)
