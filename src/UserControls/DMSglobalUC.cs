@@ -294,7 +294,7 @@ namespace UserControls
             if (LC.cmbAvg != null)
             {
                 if (!LC.cmbAvg.DroppedDown) CurrDMSwr.readAvg = 12 - LC.cmbAvg.SelectedIndex;
-                if (!LC.cmbCal.DroppedDown) CurrDMSwr.calSelect = ((int)LC.cmbCal.SelectedIndex + 1);
+                if (!LC.cmbCal.DroppedDown) CurrDMSwr.calSelect = (LC.cmbCal.SelectedIndex + 1);
             }
             {
                 if (PeakSet)
