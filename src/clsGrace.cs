@@ -85,8 +85,8 @@ namespace CyriVel
             com.ClearRx();
 
            //********************** check firmware is 2.615
-            bool v = com.SendExpect("/1v", "version:", 2000).OK;
-            if (v)
+            bool versionReply = com.SendExpect("/1v", "version:", 2000).OK;
+            if (versionReply)
             {
                 chkFW2_615.ExVal(com.SendExpect("", "2.615:", 1000).OK);
             }

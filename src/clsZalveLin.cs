@@ -71,8 +71,8 @@ namespace CyriVel
             com.ClearRx();
             
             //********************** check firmware is 2.665
-            bool v = com.SendExpect("/1v", "version:", 1000).OK;
-            if (v)
+            bool versionReply = com.SendExpect("/1v", "version:", 1000).OK;
+            if (versionReply)
             {
                 chkPgFW2_665.ExVal(com.SendExpect("","2.665:",1000).OK);
             }
@@ -86,9 +86,9 @@ namespace CyriVel
             ////-------------------- update b262 > 62500 rs232 -------------------
             bool custReq = false;
             
-            bool cal = com.SendExpect("/1c", "Enter serial delay number:", 1000).OK;
-            if (cal) custReq = com.SendExpect("31\n", "custom RS-232 speed:62500:", 1000).OK;
-            if(cal && custReq)
+            bool delayPrompt = com.SendExpect("/1c", "Enter serial delay number:", 1000).OK;
+            if (delayPrompt) custReq = com.SendExpect("31\n", "custom RS-232 speed:62500:", 1000).OK;
+            if(delayPrompt && custReq)
             {
                 chkPg6250.ExVal(com.SendExpect("/c", "RS-232 speed=62500:", 1000).OK);
             }
