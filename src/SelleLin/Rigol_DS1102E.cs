@@ -237,7 +237,7 @@ namespace SelleLin
             {
                 byte d = datab[i];
                 int m = 125 - d;
-                double n = ((double)m * (Vdiv[c] / 25.0));
+                double n = (m * (Vdiv[c] / 25.0));
                 double o = n - Offset[c];
                 data[i - wavDataOffset] = o;               
             }

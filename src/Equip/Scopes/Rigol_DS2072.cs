@@ -248,7 +248,7 @@ namespace SelleLin
             {
                 byte b = datab[i];
 
-                int j = (int)b - 125;
+                int j = b - 125;
                 double e = j * (Vdiv[c] / 25);
                 double ee = e - Offset[c];
                 data[i - this.wavDataOffset] = ee;
