@@ -235,11 +235,11 @@ namespace SelleLin
             
             for (int i = wavDataOffset; i < datab.Count(); i++)
             {
-                byte d = datab[i];
-                int m = 125 - d;
-                double n = (m * (Vdiv[c] / 25.0));
-                double o = n - Offset[c];
-                data[i - wavDataOffset] = o;               
+                byte raw = datab[i];
+                int counts = 125 - raw;
+                double volts = (counts * (Vdiv[c] / 25.0));
+                double plotVolts = volts - Offset[c];
+                data[i - wavDataOffset] = plotVolts;               
             }
             Sdelta = Sdiv / 50.0;
             chartmax = Vdiv[c] * 4.0 - Offset[c];

@@ -246,12 +246,12 @@ namespace SelleLin
 
             for (int i = this.wavDataOffset; i < datab.Count(); i++)
             {
-                byte b = datab[i];
+                byte raw = datab[i];
 
-                int j = b - 125;
-                double e = j * (Vdiv[c] / 25);
-                double ee = e - Offset[c];
-                data[i - this.wavDataOffset] = ee;
+                int counts = raw - 125;
+                double volts = counts * (Vdiv[c] / 25);
+                double plotVolts = volts - Offset[c];
+                data[i - this.wavDataOffset] = plotVolts;
             }
 
             Sdelta = Sdiv / 100;
