@@ -192,8 +192,7 @@ namespace SelleLin
             change_flag = true;
             string str = ":TRIG%50";
             Com.WriteLn(str); Task.Delay(100).Wait();
-            double ret = TrigLevel_get();
-            return ret;
+            return TrigLevel_get();
         }
 
         public override double Sdiv_get()

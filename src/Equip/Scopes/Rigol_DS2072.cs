@@ -197,8 +197,7 @@ namespace SelleLin
             Com.WriteLn(cmd);
             Task.Delay(100).Wait();
 
-            double rtn = TrigLevel_get();
-            return rtn;
+            return TrigLevel_get();
         }
 
         public override double Sdiv_get()
