@@ -132,12 +132,12 @@ namespace SelleLin
         //circles/ungircles a point in serName
         public bool CirclePnt(string SerName, int Index, bool CircleOn)
         {
-            Series BS = null;
+            Series foundSer = null;
             foreach (Series ser in chart.Series)
             {
-                if (ser.Name == SerName) BS = ser;
+                if (ser.Name == SerName) foundSer = ser;
             }
-            if (BS == null) { return false;; }
+            if (foundSer == null) { return false;; }
             if ((Index < 0) || (Index > chart.Series[SerName].Points.Count()-1)) return false;
             if (CircleOn) chart.Series[SerName].Points[Index].MarkerSize = 10;
             else chart.Series[SerName].Points[Index].MarkerSize = 4;
@@ -146,21 +146,21 @@ namespace SelleLin
         // returns min max points
         public MinMaxPtsRtn MinMaxPts()
         {
-            MinMaxPtsRtn b = new MinMaxPtsRtn();
+            MinMaxPtsRtn rtn = new MinMaxPtsRtn();
             double v=0;
             foreach (Series ser in chart.Series)
             {
                 if (ser.Points.Count == 0) continue;
                 v = ser.Points.Max(o => o.XValue);
-                if (v > b.Xmax) b.Xmax = v;
+                if (v > rtn.Xmax) rtn.Xmax = v;
                 v = ser.Points.Max(o => o.YValues[0]);
-                if (v > b.Ymax) b.Ymax = v;
+                if (v > rtn.Ymax) rtn.Ymax = v;
                 v = ser.Points.Min(o => o.XValue);
-                if (v < b.Xmin) b.Xmin = v;
+                if (v < rtn.Xmin) rtn.Xmin = v;
                 v = ser.Points.Min(o => o.YValues[0]);
-                if (v < b.Ymin) b.Ymin = v;
+                if (v < rtn.Ymin) rtn.Ymin = v;
             }
-            return b;
+            return rtn;
         }
         private void chart_MouseMove(object sender, MouseEventArgs e) // puts up color cursor lines
         {
