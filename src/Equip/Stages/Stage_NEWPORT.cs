@@ -110,9 +110,9 @@ namespace SelleLin
             string s = Com.ReadLn();
             s = s.Trim();
             if (s.Length < 3) return new clsUOM.DistUOM();
-            string s1 = s.Substring(3); 
+            string strPos = s.Substring(3); 
             double mm;
-            double.TryParse(s1, out mm);
+            double.TryParse(strPos, out mm);
             mm *= -1;
 
             return new clsUOM.DistUOM(mm, clsUOM.E_UOM.mm);
@@ -127,10 +127,10 @@ namespace SelleLin
             if (s.Length < 8) return eStatus.error;
 
             string err = s.Substring(3, 4); 
-            string cmd = s.Substring(7, 2);
+            string state = s.Substring(7, 2);
             
             eStatus stat;
-            switch (cmd)
+            switch (state)
             {
                 case "14": stat = eStatus.config; break;
                 case "1E": 
