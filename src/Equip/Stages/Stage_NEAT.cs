@@ -78,9 +78,9 @@ namespace SelleLin
 
             maxWait = (int)mNeeded * 7 + 1000; //tested 2017.10.09
 
-            int mL = (int)(mi * -100);
+            int steps = (int)(mi * -100);
 
-            if (!Com.SendExpect("MA " + mL.ToString("#######0") + "\r", "*", maxWait).OK)
+            if (!Com.SendExpect("MA " + steps.ToString("#######0") + "\r", "*", maxWait).OK)
             {
                 MessageBox.Show("stage not responding (M1)");
                 return false;
@@ -105,9 +105,9 @@ namespace SelleLin
             if (rx == "") rx = Com.ReadLn('*', 1000).Trim();
 
             string strE = rx.Substring(rx.IndexOf("E") + 1);
-            double dbl10mills = System.Convert.ToDouble(strE);//works for 32 bit
+            double dblEncoder = System.Convert.ToDouble(strE);//works for 32 bit
 
-            double mm = dbl10mills / -10000;
+            double mm = dblEncoder / -10000;
 
             return new clsUOM.DistUOM(mm, clsUOM.E_UOM.mm);
         }
