@@ -65,10 +65,10 @@ namespace SelleLin
             DriveInfo drv = CMSdefaultDrive();
             try
             {
-                String msg = drv.RootDirectory.ToString();
+                String rootDir = drv.RootDirectory.ToString();
                 ProcessStartInfo startInfo = new ProcessStartInfo();
                 startInfo.UseShellExecute = true;
-                startInfo.FileName = msg;
+                startInfo.FileName = rootDir;
                 Process.Start(startInfo);
             }
             catch (Exception)
