@@ -21,7 +21,7 @@ namespace SelleLin
 
             Com.WriteLn("OUTP?");
             Task.Delay(100).Wait();
-            string s1 = Com.ReadLn();
+            string outputState = Com.ReadLn();
             return true;
         }
 
