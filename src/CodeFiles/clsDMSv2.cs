@@ -115,8 +115,8 @@ namespace SelleLin
         return null;
       }
 
-      int stat1 = Com.WriteLn("/Pbtb");
-      if (stat1 != 0)
+      int stat = Com.WriteLn("/Pbtb");
+      if (stat != 0)
       {
         System.Diagnostics.Debug.WriteLine("CMSread Com.Write failed");
         return null;
