@@ -86,6 +86,7 @@ namespace CyriVel
             if (TstateReq.HasValue)
                 return false;
 
+            TstateReq = req; //stored before the worker starts: a job that ends at once clears it (ResetThread)
             if (req == SelleLin.TagX.E_procState.Start)
             {
                 if (T != null && T.IsAlive)
@@ -96,7 +97,6 @@ namespace CyriVel
                 T.Start();
             }
 
-            TstateReq = req;
             return true;
         }
     }
