@@ -916,7 +916,7 @@ namespace CyriVel
             this.numGain.Location = new System.Drawing.Point(92, 88);
             this.numGain.Name = "numGain";
             this.numGain.Size = new System.Drawing.Size(100, 20);
-            this.numGain.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
+            this.numGain.Maximum = new decimal(new int[] { 100, 0, 0, 0 });
             // 
             // labelTempSet
             // 
@@ -930,7 +930,7 @@ namespace CyriVel
             this.numTempSet.Location = new System.Drawing.Point(92, 106);
             this.numTempSet.Name = "numTempSet";
             this.numTempSet.Size = new System.Drawing.Size(100, 20);
-            this.numTempSet.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
+            this.numTempSet.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             // 
             // labelCal
             // 

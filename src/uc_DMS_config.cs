@@ -170,7 +170,7 @@ namespace CyriVel
             if (LC.numGain != null) CurrDMSwr.gain = (uint)LC.numGain.Value;
             if (LC.cmbAvg != null) 
             {
-				if (!LC.cmbAvg.DroppedDown) CurrDMSwr.readAvg = 12 - LC.cmbAvg.SelectedIndex;
+				if (!LC.cmbAvg.DroppedDown && LC.cmbAvg.SelectedIndex >= 0) CurrDMSwr.readAvg = 12 - LC.cmbAvg.SelectedIndex; //none shown: the sensor's own
 				    if (!LC.cmbCal.DroppedDown ) CurrDMSwr.calSelect =  LC.cmbCal.SelectedIndex+1;
 			}
             if (PeakSet) 
@@ -260,10 +260,10 @@ namespace CyriVel
 
         public bool DisplaySync(SelleLin.clsDMSv2 dms, SelleLin.clsUOM.E_UOM uom, int distLen = 7)
         {
-            DisplayWr(dms);
+            bool calChanged = DisplayWr(dms);
             DisplayTarget(dms, uom, distLen);
 
-			return true;
+			return calChanged;
         }
 
         public void Tare_Click(object sender, EventArgs e)

@@ -684,7 +684,7 @@ namespace SelleLin
     public bool GetTargetCLI()
     {
       DMSstate = E_DMSstate.getTarget;
-      target.timeStamp = DateTime.Now;
+      target = new Target(target) { timeStamp = DateTime.Now }; //a copy: the queued sample keeps its read time
       Target t = new Target(target);
       if (DMSsyncOn)
       {
@@ -770,7 +770,7 @@ namespace SelleLin
     {
       if (CLImode) return (GetTargetCLI());
       DMSstate = E_DMSstate.getTarget;
-      target.timeStamp = DateTime.Now;
+      target = new Target(target) { timeStamp = DateTime.Now }; //a copy: the queued sample keeps its read time
       Target t = new Target(target);
       if (DMSsyncOn)
       {
@@ -1268,7 +1268,7 @@ namespace SelleLin
       if (!(WrConfigCnt > ConfigCnt))
       {
         Debug.WriteLine("wrConfig older --skip WrConfigCnt/ConfigCnt" + WrConfigCnt.ToString() + "/" + ConfigCnt.ToString());
-        WrConfigCnt = -1;
+        lock (ConfigUpdateObj) { if (!(WrConfigCnt > ConfigCnt)) WrConfigCnt = -1; } //not a newer update queued meanwhile
         return true;
       }
       Debug.WriteLine("setConfig-b wrC:" + WrConfigCnt.ToString());
@@ -1290,7 +1290,10 @@ namespace SelleLin
       cliLi.Append(" calTable " + Wa.calSelect.ToString());
       cliLi.Append(" Tformat " + Wa.Tformat.ToString());
       string[] strCliA;
-      writeCLI(cliLi.ToString(), out strCliA);
+      if (!writeCLI(cliLi.ToString(), out strCliA))
+        return false;
+      if (strCliA.Length > 1 && strCliA[1] == "error")
+        return false;
       return true;
     }
     public bool SetConfig()
@@ -1313,7 +1316,7 @@ namespace SelleLin
       if (!(WrConfigCnt > ConfigCnt))
       {
         Debug.WriteLine("wrConfig older --skip WrConfigCnt/ConfigCnt" + WrConfigCnt.ToString() + "/" + ConfigCnt.ToString());
-        WrConfigCnt = -1;
+        lock (ConfigUpdateObj) { if (!(WrConfigCnt > ConfigCnt)) WrConfigCnt = -1; } //not a newer update queued meanwhile
         return true;
       }
       Debug.WriteLine("setConfig-b wrC:" + WrConfigCnt.ToString());
@@ -1805,7 +1808,7 @@ namespace SelleLin
     public bool StreamRead(bool start)
     {
       if (!ChEnabled) return (StreamMode = true); //skip disabled channels
-      target.timeStamp = DateTime.Now;
+      target = new Target(target) { timeStamp = DateTime.Now }; //a copy: the queued sample keeps its read time
       byte[] packet;
 
       if (CLImode)

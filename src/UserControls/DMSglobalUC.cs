@@ -293,7 +293,7 @@ namespace UserControls
             }
             if (LC.cmbAvg != null)
             {
-                if (!LC.cmbAvg.DroppedDown) CurrDMSwr.readAvg = 12 - LC.cmbAvg.SelectedIndex;
+                if (!LC.cmbAvg.DroppedDown && LC.cmbAvg.SelectedIndex >= 0) CurrDMSwr.readAvg = 12 - LC.cmbAvg.SelectedIndex; //none shown: the sensor's own
                 if (!LC.cmbCal.DroppedDown) CurrDMSwr.calSelect = (LC.cmbCal.SelectedIndex + 1);
             }
             {
@@ -544,8 +544,8 @@ namespace UserControls
                 txtTempSet_Leave(null, EventArgs.Empty);
                 txtGain_Leave(null, EventArgs.Empty);
             }
-            bool isNumericDecimal = (char.IsDigit((char)e.KeyCode) || (e.KeyCode == Keys.Back));
-            bool isNumeric = (isNumericDecimal || (e.KeyCode == Keys.Delete));
+            bool isNumericDecimal = (char.IsDigit((char)e.KeyCode) || (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9) || (e.KeyCode == Keys.Back));
+            bool isNumeric = (isNumericDecimal || (e.KeyCode == Keys.Delete) || (e.KeyCode == Keys.Left) || (e.KeyCode == Keys.Right));
             e.SuppressKeyPress = !isNumeric;
         }
 

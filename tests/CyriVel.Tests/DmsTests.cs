@@ -29,6 +29,36 @@ namespace CyriVel.Tests
                 Assert.InRange(double.Parse(b.Get<Label>("lblNear").Text), 1180, 1220);
                 Assert.Equal("16", b.Get<ComboBox>("cmbAvg").Text);
                 Assert.Equal(Color(BackColors.Green), Color(b.Get<ComboSync1>("cmbDMS1").BackColor));
+
+                b.Click("btnStop");
+                Assert.True(b.State(clsMainLoop.E_MLstate.off));
+                Target[] read = dms.queTargetHistory.ToArray();
+                Assert.NotEqual(read[read.Length - 2].timeStamp, read[read.Length - 1].timeStamp);   // not the next read's time
+            }
+        }
+
+        [Fact]
+        public void ConfigTheSensorRefusesIsReadBackAndAnAveragingOffTheListIsLeft()
+        {
+            using (BenchWindow b = new BenchWindow("microDMS t7|dms=0"))
+            {
+                using (TcpClient c = new TcpClient("127.0.0.1", b.Ports[0]))   // the sensor set to average 2^0
+                {
+                    new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\n" }.WriteLine("/setConfig avg 0");
+                    Assert.Equal("setConfig avg 0", new StreamReader(c.GetStream()).ReadLine());
+                }
+                b.Channel(1, "microDMS t7");
+                b.Run();
+                clsDMSv2 dms = b.W.mainLoop.dmsA[0];
+                Assert.True(BenchWindow.Pump(() => b.W.ucDMS.ConfigCnt == dms.ConfigCnt && b.Get<ComboBox>("cmbAvg").SelectedIndex == -1));
+                int cycles = b.W.mainLoop.CycleCnt;
+                Assert.True(BenchWindow.Pump(() => b.W.mainLoop.CycleCnt > cycles + 10));
+                Assert.Equal(0, dms.Rd.readAvg);                          // not 12 - (-1), written as 13
+
+                NumericUpDown gain = b.Get<NumericUpDown>("numGain", "tabDMS");
+                gain.Value = 0;                                           // the sensor takes 1..255
+                Assert.True(BenchWindow.Pump(() => b.W.ErrLog.StrAll.Contains("SetConfig failed")));
+                Assert.True(BenchWindow.Pump(() => dms.Rd.gain == 100 && gain.Value == 100));
             }
         }
 
