@@ -116,6 +116,7 @@ namespace CyriVel {
                     sr.Dispose();
                 }
             }
+            if (buf.Trim() == "") return 0; //no file or an empty one: no image
             return HexToImage(buf, pageSize);
         }
 
@@ -442,7 +443,7 @@ namespace CyriVel {
                 sb.Append(" count:" + count.ToString());
                 sb.Append(" data:");
                 for (int i = 0; i < count; i++) {
-                    sb.Append(" " + intvals[i].ToString());
+                    sb.Append(" " + data[i].ToString());
                 }
 
                 return sb.ToString();

@@ -51,7 +51,7 @@ namespace CyriVel.Tests
         }
 
         [Fact]
-        public void AHexFileWithABadChecksumProgramsNothing()
+        public void AHexFileWithABadChecksumOrAnEmptyOneProgramsNothing()
         {
             string file = System.IO.Path.GetTempFileName();
             System.IO.File.WriteAllText(file, ":0401000001020304F2\n:00000001FF\n");
@@ -69,6 +69,13 @@ namespace CyriVel.Tests
                     b.Click("btnFWupdate");
                     Assert.Equal(new[] { "Checksum error" }, BenchWindow.PumpAnsweringOK(() => clsFirmwareUpdate.Tdata.T != started && !clsFirmwareUpdate.Tdata.T.IsAlive, 20000));
                     Assert.Equal("Pages found: 0", b.Get<TextBox>("txtStatus").Text);
+                    Assert.Equal(before, ((DeviceSim.DmsSensor)DeviceSim.Bench.Device(b.Ports[0])).Firmware);
+
+                    System.IO.File.WriteAllText(file, "");
+                    started = clsFirmwareUpdate.Tdata.T;
+                    b.Click("btnFWupdate");
+                    Assert.Empty(BenchWindow.PumpAnsweringOK(() => clsFirmwareUpdate.Tdata.T != started && !clsFirmwareUpdate.Tdata.T.IsAlive, 20000));
+                    Assert.Equal("Pages found: 0", b.Get<TextBox>("txtStatus").Text);   // not a whole image of 0xFF
                     Assert.Equal(before, ((DeviceSim.DmsSensor)DeviceSim.Bench.Device(b.Ports[0])).Firmware);
                 }
             }
