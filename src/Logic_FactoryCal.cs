@@ -207,7 +207,7 @@ namespace CyriVel
             Tdata.Tstate = E_procState.Start;
             if (PntCntF + PntCntN < 2 || PntCntF + PntCntN > 255) return "Point count must be between 2 - 255";
             else if (MaxDistF.Distance != 0 && PntCntF != 0 && MaxDistF <= MaxDistN) return "Far side must be >= Near side";
-            else if (MaxDistN.ToDbl(E_UOM.inch) > 4) return "Max Range exceeded"; //stage max
+            else if (MaxDistN.ToDbl(E_UOM.inch) > 4 || MaxDistF.ToDbl(E_UOM.inch) > 4) return "Max Range exceeded"; //stage max
             else if (!Util.StageCmbSelected(LC.cmbStageCom, LC.cmbStageType)) return null;
 
             else

@@ -177,6 +177,7 @@ namespace CyriVel.Tests
                 Assert.Equal("Point count must be between 2 - 255", Start(b, "50 mI", 1, "0", 0));
                 Assert.Equal("Far side must be >= Near side", Start(b, "50 mI", 5, "30 mI", 3));
                 Assert.Equal("Max Range exceeded", Start(b, "5 inch", 5, "0", 0));
+                Assert.Equal("Max Range exceeded", Start(b, "3 inch", 5, "5 inch", 3));
             }
         }
 
