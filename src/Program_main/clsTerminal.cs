@@ -215,7 +215,7 @@ namespace CyriVel
             string keys = "";
             byte[] ba;
             for (int i = 0; i < btnPasteA.Length; i++) if (sender == btnPasteA[i]) keys = txtPasteA[i].Text;
-            if(keys == "") MessageBox.Show("nothing to send");
+            if(keys == "") { MessageBox.Show("nothing to send"); return; }
             ba = System.Text.Encoding.ASCII.GetBytes(keys);
             foreach (byte b in ba)
             {

@@ -16,7 +16,12 @@ namespace CyriVel.Tests
             {
                 TextBox txt = OpenTerminal(b, "microDMS t9");
 
-                Type(txt, "/idn?\r");
+                Type(txt, "/idn?");
+                b.Get<TextBox>("txtPaste4").Text = "";
+                Assert.Equal(new[] { "nothing to send" }, BenchWindow.MessageBoxes(() => b.Click("btnPaste4")));
+                BenchWindow.Pump(() => false, 1000);
+                Assert.DoesNotContain("idn Welralor", txt.Text);             // no line end sent either
+                Type(txt, "\r");
                 Assert.True(BenchWindow.Pump(() => txt.Text.Contains("idn Welralor")));
 
                 b.Get<TextBox>("txtPaste3").Text = "/getConfig";
