@@ -225,17 +225,17 @@ namespace CyriVel
             {
                 bool done = false;
                 CalTable calTemp = new CalTable();
-                while(!done)
+                while(!done && i < lines.Length) //the last table may have no End line
                 {
                     Util.SplitStr(lines[i++],out wd);
                     if (wd[0].ToLower()=="end")  // End
                     {
                         done = true;
                     }
-                    else
+                    else if (wd.Length >= 3) //the header lines (Serial, Slot, Desc, ..) have fewer fields
                     {
                         clsUOM.DistUOM DU = new clsUOM.DistUOM();
-                        double.TryParse(wd[0],out DU.Distance);
+                        if (!double.TryParse(wd[0],out DU.Distance)) continue; //the Format line
                         float Signal;  
                         float.TryParse(wd[1],out Signal);
                         uint snr; uint.TryParse(wd[2],out snr);

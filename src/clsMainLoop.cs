@@ -204,9 +204,12 @@ namespace CyriVel
         //our processing loop requires cycle time data to calculate cycles per second in real time
         private void CycleTimeQadd()
         {
-            for (int i = CycleTimeTicks.Length - 1; i > 0; i--)
-                CycleTimeTicks[i] = CycleTimeTicks[i - 1];
-            CycleTimeTicks[0] = TmrCycle.ElapsedTicks;
+            lock (CycleTimeTicks)
+            {
+                for (int i = CycleTimeTicks.Length - 1; i > 0; i--)
+                    CycleTimeTicks[i] = CycleTimeTicks[i - 1];
+                CycleTimeTicks[0] = TmrCycle.ElapsedTicks;
+            }
         }
         #region MainLoop
 
@@ -366,7 +369,7 @@ namespace CyriVel
                 int rc = dms.Com.Open();
                 if (rc > 0)
                 {
-                    errorDetail = errorDetail + "\r\n Cannot find: " + dms.ComDev.Name;
+                    lock (dmsA) errorDetail = errorDetail + "\r\n Cannot find: " + dms.ComDev.Name;
                     DMSstart_comboDisplay(dms, Color.LightCoral, null);
                     dms.Status = 1;
                     return;
@@ -387,7 +390,7 @@ namespace CyriVel
                 }
                 if (!(OKdms))
                 {
-                    errorDetail = errorDetail + "\r\n Sensor reset failed: " + dms.ComDev.Name;
+                    lock (dmsA) errorDetail = errorDetail + "\r\n Sensor reset failed: " + dms.ComDev.Name;
                     DMSstart_comboDisplay(dms, Color.LightCoral, null);
                     dms.Status = 2;
                     return;
@@ -417,7 +420,7 @@ namespace CyriVel
                 }
                 if (!(dms.DMSsyncStatus))
                 {
-                    errorDetail = errorDetail + "\r\n Sensor sync failed: " + dms.ComDev.Name;
+                    lock (dmsA) errorDetail = errorDetail + "\r\n Sensor sync failed: " + dms.ComDev.Name;
                     DMSstart_comboDisplay(dms, Color.LightCoral, null);
                     dms.Status = 3;
                     return;
@@ -618,7 +621,7 @@ namespace CyriVel
                 int rc = dms.Com.Open();
                 if (rc > 0)
                 {
-                    errorDetail = errorDetail + "\r\n Cannot find: " + dms.ComDev.Name;
+                    lock (dmsA) errorDetail = errorDetail + "\r\n Cannot find: " + dms.ComDev.Name;
                     if (dms.ComDev.Cmb != null) dms.ComDev.Cmb.InvokeIfRequired(() => dms.ComDev.Cmb.BackColor = Color.LightCoral);
                     dms.Status = 1;
                 }
@@ -642,7 +645,7 @@ namespace CyriVel
                     }
                     if (!(OKdms))
                     {
-                        errorDetail = errorDetail + "\r\n Sensor reset failed: " + dms.ComDev.Name;
+                        lock (dmsA) errorDetail = errorDetail + "\r\n Sensor reset failed: " + dms.ComDev.Name;
                         if (dms.ComDev.Cmb != null) dms.ComDev.Cmb.InvokeIfRequired(() => dms.ComDev.Cmb.BackColor = Color.LightCoral);
                         dms.Status = 2;
                     }
@@ -663,7 +666,7 @@ namespace CyriVel
                         }
                         if (!(dms.DMSsyncStatus))
                         {
-                            errorDetail = errorDetail + "\r\n Sensor sync failed: " + dms.ComDev.Name;
+                            lock (dmsA) errorDetail = errorDetail + "\r\n Sensor sync failed: " + dms.ComDev.Name;
                             if (dms.ComDev.Cmb != null) dms.ComDev.Cmb.InvokeIfRequired(() => dms.ComDev.Cmb.BackColor = Color.LightCoral);
                             dms.Status = 3;
                         }
@@ -741,7 +744,7 @@ namespace CyriVel
                         tgtA[i] = new Target(dmsA[i].target);
                     }
                     //check for a bps change
-                    if (this.SetNewBPS)
+                    if (this.SetNewBPS && MLstate == E_MLstate.run) //not on a connection lost this cycle
                     {
                         MLstate = E_MLstate.bpsChange;
                         int result = dmsA[0].BPSchange(NewBPS);
@@ -1067,10 +1070,14 @@ namespace CyriVel
             }
             double cycSec;
             int cycCnt;
-            double sec255 = (CycleTimeTicks[0] - CycleTimeTicks[255]) / (double)Stopwatch.Frequency;
-            double sec31 = (CycleTimeTicks[0] - CycleTimeTicks[31]) / (double)Stopwatch.Frequency;
-            double sec8 = (CycleTimeTicks[0] - CycleTimeTicks[8]) / (double)Stopwatch.Frequency;
-            double sec3 = (CycleTimeTicks[0] - CycleTimeTicks[3]) / (double)Stopwatch.Frequency;
+            double sec255, sec31, sec8, sec3;
+            lock (CycleTimeTicks) //not while the main loop shifts it
+            {
+                sec255 = (CycleTimeTicks[0] - CycleTimeTicks[255]) / (double)Stopwatch.Frequency;
+                sec31 = (CycleTimeTicks[0] - CycleTimeTicks[31]) / (double)Stopwatch.Frequency;
+                sec8 = (CycleTimeTicks[0] - CycleTimeTicks[8]) / (double)Stopwatch.Frequency;
+                sec3 = (CycleTimeTicks[0] - CycleTimeTicks[3]) / (double)Stopwatch.Frequency;
+            }
             if (sec3 > .9)
             {
                 cycSec = sec3; cycCnt = 3;

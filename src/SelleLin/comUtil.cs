@@ -714,6 +714,7 @@ namespace SelleLin
                 if (numBytesWritten < data.Length)
                 {
                     System.Diagnostics.Debug.WriteLine("FTDI partial write");
+                    return 1;
                 }
             }
             return 0;

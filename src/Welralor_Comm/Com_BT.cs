@@ -145,11 +145,11 @@ namespace SelleLin
             try
             {
                 readbyte = BTstream.ReadByte();
-                do
+                while (readbyte != 10 && readbyte >= 0) //-1: the stream ended
                 {
                     readbytes.Add((byte)readbyte);
                     readbyte = BTstream.ReadByte();
-                } while (readbyte != 10 && readbyte > 0);
+                }
             }
             catch
             {
