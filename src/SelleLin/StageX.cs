@@ -76,7 +76,7 @@ namespace SelleLin
 						MessageBox.Show("stage did not respond-2");
 				}
 			}
-			return true;
+			return ok;
 		}
 	}
 }

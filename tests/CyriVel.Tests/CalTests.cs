@@ -181,6 +181,54 @@ namespace CyriVel.Tests
             }
         }
 
+        [Fact]
+        public void StagesThatDoNotAnswerAreNotTakenAsHomedMovedOrRead()
+        {
+            Stage air = Stage.GetSubObj("AIR");                            // an AIR stage that is switched off
+            Assert.True(air.Init(Controller("air x", cmd => null)));
+            bool ok = true;
+            Assert.Equal(new[] { "stage did not respond (H1)" }, BenchWindow.MessageBoxes(() => ok = air.Home(false)));
+            Assert.False(ok);
+            Assert.Equal(new[] { "stage did not respond" }, BenchWindow.MessageBoxes(() => ok = air.GotoDist(500, clsUOM.E_UOM.mI)));
+            Assert.False(ok);
+            Assert.Equal(0, air.ReadMils());                                 // still where it was
+
+            Stage neat = Stage.GetSubObj("NEAT");                          // answers its setup, not the position
+            Assert.True(neat.Init(Controller("neat x", cmd => cmd.StartsWith("RE") ? "busy\r" : "*")));
+            Assert.True(double.IsNaN(neat.ReadMils()));
+
+            Stage newport = Stage.GetSubObj("NEWPORT");                    // a short status, an error for the position
+            Assert.False(newport.Init(Controller("newport x", cmd => cmd.StartsWith("1TS") ? "1TS00003\r\n" : "1TP?\r\n")));
+            Assert.True(double.IsNaN(newport.ReadMils()));
+        }
+
+        /// <summary>
+        /// a stage controller behind a USB serial adapter: each command line ('\r') answered with answer(line), null: nothing
+        /// </summary>
+        private static ComConnectV1 Controller(string name, Func<string, string> answer)
+        {
+            System.Net.Sockets.TcpListener peer = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            peer.Start();
+            new System.Threading.Thread(() =>
+            {
+                using (System.Net.Sockets.TcpClient c = peer.AcceptTcpClient())
+                {
+                    System.Net.Sockets.NetworkStream io = c.GetStream();
+                    string line = "";
+                    for (int b; (b = io.ReadByte()) >= 0;)
+                    {
+                        if (b != '\r') { if (b != '\n') line += (char)b; continue; }
+                        byte[] reply = System.Text.Encoding.ASCII.GetBytes(answer(line) ?? "");
+                        io.Write(reply, 0, reply.Length);
+                        line = "";
+                    }
+                }
+                peer.Stop();
+            }) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("FTDI_DEVICES", name + "=127.0.0.1:" + ((System.Net.IPEndPoint)peer.LocalEndpoint).Port);
+            return new ComConnectV1 { comType = ComV1.eComTypes.FTDI, Name = "USB: " + name, ShortName = name, ConnectString = name };
+        }
+
         /// <summary>
         /// a factory calibration of the running channel 1 on the stage, started as a user does; the message boxes answered
         /// </summary>

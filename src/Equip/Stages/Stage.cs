@@ -45,7 +45,7 @@ namespace SelleLin
             DialogResult dlgrslt = DialogResult.OK;
             if (Warn) dlgrslt = MessageBox.Show("Stage will now move to home position.\r\nLoosen sensor tip to prevent damage.", "", MessageBoxButtons.OKCancel);
             if (dlgrslt == DialogResult.Cancel) return false;
-            this.HomeX();
+            if (!this.HomeX()) return false;
 
             if (MaxDist > 0)
             {
@@ -59,7 +59,7 @@ namespace SelleLin
 
                     dlgrslt = MessageBox.Show("Stage will now move to home position.\r\nLoosen sensor tip to prevent damage.\r\nStage distance = " + rdbk.ToString("###,##0.000"), "", MessageBoxButtons.OKCancel);
                     if (dlgrslt == DialogResult.Cancel) return false;
-                    this.HomeX();
+                    if (!this.HomeX()) return false;
                 }
             }
             return true;

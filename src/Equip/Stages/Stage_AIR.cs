@@ -75,9 +75,9 @@ namespace SelleLin
             rtn = Com.SendExpect("MA 0 3 1\r", "!", maxWait).OK;
             if (!rtn) MessageBox.Show("stage did not respond (H1)");
 
-            this.AirX_mI = 0;
+            if (rtn) this.AirX_mI = 0;
 
-            return true;
+            return rtn;
         }
 
         public override bool GotoDist(double dist, clsUOM.E_UOM uom)
@@ -103,7 +103,7 @@ namespace SelleLin
             bool rtn = Com.SendExpect("MA " + cmd.ToString("#######0") + " 3 1\r", "!", maxWait).OK;
             if (!rtn) MessageBox.Show("stage did not respond");
 
-            this.AirX_mI = mi;
+            if (rtn) this.AirX_mI = mi;
 
             return rtn;
         }

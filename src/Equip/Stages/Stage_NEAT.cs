@@ -105,7 +105,8 @@ namespace SelleLin
             if (rx == "") rx = Com.ReadLn('*', 1000).Trim();
 
             string strE = rx.Substring(rx.IndexOf("E") + 1);
-            double dblEncoder = System.Convert.ToDouble(strE);//works for 32 bit
+            double dblEncoder;
+            if (!double.TryParse(strE, out dblEncoder)) dblEncoder = double.NaN; //no reading: position unknown
 
             double mm = dblEncoder / -10000;
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.IO; //File manipulation, Directory.getFiles(path, options)
 using System.Threading.Tasks;
 using System.Diagnostics; //stop watch timr ect
+using System.Globalization;
 
 
 namespace SelleLin
@@ -98,7 +99,7 @@ namespace SelleLin
 
             mm *= -1;  //device in "distance"
 
-            string s = "1PA" + mm.ToString("###0.######") + "\r\n";
+            string s = "1PA" + mm.ToString("###0.######", CultureInfo.InvariantCulture) + "\r\n";
             Com.Write(s);
 
             return this.Wait(9000);
@@ -112,7 +113,7 @@ namespace SelleLin
             if (s.Length < 3) return new clsUOM.DistUOM();
             string strPos = s.Substring(3); 
             double mm;
-            double.TryParse(strPos, out mm);
+            if (!double.TryParse(strPos, NumberStyles.Float, CultureInfo.InvariantCulture, out mm)) mm = double.NaN; //no reading: position unknown
             mm *= -1;
 
             return new clsUOM.DistUOM(mm, clsUOM.E_UOM.mm);
@@ -124,7 +125,7 @@ namespace SelleLin
             Com.Write("1TS\r\n"); //RE[22]CO[4];SD[8];CR[1].3e335c<CR><LF>
             string s = Com.ReadLn();
             s = s.Trim();
-            if (s.Length < 8) return eStatus.error;
+            if (s.Length < 9) return eStatus.error;
 
             string err = s.Substring(3, 4); 
             string state = s.Substring(7, 2);
