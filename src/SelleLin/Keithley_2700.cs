@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Globalization;
 
 namespace SelleLin
 {
@@ -53,7 +54,7 @@ namespace SelleLin
                 Debug.WriteLine("DMM init -ch change");
                 if (ch > 0)
                 {
-                    Com.Write("rout:close (@10" + ch.ToString("0") + ")\r\n");
+                    Com.Write("rout:close (@1" + ch.ToString("00") + ")\r\n"); //slot 1 and two channel digits: @101, @110
                     Task.Delay(300).Wait();
                     Debug.WriteLine("DMM 300mS delay");
                     Com.ClearRx();
@@ -72,7 +73,7 @@ namespace SelleLin
             str = Com.ReadLn('\r', 2000).Trim();
             
             d = 0.0;
-            double.TryParse(str, out d);
+            double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
             if (Double.IsNaN(d)) d = 0.0;
             if (d > 100.0) d = 0.0;
             if (d < -100.0) d = 0.0;

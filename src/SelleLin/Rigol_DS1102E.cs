@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
+using System.Globalization;
 using static SelleLin.Scope;
 
 namespace SelleLin
@@ -124,7 +125,7 @@ namespace SelleLin
 
             string ans = Com.ReadLn().Trim();
             double ret;
-            if (!Double.TryParse(ans, out ret)) ret = 0.0;
+            if (!Double.TryParse(ans, NumberStyles.Float, CultureInfo.InvariantCulture, out ret)) ret = 0.0;
             Vdiv[chToInt(ch) - 1] = ret;
             return ret;
         }
@@ -133,7 +134,7 @@ namespace SelleLin
         {
             if (Vdiv[chToInt(ch) - 1] == vdiv) return vdiv;
             change_flag = true;
-            string str = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000");
+            string str = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.WriteLn(str); Task.Delay(100).Wait();
             double ret = Vdiv_get(ch);
             if (!CompApprox(vdiv, ret)) MessageBox.Show("Vdiv set error");
@@ -147,7 +148,7 @@ namespace SelleLin
 
             string ans = Com.ReadLn().Trim();
             double ret;
-            if (!Double.TryParse(ans, out ret)) ret = 0.0;
+            if (!Double.TryParse(ans, NumberStyles.Float, CultureInfo.InvariantCulture, out ret)) ret = 0.0;
             Offset[chToInt(ch) - 1] = ret;
             return ret;
         }
@@ -156,7 +157,7 @@ namespace SelleLin
         {
             if (Offset[chToInt(ch) - 1] == offset) return offset;
             change_flag = true;
-            string str = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000");
+            string str = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.WriteLn(str); Task.Delay(100).Wait();
             double ret = Offset_get(ch);
             if (!CompApprox(offset, ret)) MessageBox.Show("offset set error");
@@ -170,7 +171,7 @@ namespace SelleLin
 
             string ans = Com.ReadLn().Trim();
             double ret;
-            if (!Double.TryParse(ans, out ret)) ret = 0.0;
+            if (!Double.TryParse(ans, NumberStyles.Float, CultureInfo.InvariantCulture, out ret)) ret = 0.0;
             TrigLvl = ret;
             return ret;
         }
@@ -180,7 +181,7 @@ namespace SelleLin
         {
             if (TrigLvl == triglvl) return triglvl;
             change_flag = true;
-            string str = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000");
+            string str = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.WriteLn(str); Task.Delay(100).Wait();
             double ret = TrigLevel_get();
             if (!CompApprox(triglvl, ret)) MessageBox.Show("trigger level set error");
@@ -202,7 +203,7 @@ namespace SelleLin
 
             string ans = Com.ReadLn().Trim();
             double ret;
-            if (!Double.TryParse(ans, out ret)) ret = 0.0;
+            if (!Double.TryParse(ans, NumberStyles.Float, CultureInfo.InvariantCulture, out ret)) ret = 0.0;
             Sdiv = ret;
             return ret;
         }
@@ -212,7 +213,7 @@ namespace SelleLin
         {
             if (Sdiv == sdiv) return sdiv;
             change_flag = true;
-            string str = ":TIM:SCAL " + sdiv.ToString("0.000000000");
+            string str = ":TIM:SCAL " + sdiv.ToString("0.000000000", CultureInfo.InvariantCulture);
             Com.WriteLn(str); Task.Delay(100).Wait();
             double ret = Sdiv_get();
             if (!CompApprox(sdiv, ret)) MessageBox.Show("sdiv set error\r\nset:" + sdiv.ToString() + ":" + ret.ToString() + "\r\n");
@@ -257,12 +258,12 @@ namespace SelleLin
             str = ":MEAS:VPP?";
             Com.WriteLn(str);
             ret = Com.ReadLn().Trim();
-            if (!Double.TryParse(ret, out Meas_Vpp)) Meas_Vpp = 0.0;
+            if (!Double.TryParse(ret, NumberStyles.Float, CultureInfo.InvariantCulture, out Meas_Vpp)) Meas_Vpp = 0.0;
 
             str = ":MEAS:FREQ?";
             Com.WriteLn(str);
             ret = Com.ReadLn().Trim();
-            if (!Double.TryParse(ret, out Meas_Freq)) Meas_Freq = 0.0;
+            if (!Double.TryParse(ret, NumberStyles.Float, CultureInfo.InvariantCulture, out Meas_Freq)) Meas_Freq = 0.0;
 
         }
     }

@@ -86,7 +86,7 @@ namespace SelleLin
         {
             double diff = Math.Abs(v1 - v2);
             if (diff == 0.0) return true;
-            double perc = 100.0 * diff / v1;
+            double perc = 100.0 * diff / Math.Abs(v1);
             if (perc <= percent) return true;
             return false;
         }

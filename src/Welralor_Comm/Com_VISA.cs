@@ -64,7 +64,7 @@ namespace SelleLin
 
         public override int WriteLn(string str)
         {
-            mbSession.Write(str);
+            mbSession.Write(str + "\n");
             return 0;
         }
 

@@ -43,6 +43,8 @@ namespace CyriVel.Tests
             Assert.True(gen.Init(Port(Gen)));
             Assert.Empty(BenchWindow.MessageBoxes(() => gen.Full_Write(2500, 3, -0.25)));
             Assert.Equal(new[] { 2500, 3, -0.25 }, new[] { gen.Freq, gen.Vpp, gen.Offset });
+            Assert.Empty(BenchWindow.MessageBoxes(() => InCommaCulture(() => gen.Full_Write(1000.5, 2.5, 0.25))));
+            Assert.Equal(new[] { 1000.5, 2.5, 0.25 }, new[] { gen.Freq, gen.Vpp, gen.Offset });   // not 1000 or 1001, 25 V
         }
 
         [Fact]
@@ -52,6 +54,7 @@ namespace CyriVel.Tests
             Assert.True(dmm.Init(Port("USB: K2700 1")));
             Assert.Equal(0.5, dmm.GetVoltMeter(1), 3);           // channel 101: the generator, DC mean = its offset
             Assert.Equal(0.0, dmm.GetVoltMeter(2), 3);           // channel 102: nothing wired
+            Assert.Empty(BenchWindow.MessageBoxes(() => Assert.Equal(0.0, dmm.GetVoltMeter(10), 3)));   // 110, not 1010
             double v = 1;
             Assert.Equal(new[] { "error: channel not available" }, BenchWindow.MessageBoxes(() => v = dmm.GetVoltMeter(25)));
             Assert.Equal(0.0, v);
@@ -70,11 +73,22 @@ namespace CyriVel.Tests
             Capture(Scope.GetSubObj(Scope.E_scopeType.Rigol_2072), Port(Ds2072), 1398);
         }
 
+        /// <summary>
+        /// code run as on a PC whose numbers have a decimal comma
+        /// </summary>
+        private static void InCommaCulture(Action code)
+        {
+            System.Globalization.CultureInfo was = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { code(); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = was; }
+        }
+
         private static void Capture(Scope scope, ComConnectV1 port, int points)
         {
             Assert.True(scope.Init(port));
             uconChart chart = new uconChart();
-            Assert.Empty(BenchWindow.MessageBoxes(() => scope.Full_Write(Scope.E_CH.CH1, Scope.E_coupling.DC, 0.0005, 0.5, -0.5, 0.2, chart)));
+            Assert.Empty(BenchWindow.MessageBoxes(() => InCommaCulture(() => scope.Full_Write(Scope.E_CH.CH1, Scope.E_coupling.DC, 0.0005, 0.5, -0.5, 0.2, chart))));
             Assert.Equal(Scope.E_coupling.DC, scope.Coupling[0]);
             Assert.Equal(new[] { 0.0005, 0.5, -0.5, 0.2 }, new[] { scope.Sdiv, scope.Vdiv[0], scope.Offset[0], scope.TrigLvl });
             Assert.Equal(1000, scope.Meas_Freq, 0);
@@ -137,6 +151,9 @@ namespace CyriVel.Tests
             Assert.Equal(new[] { 1.0, 0.0 }, new[] { gen.Wr_Vpp, gen.Wr_Offset });
             min.Text = "2"; max.Text = "1";                         // min not below max
             Assert.False(gen.SetWrMinMax(min, max));
+            min.Text = "low"; max.Text = "3";                       // not a number: refused, not taken as 0
+            Assert.False(gen.SetWrMinMax(min, max));
+            Assert.Equal(new[] { "-0.5", "0.5" }, new[] { min.Text, max.Text });
 
             TextBox freq = new TextBox { Text = "2000" };
             Assert.True(gen.SetWrFreq(freq));
@@ -157,6 +174,7 @@ namespace CyriVel.Tests
             Assert.True(scope.CompApprox(100, 101.5, 2));
             Assert.True(scope.CompApprox(0, 0));
             Assert.False(scope.CompApprox(0, 0.001));
+            Assert.False(scope.CompApprox(-0.5, -0.2));                 // a negative setting not applied
 
             Assert.Equal("CHAN2", scope.chTostr(Scope.E_CH.CH2));
             Assert.Equal("", scope.chTostr(Scope.E_CH.NoChange));

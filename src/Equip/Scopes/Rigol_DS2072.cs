@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Threading.Tasks;
+using System.Globalization;
 
 namespace SelleLin
 {
@@ -116,7 +117,7 @@ namespace SelleLin
 
             string s = Com.ReadLn().Trim();
             double rtn = 0;
-            if (!double.TryParse(s, out rtn)) rtn = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             this.Vdiv[chToInt(ch) - 1] = rtn;
             return rtn;
 
@@ -127,7 +128,7 @@ namespace SelleLin
             if (Vdiv[chToInt(ch) - 1] == vdiv) return vdiv;
 
             change_flag = true;
-            string cmd = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000");
+            string cmd = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.WriteLn(cmd);
             Task.Delay(100).Wait();
 
@@ -143,7 +144,7 @@ namespace SelleLin
 
             string s = Com.ReadLn().Trim();
             double rtn=0;
-            if (!double.TryParse(s, out rtn)) rtn = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             this.Offset[chToInt(ch) - 1] = rtn;
             return rtn;
 
@@ -154,7 +155,7 @@ namespace SelleLin
             if (Offset[chToInt(ch) - 1] == offset) return offset;
 
             change_flag = true;
-            string cmd = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000");
+            string cmd = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.WriteLn(cmd);
             Task.Delay(100).Wait();
 
@@ -171,7 +172,7 @@ namespace SelleLin
 
             string s = Com.ReadLn().Trim();
             double rtn = 0;
-            if (!double.TryParse(s, out rtn)) rtn = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             this.TrigLvl = rtn;
             return rtn;
         }
@@ -181,7 +182,7 @@ namespace SelleLin
             if (TrigLvl == triglvl) return triglvl;
 
             change_flag = true;
-            string cmd = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000");
+            string cmd = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.WriteLn(cmd);
             Task.Delay(100).Wait();
 
@@ -207,7 +208,7 @@ namespace SelleLin
 
             string s = Com.ReadLn().Trim();
             double rtn = 0;
-            if (!double.TryParse(s, out rtn)) rtn = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             this.Sdiv = rtn;
             return rtn;
         }
@@ -217,7 +218,7 @@ namespace SelleLin
             if (Sdiv == sdiv) return sdiv;
 
             change_flag = true;
-            string cmd = ":TIM:SCAL " + sdiv.ToString("0.000000000");
+            string cmd = ":TIM:SCAL " + sdiv.ToString("0.000000000", CultureInfo.InvariantCulture);
             Com.WriteLn(cmd);
             Task.Delay(100).Wait();
 
@@ -270,12 +271,12 @@ namespace SelleLin
             cmd = ":MEAS:VPP?";
             Com.WriteLn(cmd);
             s = Com.ReadLn().Trim();
-            if (!double.TryParse(s, out this.Meas_Vpp)) this.Meas_Vpp = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out this.Meas_Vpp)) this.Meas_Vpp = 0;
 
             cmd = ":MEAS:FREQ?";
             Com.WriteLn(cmd);
             s = Com.ReadLn().Trim();
-            if (!double.TryParse(s, out this.Meas_Freq)) this.Meas_Freq = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out this.Meas_Freq)) this.Meas_Freq = 0;
         }
 
         #endregion PUBLIC:

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Threading.Tasks;
+using System.Globalization;
 
 namespace SelleLin
 {
@@ -33,7 +34,7 @@ namespace SelleLin
 
             string s = Com.ReadLn().Trim();
             double rtn = 0;
-            if (!double.TryParse(s, out rtn)) rtn = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             this.Freq = rtn;
             return rtn;
         }
@@ -44,7 +45,7 @@ namespace SelleLin
             Change_Flag = true;
 
             freq = Math.Round(freq, 1);
-            string cmd = "FREQ " + freq.ToString("#######0");
+            string cmd = "FREQ " + freq.ToString("#######0.0", CultureInfo.InvariantCulture); //the one decimal it is rounded to
             Com.WriteLn(cmd);
             Task.Delay(100).Wait();
 
@@ -69,7 +70,7 @@ namespace SelleLin
 
             string s = Com.ReadLn().Trim();
             double rtn = 0;
-            if (!double.TryParse(s, out rtn)) rtn = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             this.Vpp = rtn;
             return rtn;
         }
@@ -79,7 +80,7 @@ namespace SelleLin
             if (Vpp == vpp) return vpp;
             Change_Flag = true;
 
-            string cmd = "VOLT " + vpp.ToString("#0.00");
+            string cmd = "VOLT " + vpp.ToString("#0.00", CultureInfo.InvariantCulture);
             Com.WriteLn(cmd);
             Task.Delay(100).Wait();
 
@@ -96,7 +97,7 @@ namespace SelleLin
 
             string s = Com.ReadLn().Trim();
             double rtn = 0;
-            if (!double.TryParse(s, out rtn)) rtn = 0;
+            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             this.Offset = rtn;
             return rtn;
         }
@@ -106,7 +107,7 @@ namespace SelleLin
             if (Offset == offset) return offset;
             Change_Flag = true;
 
-            string cmd = "VOLT:OFFS " + offset.ToString("#0.000");
+            string cmd = "VOLT:OFFS " + offset.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.WriteLn(cmd);
 
             Task.Delay(100).Wait();

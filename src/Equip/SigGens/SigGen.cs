@@ -51,8 +51,8 @@ namespace SelleLin
             bool rtn = true;
             double min = double.NaN;
             double max = double.NaN;
-            double.TryParse(txtMin.Text, out min);
-            double.TryParse(txtMax.Text, out max);
+            if (!double.TryParse(txtMin.Text, out min)) min = double.NaN;
+            if (!double.TryParse(txtMax.Text, out max)) max = double.NaN;
             if (double.IsNaN(max)) { max = 1; rtn = false; }
             if (double.IsNaN(min)) { min = -1; rtn = false; }
 
