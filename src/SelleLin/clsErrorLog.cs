@@ -65,6 +65,7 @@ namespace SelleLin
         {
             queErrorLog.Enqueue(new clsError(errStr));
             queErrorLog.ExQueMax(999);
+            _cnt = -1; //shown again even when the count stays at the 999 kept
             Cnt = queErrorLog.Count;
         }
         /// <summary>

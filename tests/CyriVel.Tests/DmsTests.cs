@@ -85,6 +85,16 @@ namespace CyriVel.Tests
         }
 
         [Fact]
+        public void ErrorLogStillShowsNewErrorsOnceFull()
+        {
+            clsErrorLog log = new clsErrorLog(null);
+            for (int i = 1; i <= 1000; i++) log.Add("error " + i);
+            Assert.Equal(999, log.Cnt);                                   // the last 999 kept
+            Assert.EndsWith(":error 1000\r\n", log.StrAll);
+            Assert.DoesNotContain(":error 1\r\n", log.StrAll);
+        }
+
+        [Fact]
         public void StreamRaisesTheRateAndRunReturnsToRun()
         {
             using (BenchWindow b = new BenchWindow("Welralor DMS t3|dms=0,packet,bps=1000000"))
