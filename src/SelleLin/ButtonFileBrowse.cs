@@ -64,7 +64,7 @@ namespace SelleLin
                 openFileDialog1.Filter = "hex files (*.hex)|*.hex";
                 openFileDialog1.FilterIndex = 1;
                 openFileDialog1.CheckFileExists = true;
-                openFileDialog1.DefaultExt = "txt";
+                openFileDialog1.DefaultExt = "hex";
                 openFileDialog1.Title = "Hex Data File Name";
             }
             DialogResult result = openFileDialog1.ShowDialog();

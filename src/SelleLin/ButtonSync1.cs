@@ -22,9 +22,10 @@ namespace SelleLin
         {
             get
             {
-                if (xClickCnt > 0)
+                if (xClickCnt > 0 || _xClicked)
                 {
                     xClickCnt = 0;
+                    _xClicked = false;
                     return true;
                 }
                 else return false;
@@ -85,7 +86,7 @@ namespace SelleLin
         {
             xClickCnt++;
             Debug.WriteLine("buttonsync clickcnt=" + xClickCnt);
-            if(tabPage!=null)
+            if(tabPage!=null && tabPage.Parent!=null) //not a hidden page
             {
                 TabControl tc = (TabControl)tabPage.Parent;
                 tc.SelectTab(tabPage);

@@ -146,6 +146,8 @@ namespace SelleLin
 			int i;
 			if(!int.TryParse(str, out i))
 				return def;
+			if(i < min || i > max)
+				return def;
 
 			return i;
 

@@ -75,7 +75,7 @@ namespace SelleLin
         {
             base.OnEnabledChanged(e);
 
-            if (!xDisabledClear) return;
+            if (!xDisabledClear || Enabled) return;
             Text = "";
         }
     }

@@ -365,7 +365,7 @@ namespace SelleLin
         {
             if (this.Dt == null && dtComp == null) return true;
             if (this.Dt == null) return false;
-            if (dtComp == null) return false;
+            if (dtComp == null || dtComp.Dt == null) return false;
             if (this.UOM != dtComp.UOM) return false;
             if (this.Dt.Rows.Count != dtComp.Dt.Rows.Count) return false;
             for (int i = 0; i < this.Dt.Rows.Count; i++)
@@ -425,6 +425,7 @@ namespace SelleLin
         public Target(Target t)
         {
             this.timeStamp = t.timeStamp;
+            this.delta = t.delta;
             this.tempBrd = t.tempBrd;
             this.signal = t.signal;
             this.snr = t.snr;

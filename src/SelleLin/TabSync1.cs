@@ -50,8 +50,10 @@ namespace SelleLin
                         e.Graphics.DrawString(currentTab.Text, fontBold, brush, e.Bounds, formatTab);
                     else//Draw the Text..
                         e.Graphics.DrawString(currentTab.Text, currentTab.Font, brush, e.Bounds, formatTab);
+                    fontBold.Dispose();
                 }
             }
+            formatTab.Dispose();
         }
         public void HideTabPage(TabControl tc, TabPage tp)
         {

@@ -170,7 +170,7 @@ namespace SelleLin
             {
                 if (_filterNoTargetLog == value) return;
                 _filterNoTargetLog = value;
-                OnPropertyChanged("FilterNoTarget");
+                OnPropertyChanged("FilterNoTargetLog");
             }
         }
         #endregion

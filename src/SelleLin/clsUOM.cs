@@ -244,7 +244,7 @@ namespace SelleLin
 
             if (str == "") return defUOM;
 
-            if (str.StartsWith("UOM:")) str = str.Substring(4).Trim();
+            if (str.StartsWith("uom:")) str = str.Substring(4).Trim();
 
             if (str.EndsWith("micron")) return clsUOM.E_UOM.micron;
             if (str.EndsWith("mm")) return clsUOM.E_UOM.mm;
