@@ -311,6 +311,8 @@ namespace CyriVel.Tests
                 Assert.Equal(5, line.Split(' ').Length);                     // the module's charge, volts and g vector
                 com.WriteLn("/Pbtb");
                 Assert.Equal((byte)'\n', Arrived(com).ReadByte(200).Last());
+                DeviceSim.Bench.Stop(b.Ports[0]);                            // the module switched off
+                Assert.Equal("", com.ReadLn());                              // not the end of stream as a byte
                 com.Close();
 
                 ComConnectV1 usb = (ComConnectV1)cmb.Items[b.Port("microDMS p2")];
